@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class SeaMaterial : MonoBehaviour {
+	
+	public enum SeaType
+	{
+		WaterAGT,
+		SeaAGT,
+		SeaMala,
+	}
+	
+	public SeaType currentSea;
+	
+	/// <summary>
+	/// Good devices get a material per sea type, others one shared cheaper material; currentSea
+	/// must be set in the Inspector before Awake.
+	/// </summary>
+	void Awake()
+	{
+		
+		
+		if(GlobalData.isGoodDevice)
+		{
+			if(currentSea == SeaType.SeaAGT)
+			{
+				gameObject.renderer.material = Resources.Load("materials/sea_agt") as Material;
+			}
+			else if(currentSea == SeaType.SeaMala)
+			{
+				gameObject.renderer.material = Resources.Load("materials/seaMala") as Material;
+			}
+			else
+			{
+				gameObject.renderer.material = Resources.Load("materials/water_agt") as Material;
+			}
+		}
+		else
+		{
+			gameObject.renderer.material = Resources.Load("materials/commonSea") as Material;
+		}
+	}
+	
+}
