@@ -46,6 +46,7 @@ public enum FeatureViewPosType
 public enum GameState
 {
 	NULL = 0,
+	Init,
 	HomePage,
 	CareerUI,
 	QuickStart,

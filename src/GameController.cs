@@ -140,7 +140,7 @@ public class GameController : MonoBehaviour
 		//1. loading level data and player moto data, set the ai instance ID
 		aiID = generateAIid();
 		// In a Quick race the AI model follows the player's bike.
-		if(GlobalData.currentRaceType == RaceType.Quick)
+		if(GlobalData.currentRaceType == RaceType.QuickRace)
 		{
 			aiID = GlobalData.currentPlayerMotoID;
 		}

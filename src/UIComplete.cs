@@ -79,7 +79,7 @@ public class UIComplete : MonoBehaviour {
         // Saves all data before leaving this screen for the next race, whether it leads to quick
         // start or career.
         GameData.saveAllData();
-        if (GlobalData.currentRaceType == RaceType.QuickStart) {
+        if (GlobalData.currentRaceType == RaceType.QuickRace) {
             GameController.instance.setState(GameState.QuickStart);
             return;
         }
@@ -371,7 +371,7 @@ public class UIComplete : MonoBehaviour {
         timeValue.text = "00:00:00";
         
         //hide reward money in quick start
-        if (GlobalData.currentRaceType == RaceType.QuickStart) {
+        if (GlobalData.currentRaceType == RaceType.QuickRace) {
             rewardMoneyObj.SetActiveRecursively(false);
         }
         

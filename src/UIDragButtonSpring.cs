@@ -68,6 +68,12 @@ public class UIDragButtonSpring : MonoBehaviour
 		}
 	}
 	
+	public void resetPos(){
+		target.localPosition = targetPosition;
+		joyStickPosX = 0;
+		joyStickPosY = 0;
+	}
+	
 	void FindPanel ()
 	{
 		mPanel = (target != null) ? UIPanel.Find(target.transform, false) : null;

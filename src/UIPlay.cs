@@ -29,7 +29,7 @@ public class UIPlay : MonoBehaviour {
 	public GameObject yellowLight;
 	public GameObject greenLight;
 
-    public UIJoyStick directionJoy;
+    public UIDragButtonSpring directionJoy;
 
     public UISprite speedWatchUp;
 

@@ -1,0 +1,492 @@
+// Stand-in for Unity's physics, rendering, audio, animation and particle components: plain
+// state (nothing is drawn or heard), Rigidbody moved by its velocity, Raycast against the
+// colliders' bounds, and the layers' names.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		public int value;
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Road", "Moto", "PlayerMoto" };
+		public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
+		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
+		public static implicit operator int(LayerMask m) { return m.value; }
+		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
+	}
+
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+	public class Rigidbody : Component
+	{
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		public Vector3 velocity, angularVelocity, centerOfMass;
+		public float mass = 1, drag, angularDrag = 0.05f;
+		public bool isKinematic, useGravity = true, freezeRotation;
+		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+		public void AddForce(Vector3 f, ForceMode mode)
+		{
+			if (isKinematic) return;
+			float dt = Time.fixedDeltaTime;
+			velocity += mode == ForceMode.Force ? f * dt / mass : mode == ForceMode.Acceleration ? f * dt : mode == ForceMode.Impulse ? f / mass : f;
+		}
+		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
+		internal override void added() { Physics.bodies.Add(this); }
+		internal override void removed() { Physics.bodies.Remove(this); }
+	}
+
+	public class Collider : Component
+	{
+		public bool isTrigger;
+		bool on = true;
+		public bool enabled { get { return on; } set { on = value; } }
+		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) if (t.rigidbody) return t.rigidbody; return null; } }
+		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		internal override void added() { Physics.colliders.Add(this); }
+		internal override void removed() { Physics.colliders.Remove(this); }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center, size = Vector3.one;
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = Vector3.Scale(transform.lossyScale, size), e = Vector3.zero;
+				for (int i = 0; i < 8; i++)
+				{
+					Vector3 c = transform.rotation * new Vector3((i & 1) == 0 ? -s.x : s.x, (i & 2) == 0 ? -s.y : s.y, (i & 4) == 0 ? -s.z : s.z) * 0.5f;
+					e = new Vector3(Math.Max(e.x, Math.Abs(c.x)), Math.Max(e.y, Math.Abs(c.y)), Math.Max(e.z, Math.Abs(c.z)));
+				}
+				return new Bounds(transform.TransformPoint(center), e * 2);
+			}
+		}
+	}
+	public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; }
+	public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2; }
+	public class MeshCollider : Collider { public Mesh sharedMesh; }
+
+	public struct JointSpring { public float spring, damper, targetPosition; }
+	public struct WheelFrictionCurve { public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness; }
+
+	public struct WheelHit
+	{
+		public Vector3 point, normal;
+		public Collider collider;
+		public Vector3 forwardDir, sidewaysDir;
+		public float forwardSlip, sidewaysSlip;
+	}
+
+	public class WheelCollider : Collider
+	{
+		public float radius = 0.5f, suspensionDistance = 0.1f, mass = 1;
+		public float motorTorque, brakeTorque, steerAngle, rpm;
+		public JointSpring suspensionSpring;
+		public WheelFrictionCurve forwardFriction, sidewaysFriction;
+		public bool isGrounded { get { return true; } }
+		public bool GetGroundHit(out WheelHit hit)
+		{
+			hit = new WheelHit { point = transform.position - transform.up * radius, normal = Vector3.up };
+			RaycastHit rh;
+			if (Physics.Raycast(transform.position, Vector3.down, out rh, radius + suspensionDistance + 1))
+				hit.collider = rh.collider;
+			return true;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point, normal;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+	}
+
+	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public ContactPoint[] contacts = new ContactPoint[0];
+		public GameObject gameObject { get { return collider.gameObject; } }
+		public Transform transform { get { return collider.transform; } }
+		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+	}
+
+	public static class Physics
+	{
+		internal static List<Rigidbody> bodies = new List<Rigidbody>();
+		internal static List<Collider> colliders = new List<Collider>();
+		static HashSet<int> ignored = new HashSet<int>();
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+		public static void IgnoreLayerCollision(int a, int b, bool ignore)
+		{
+			int key = Math.Min(a, b) * 32 + Math.Max(a, b);
+			if (ignore) ignored.Add(key); else ignored.Remove(key);
+		}
+		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains(Math.Min(a, b) * 32 + Math.Max(a, b)); }
+
+		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, float.PositiveInfinity, -1); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance, -1); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int mask) { RaycastHit h; return Raycast(origin, direction, out h, distance, mask); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, float.PositiveInfinity, -1); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, -1); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, -1); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { return Raycast(ray.origin, ray.direction, out hit, distance, mask); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int mask)
+		{
+			hit = new RaycastHit();
+			Vector3 d = direction.normalized;
+			float best = distance;
+			bool found = false;
+			foreach (Collider c in colliders.ToArray())
+			{
+				if (c.destroyed || !c.enabled || c.isTrigger || c is WheelCollider || !c.gameObject.activeInHierarchy || (mask & (1 << c.gameObject.layer)) == 0) continue;
+				float t;
+				if (intersect(c.bounds, origin, d, out t) && t <= best)
+				{
+					best = t;
+					found = true;
+					hit = new RaycastHit { point = origin + d * t, distance = t, collider = c, normal = -d };
+				}
+			}
+			return found;
+		}
+		static bool intersect(Bounds b, Vector3 o, Vector3 d, out float t)
+		{
+			float near = 0, far = float.PositiveInfinity;
+			t = 0;
+			for (int i = 0; i < 3; i++)
+			{
+				if (Math.Abs(d[i]) < 1e-8f) { if (o[i] < b.min[i] || o[i] > b.max[i]) return false; continue; }
+				float a = (b.min[i] - o[i]) / d[i], c = (b.max[i] - o[i]) / d[i];
+				near = Math.Max(near, Math.Min(a, c));
+				far = Math.Min(far, Math.Max(a, c));
+				if (near > far) return false;
+			}
+			t = near;
+			return true;
+		}
+
+		/// <summary>One fixed step: bodies move by their velocity.</summary>
+		internal static void step(float dt)
+		{
+			foreach (Rigidbody b in bodies.ToArray())
+			{
+				if (b.destroyed || b.isKinematic || !b.gameObject.activeInHierarchy) continue;
+				b.transform.position += b.velocity * dt;
+			}
+		}
+	}
+
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum DepthTextureMode { None = 0, Depth = 1 }
+
+	public class Camera : Behaviour
+	{
+		public static Camera main { get { GameObject g = GameObject.FindGameObjectWithTag("MainCamera"); return g == null ? null : g.camera; } }
+		public static Camera current { get { return main; } }
+		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, orthographicSize = 5, aspect = 800f / 480f;
+		public bool orthographic;
+		public int cullingMask = -1;
+		public float[] layerCullDistances = new float[32];
+		public bool layerCullSpherical;
+		public Rect rect = new Rect(0, 0, 1, 1);
+		public Color backgroundColor;
+		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+		public RenderTexture targetTexture;
+		public DepthTextureMode depthTextureMode;
+		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
+		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 v = transform.InverseTransformPoint(p);
+			float f = pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			return v.z == 0 ? Vector3.zero : new Vector3(pixelWidth * 0.5f + v.x / v.z * f, pixelHeight * 0.5f + v.y / v.z * f, v.z);
+		}
+		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
+		public Ray ScreenPointToRay(Vector3 p)
+		{
+			float f = pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			return new Ray(transform.position, transform.TransformDirection(new Vector3(p.x - pixelWidth * 0.5f, p.y - pixelHeight * 0.5f, f)));
+		}
+		public void Render() { }
+		public void CopyFrom(Camera c)
+		{
+			fieldOfView = c.fieldOfView; nearClipPlane = c.nearClipPlane; farClipPlane = c.farClipPlane; depth = c.depth;
+			orthographic = c.orthographic; orthographicSize = c.orthographicSize; cullingMask = c.cullingMask; rect = c.rect;
+			backgroundColor = c.backgroundColor; clearFlags = c.clearFlags; aspect = c.aspect;
+			transform.position = c.transform.position; transform.rotation = c.transform.rotation;
+		}
+	}
+
+	public class Renderer : Component
+	{
+		Material[] mats = { new Material() };
+		public bool enabled = true, castShadows, receiveShadows;
+		public int lightmapIndex = -1;
+		public Material material { get { return mats[0]; } set { mats[0] = value; } }
+		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
+		public Material[] materials { get { return mats; } set { mats = value; } }
+		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+	}
+	public class MeshRenderer : Renderer { }
+	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh = new Mesh(); public Transform[] bones = new Transform[0]; }
+	public class LineRenderer : Renderer { }
+	public class TrailRenderer : Renderer { public float time; }
+	public class MeshFilter : Component
+	{
+		Mesh m = new Mesh();
+		public Mesh mesh { get { return m; } set { m = value; } }
+		public Mesh sharedMesh { get { return m; } set { m = value; } }
+	}
+
+	public class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];
+		public Vector2[] uv = new Vector2[0];
+		public Color[] colors = new Color[0];
+		public int[] triangles = new int[0];
+		public Bounds bounds;
+		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
+		public void RecalculateNormals() { normals = new Vector3[vertices.Length]; }
+		public void RecalculateBounds()
+		{
+			bounds = vertices.Length == 0 ? new Bounds() : new Bounds(vertices[0], Vector3.zero);
+			foreach (Vector3 v in vertices) bounds.Encapsulate(v);
+		}
+		public void MarkDynamic() { }
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		Dictionary<string, object> props = new Dictionary<string, object>();
+		public Shader shader;
+		public Material() { }
+		public Material(Shader s) { shader = s; }
+		public Material(Material m) { shader = m.shader; props = new Dictionary<string, object>(m.props); }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+		public Vector2 mainTextureScale { get { object v; return props.TryGetValue("_MainTex_ST", out v) ? (Vector2)v : Vector2.one; } set { props["_MainTex_ST"] = value; } }
+		public void SetColor(string n, Color c) { props[n] = c; }
+		public Color GetColor(string n) { object v; return props.TryGetValue(n, out v) ? (Color)v : Color.white; }
+		public void SetTexture(string n, Texture t) { props[n] = t; }
+		public Texture GetTexture(string n) { object v; return props.TryGetValue(n, out v) ? (Texture)v : null; }
+		public void SetFloat(string n, float f) { props[n] = f; }
+		public float GetFloat(string n) { object v; return props.TryGetValue(n, out v) ? (float)v : 0; }
+		public void SetTextureOffset(string n, Vector2 o) { props[n + "_Offset"] = o; }
+		public Vector2 GetTextureOffset(string n) { object v; return props.TryGetValue(n + "_Offset", out v) ? (Vector2)v : Vector2.zero; }
+	}
+
+	public enum TextureFormat { ARGB32 = 5, RGB24 = 3 }
+	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureWrapMode { Repeat, Clamp }
+
+	public class Texture : Object
+	{
+		public int width = 1, height = 1;
+		public FilterMode filterMode;
+		public TextureWrapMode wrapMode;
+		public int anisoLevel;
+	}
+	public class Texture2D : Texture
+	{
+		public Texture2D() { }
+		public Texture2D(int w, int h) { width = w; height = h; }
+		public Texture2D(int w, int h, TextureFormat f, bool mip) { width = w; height = h; }
+	}
+	public class RenderTexture : Texture
+	{
+		public int depth;
+		public RenderTextureFormat format;
+		public bool isPowerOfTwo;
+		public RenderTexture(int w, int h, int depth) { width = w; height = h; this.depth = depth; }
+		public RenderTexture(int w, int h, int depth, RenderTextureFormat f) : this(w, h, depth) { format = f; }
+		public bool Create() { return true; }
+		public void Release() { }
+		public bool IsCreated() { return true; }
+	}
+
+	public class Skybox : Behaviour { public Material material; }
+	public enum LightType { Spot, Directional, Point }
+	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1, range = 10; public LightType type; }
+	public class LightmapData { public Texture2D lightmapFar, lightmapNear; }
+	public class LightProbes : Object { }
+	public static class LightmapSettings
+	{
+		public static LightmapData[] lightmaps = new LightmapData[0];
+		public static LightProbes lightProbes;
+	}
+	public static class RenderSettings
+	{
+		public static Color ambientLight;
+		public static bool fog;
+		public static Material skybox;
+	}
+	public static class QualitySettings { public static int antiAliasing; public static int vSyncCount; }
+
+	public class GUIElement : Behaviour { }
+	public class GUIText : GUIElement
+	{
+		public string text = "";
+		public Material material = new Material();
+		public Color color = Color.white;
+		public int fontSize;
+	}
+	public class GUITexture : GUIElement
+	{
+		public Texture texture;
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		public Rect pixelInset;
+		public bool HitTest(Vector3 p) { return pixelInset.Contains(p); }
+	}
+	public class GUILayer : Behaviour { }
+
+	public class AudioClip : Object { public float length = 1; }
+	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
+	public class AudioSource : Behaviour
+	{
+		bool playingState;
+		public AudioClip clip;
+		public float volume = 1, pitch = 1, time;
+		public bool loop, mute, playOnAwake = true;
+		public bool isPlaying { get { return playingState && enabled && gameObject.activeInHierarchy; } }
+		public void Play() { playingState = true; }
+		public void Play(ulong delay) { playingState = true; }
+		public void Stop() { playingState = false; }
+		public void Pause() { playingState = false; }
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volume) { }
+	}
+
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+
+	public class AnimationClip : Object { public float length = 1; public WrapMode wrapMode; }
+
+	public class AnimationState
+	{
+		public string name;
+		public float time, speed = 1, weight, length = 1, normalizedTime;
+		public bool enabled;
+		public int layer;
+		public WrapMode wrapMode;
+		public AnimationBlendMode blendMode;
+		public AnimationClip clip = new AnimationClip();
+		public void AddMixingTransform(Transform t) { }
+		public void AddMixingTransform(Transform t, bool recursive) { }
+	}
+
+	/// <summary>Animations of any clip name; a clip plays for its length (1 s) unless it loops.</summary>
+	public class Animation : Behaviour, IEnumerable
+	{
+		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s;
+				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name, wrapMode = wrapMode };
+				return s;
+			}
+		}
+		public bool isPlaying { get { return states.Values.Any(s => s.enabled && (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || s.wrapMode == WrapMode.ClampForever || s.time < s.length)); } }
+		public bool IsPlaying(string name) { return states.ContainsKey(name) && this[name].enabled; }
+		public bool Play() { return Play(clip != null ? clip.name : states.Keys.FirstOrDefault() ?? ""); }
+		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
+		public bool Play(string name, PlayMode mode)
+		{
+			foreach (AnimationState s in states.Values) s.enabled = false;
+			AnimationState st = this[name];
+			st.enabled = true;
+			st.time = 0;
+			st.weight = 1;
+			return true;
+		}
+		public void CrossFade(string name) { Play(name); }
+		public void CrossFade(string name, float fade) { Play(name); }
+		public void CrossFade(string name, float fade, PlayMode mode) { Play(name); }
+		public AnimationState PlayQueued(string name) { Play(name); return this[name]; }
+		public void Blend(string name) { this[name].enabled = true; }
+		public void Blend(string name, float weight) { this[name].enabled = true; this[name].weight = weight; }
+		public void Blend(string name, float weight, float fade) { Blend(name, weight); }
+		public void Stop() { foreach (AnimationState s in states.Values) s.enabled = false; }
+		public void Stop(string name) { this[name].enabled = false; }
+		public void Sample() { }
+		public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
+		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
+		void Update()
+		{
+			foreach (AnimationState s in states.Values)
+				if (s.enabled) { s.time += Time.deltaTime * s.speed; s.normalizedTime = s.time / s.length; }
+		}
+	}
+
+	[Serializable]
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+	}
+
+	/// <summary>A curve through its keys, linear between them and flat beyond the ends.</summary>
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public int length { get { return keys.Length; } }
+		public float Evaluate(float t)
+		{
+			if (keys.Length == 0) return 0;
+			if (t <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (t <= keys[i].time)
+					return Mathf.Lerp(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+			return keys[keys.Length - 1].value;
+		}
+		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
+	}
+
+	public class ParticleSystem : Component
+	{
+		bool playing;
+		public bool loop = true, playOnAwake = true;
+		public float emissionRate = 10, startSpeed = 1, startSize = 1, startLifetime = 1;
+		public Color startColor = Color.white;
+		public bool enableEmission = true;
+		public bool isPlaying { get { return playing; } }
+		public bool isStopped { get { return !playing; } }
+		public void Play() { playing = true; }
+		public void Play(bool children) { playing = true; }
+		public void Stop() { playing = false; }
+		public void Stop(bool children) { playing = false; }
+		public void Pause() { playing = false; }
+		public void Clear() { }
+		public void Emit(int n) { }
+	}
+	public class ParticleEmitter : Component { public bool emit; }
+}

@@ -1,0 +1,225 @@
+// Stand-in for Unity's player services: Application (Android player, LoadLevel through Engine),
+// Debug (one printed line each), Input (set by the host between frames), PlayerPrefs (kept in a
+// file), Resources (shipped text, the start's prefabs, blank placeholders), Screen and SystemInfo.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+
+	public static class Application
+	{
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static string loadedLevelName { get; internal set; }
+		public static int targetFrameRate = -1;
+		public static bool isPlaying { get { return true; } }
+		public static void LoadLevel(string name) { Engine.loadLevel(name); }
+		public static AsyncOperation LoadLevelAsync(string name)
+		{
+			Engine.loadLevel(name);
+			return new AsyncOperation { readyFrame = Time.frameCount + 1 };
+		}
+		public static void Quit() { Engine.quit = true; }
+	}
+
+	public static class Debug
+	{
+		/// <summary>Where the lines go; the host points it at its output.</summary>
+		public static TextWriter output = Console.Out;
+		public static bool isDebugBuild { get { return false; } }
+		static void write(string prefix, object message)
+		{
+			output.WriteLine(prefix + (message == null ? "Null" : message.ToString()).Replace("\r", "").Replace('\n', ' '));
+		}
+		public static void Log(object message) { write("", message); }
+		public static void LogWarning(object message) { write("Warning: ", message); }
+		public static void LogError(object message) { write("Error: ", message); }
+		public static void DrawLine(Vector3 a, Vector3 b) { }
+		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+		public static void DrawRay(Vector3 a, Vector3 d) { }
+		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319, Mouse0 = 323,
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position, deltaPosition;
+		public TouchPhase phase;
+		public int tapCount;
+	}
+
+	public static class Input
+	{
+		static HashSet<KeyCode> held = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
+		static Dictionary<string, float> axes = new Dictionary<string, float>();
+		static bool mouseHeld, mouseBefore;
+		/// <summary>The touches of this frame; the host sets them.</summary>
+		public static List<Touch> touches = new List<Touch>();
+		public static Vector3 acceleration = Vector3.zero;
+		public static Vector3 mousePosition = Vector3.zero;
+
+		public static void SetKey(KeyCode k, bool down) { if (down) held.Add(k); else held.Remove(k); }
+		public static void SetAxis(string name, float value) { axes[name] = value; }
+		public static void SetMouse(bool down) { mouseHeld = down; }
+		internal static void endFrame()
+		{
+			before = new HashSet<KeyCode>(held);
+			mouseBefore = mouseHeld;
+			for (int i = 0; i < touches.Count; i++)
+			{
+				Touch t = touches[i];
+				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) { touches.RemoveAt(i--); continue; }
+				t.phase = TouchPhase.Stationary;
+				t.deltaPosition = Vector2.zero;
+				touches[i] = t;
+			}
+		}
+
+		public static bool GetKey(KeyCode k) { return held.Contains(k); }
+		public static bool GetKeyDown(KeyCode k) { return held.Contains(k) && !before.Contains(k); }
+		public static bool GetKeyUp(KeyCode k) { return !held.Contains(k) && before.Contains(k); }
+		static readonly Dictionary<string, KeyCode> buttons = new Dictionary<string, KeyCode> { { "Jump", KeyCode.Space }, { "Cancel", KeyCode.Escape } };
+		public static bool GetButton(string name)
+		{
+			KeyCode k;
+			return (buttons.TryGetValue(name, out k) && held.Contains(k)) || GetAxis(name) != 0;
+		}
+		public static float GetAxis(string name)
+		{
+			float v;
+			if (axes.TryGetValue(name, out v)) return v;
+			if (name == "Horizontal") return (held.Contains(KeyCode.D) || held.Contains(KeyCode.RightArrow) ? 1 : 0) - (held.Contains(KeyCode.A) || held.Contains(KeyCode.LeftArrow) ? 1 : 0);
+			if (name == "Vertical") return (held.Contains(KeyCode.W) || held.Contains(KeyCode.UpArrow) ? 1 : 0) - (held.Contains(KeyCode.S) || held.Contains(KeyCode.DownArrow) ? 1 : 0);
+			return 0;
+		}
+		public static bool GetMouseButton(int b) { return b == 0 && mouseHeld; }
+		public static bool GetMouseButtonDown(int b) { return b == 0 && mouseHeld && !mouseBefore; }
+		public static bool GetMouseButtonUp(int b) { return b == 0 && !mouseHeld && mouseBefore; }
+		public static int touchCount { get { return touches.Count; } }
+		public static Touch GetTouch(int i) { return touches[i]; }
+		public static bool multiTouchEnabled = true;
+	}
+
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> values;
+		static bool dirty;
+		/// <summary>The file the values are kept in: $PLAYERPREFS_DIR/PlayerPrefs.txt, else under the user's home.</summary>
+		public static string path
+		{
+			get
+			{
+				string dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR");
+				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".bike-racing");
+				return Path.Combine(dir, "PlayerPrefs.txt");
+			}
+		}
+		static Dictionary<string, string> all
+		{
+			get
+			{
+				if (values != null) return values;
+				values = new Dictionary<string, string>();
+				if (File.Exists(path))
+					foreach (string line in File.ReadAllLines(path))
+					{
+						int tab = line.IndexOf('\t');
+						if (tab > 0) values[line.Substring(0, tab)] = Uri.UnescapeDataString(line.Substring(tab + 1));
+					}
+				return values;
+			}
+		}
+		static void set(string key, string value) { all[key] = value; dirty = true; }
+		static string get(string key) { string v; return all.TryGetValue(key, out v) ? v : null; }
+		public static void SetInt(string key, int value) { set(key, value.ToString(CultureInfo.InvariantCulture)); }
+		public static void SetFloat(string key, float value) { set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
+		public static void SetString(string key, string value) { set(key, value); }
+		public static int GetInt(string key) { return GetInt(key, 0); }
+		public static int GetInt(string key, int def) { int v; return int.TryParse(get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : def; }
+		public static float GetFloat(string key) { return GetFloat(key, 0); }
+		public static float GetFloat(string key, float def) { float v; return float.TryParse(get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : def; }
+		public static string GetString(string key) { return GetString(key, ""); }
+		public static string GetString(string key, string def) { return get(key) ?? def; }
+		public static bool HasKey(string key) { return get(key) != null; }
+		public static void DeleteKey(string key) { all.Remove(key); dirty = true; }
+		public static void DeleteAll() { all.Clear(); dirty = true; }
+		public static void Save()
+		{
+			if (!dirty) return;
+			dirty = false;
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			File.WriteAllLines(path, all.Select(p => p.Key + "\t" + Uri.EscapeDataString(p.Value)));
+		}
+	}
+
+	public static class Resources
+	{
+		/// <summary>The folder of shipped text assets: the Resources folder beside the game.</summary>
+		public static string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		static readonly Dictionary<string, Type> kinds = new Dictionary<string, Type> {
+			{ "materials", typeof(Material) }, { "lightMap", typeof(Texture2D) },
+		};
+		public static Object Load(string path)
+		{
+			GameObject prefab = Engine.loadPrefab(path);
+			if (prefab != null) return prefab;
+			string file = Path.Combine(folder, path + ".txt");
+			if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+			if (path.StartsWith("lightMap/") && path.ToLowerInvariant().Contains("probe")) return new LightProbes { name = path };
+			Type kind;
+			if (!kinds.TryGetValue(path.Split('/')[0], out kind)) kind = typeof(Texture2D);
+			Object o = placeholder(kind);
+			o.name = Path.GetFileName(path);
+			return o;
+		}
+		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+		internal static Object placeholder(Type t)
+		{
+			if (t == typeof(Texture)) t = typeof(Texture2D);
+			return (Object)Activator.CreateInstance(t, true);
+		}
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+		public static void UnloadAsset(Object o) { }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly string content;
+		public TextAsset() : this("") { }
+		public TextAsset(string text) { content = text; }
+		public string text { get { return content; } }
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 800; } }
+		public static int height { get { return 480; } }
+		public static float dpi { get { return 160; } }
+		public static int sleepTimeout;
+	}
+
+	public static class SleepTimeout { public const int NeverSleep = -1; }
+
+	public static class SystemInfo
+	{
+		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
+		public static int graphicsMemorySize { get { return 512; } }
+		public static int graphicsShaderLevel { get { return 30; } }
+		public static int processorCount { get { return Environment.ProcessorCount; } }
+		public static string deviceModel { get { return Environment.MachineName; } }
+	}
+}

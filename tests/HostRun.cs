@@ -1,0 +1,40 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>Runs the host as a player would: a new process, commands on its standard input.</summary>
+public static class HostRun
+{
+	public static string newPrefs()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		return dir;
+	}
+
+	/// <summary>A saved game: each pair is a PlayerPrefs key and value.</summary>
+	public static string savedPrefs(params string[] pairs)
+	{
+		string dir = newPrefs();
+		using (StreamWriter w = new StreamWriter(Path.Combine(dir, "PlayerPrefs.txt")))
+			for (int i = 0; i < pairs.Length; i += 2) w.WriteLine(pairs[i] + "\t" + pairs[i + 1]);
+		return dir;
+	}
+
+	public static string run(string prefs, params string[] commands)
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+		{
+			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
+		};
+		start.Environment["PLAYERPREFS_DIR"] = prefs;
+		using (Process p = Process.Start(start))
+		{
+			foreach (string c in commands) p.StandardInput.WriteLine(c);
+			p.StandardInput.Close();
+			string output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return output;
+		}
+	}
+}
