@@ -73,6 +73,8 @@ public static class Host
 				frames(1);
 				break;
 			case "wait": wait(number); break;
+			case "leave": Engine.focus(false); frames(1); break;
+			case "return": Engine.focus(true); frames(1); break;
 			case "screen": screen(); break;
 			case "quit": return false;
 			default: Console.WriteLine("unknown command: " + verb); break;
@@ -107,8 +109,10 @@ public static class Host
 			UIButton button = t.GetComponent<UIButton>();
 			UIInput input = t.GetComponent<UIInput>();
 			if (button != null) Console.WriteLine(path(t) + " [" + (button.isEnabled ? "enabled" : "disabled") + "]");
+			else if (t.GetComponent<UIEventListener>() != null) Console.WriteLine(path(t) + " [enabled]");
 			if (label != null && label.enabled) Console.WriteLine(path(t) + " \"" + label.text + "\"");
 			if (input != null) Console.WriteLine(path(t) + " input \"" + input.value + "\"");
+			if (t.GetComponent<AudioSource>() != null && t.GetComponent<AudioSource>().isPlaying) Console.WriteLine(path(t) + " (playing)");
 		}
 	}
 }

@@ -785,7 +785,7 @@ public class GameData : MonoBehaviour
 		currentMoney = Platform.readMoney();
 		
 		
-		currentMoney = PlayerPrefs.GetInt(MONEY, 111111111);
+		if(currentMoney < 0) currentMoney = PlayerPrefs.GetInt(MONEY, 111111111);
 		return currentMoney;
 	}
 
@@ -802,7 +802,7 @@ public class GameData : MonoBehaviour
 	public static int readGold(){
 		currentGold = Platform.readCoins();
 		
-		currentGold = PlayerPrefs.GetInt(GOLD, 111111111);
+		if(currentGold < 0) currentGold = PlayerPrefs.GetInt(GOLD, 111111111);
 		return currentGold;
 	}
 

@@ -21,13 +21,17 @@ public static class HostRun
 		return dir;
 	}
 
-	public static string run(string prefs, params string[] commands)
+	public static string run(string prefs, params string[] commands) { return runWith("", prefs, commands); }
+
+	/// <summary>With an environment setting NAME=VALUE for the stand-ins.</summary>
+	public static string runWith(string setting, string prefs, params string[] commands)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
 		{
 			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
 		};
 		start.Environment["PLAYERPREFS_DIR"] = prefs;
+		if (setting.Contains("=")) start.Environment[setting.Split('=')[0]] = setting.Split('=')[1];
 		using (Process p = Process.Start(start))
 		{
 			foreach (string c in commands) p.StandardInput.WriteLine(c);

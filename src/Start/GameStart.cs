@@ -40,6 +40,7 @@ public static class GameStart {
 		AudioController audio = new GameObject("AudioController", typeof(AudioController)).GetComponent<AudioController>();
 		for(AudioType type = AudioType.Menu; type < AudioType.Null_End; type++){
 			audio.audioSources[(int)type] = child(audio.gameObject, type.ToString(), typeof(AudioSource)).GetComponent<AudioSource>();
+			audio.audioSources[(int)type].loop = AudioController.isMusicList[(int)type];
 		}
 		TurtorialManager turtorial = new GameObject("TurtorialManager", typeof(TurtorialManager)).GetComponent<TurtorialManager>();
 		turtorial.ojHighLight = child(turtorial.gameObject, "ojHighLight", typeof(UISprite), typeof(Animation)).GetComponent<UISprite>();

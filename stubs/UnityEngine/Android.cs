@@ -40,8 +40,8 @@ namespace UnityEngine
 	public class AppShell
 	{
 		public static AppShell activity = new AppShell();
-		/// <summary>Whether the shell can reach its bonus server; the daily bonus needs it.</summary>
-		public static bool online = true;
+		/// <summary>Whether the shell can reach its bonus server (SHELL_OFFLINE=1 says no); the daily bonus needs it.</summary>
+		public static bool online = Environment.GetEnvironmentVariable("SHELL_OFFLINE") != "1";
 		/// <summary>The notifications set and not cancelled, by id.</summary>
 		public Dictionary<int, string> notifications = new Dictionary<int, string>();
 		/// <summary>The day the daily bonus tracker counts as today.</summary>

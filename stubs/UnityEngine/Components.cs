@@ -362,15 +362,20 @@ namespace UnityEngine
 
 	public class AudioClip : Object { public float length = 1; }
 	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
+	/// <summary>Plays for its clip's length (1 s for a placeholder) unless it loops.</summary>
 	public class AudioSource : Behaviour
 	{
 		bool playingState;
+		float started;
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time;
 		public bool loop, mute, playOnAwake = true;
-		public bool isPlaying { get { return playingState && enabled && gameObject.activeInHierarchy; } }
-		public void Play() { playingState = true; }
-		public void Play(ulong delay) { playingState = true; }
+		public bool isPlaying
+		{
+			get { return playingState && enabled && gameObject.activeInHierarchy && (loop || Time.realtimeSinceStartup - started < (clip != null ? clip.length : 1)); }
+		}
+		public void Play() { playingState = true; started = Time.realtimeSinceStartup; }
+		public void Play(ulong delay) { Play(); }
 		public void Stop() { playingState = false; }
 		public void Pause() { playingState = false; }
 		public void PlayOneShot(AudioClip c) { }

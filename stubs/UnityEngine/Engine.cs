@@ -146,6 +146,13 @@ namespace UnityEngine
 			if (pendingLevel != null) load();
 		}
 
+		/// <summary>The app loses or regains the focus: OnApplicationFocus to every active script.</summary>
+		public static void focus(bool focused)
+		{
+			foreach (Behaviour b in running())
+				if (b.onEnableCalled && !b.destroyed) call(b, "OnApplicationFocus", focused, true);
+		}
+
 		/// <summary>Runs an action at the start of the next frame, as a message from the Java side arrives.</summary>
 		public static void post(Action a) { posted.Add(a); }
 

@@ -216,7 +216,15 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
+		/// <summary>This machine's memory in MB; SYSTEM_MEMORY_MB plays a phone with less.</summary>
+		public static int systemMemorySize
+		{
+			get
+			{
+				int mb;
+				return int.TryParse(Environment.GetEnvironmentVariable("SYSTEM_MEMORY_MB"), out mb) ? mb : (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20);
+			}
+		}
 		public static int graphicsMemorySize { get { return 512; } }
 		public static int graphicsShaderLevel { get { return 30; } }
 		public static int processorCount { get { return Environment.ProcessorCount; } }
