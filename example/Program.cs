@@ -110,7 +110,7 @@ public static class Host
 			UIInput input = t.GetComponent<UIInput>();
 			if (button != null) Console.WriteLine(path(t) + " [" + (button.isEnabled ? "enabled" : "disabled") + "]");
 			else if (t.GetComponent<UIEventListener>() != null) Console.WriteLine(path(t) + " [enabled]");
-			if (label != null && label.enabled) Console.WriteLine(path(t) + " \"" + label.text + "\"");
+			if (label != null && label.enabled) Console.WriteLine(path(t) + " \"" + label.text.Replace("\n", " ") + "\"");
 			if (input != null) Console.WriteLine(path(t) + " input \"" + input.value + "\"");
 			if (t.GetComponent<AudioSource>() != null && t.GetComponent<AudioSource>().isPlaying) Console.WriteLine(path(t) + " (playing)");
 		}

@@ -33,7 +33,7 @@ public class GlobalData {
 	/// <summary>
 	/// Index into motoColor for each of the 10 bikes.
 	/// </summary>
-	public static int[] motoDefaultColorIndex = {0, 1, 2, 3, 4, 0, 1, 2, 3, 4};
+	public static int[] motoDefaultColorIndex = {0, 1, 2, 0, 1, 2, 0, 1, 2, 0};
 	
 	public static Color[] motoColor = {
 		new Color(0.8f, 0.1f, 0.1f, 1),

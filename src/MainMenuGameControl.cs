@@ -28,6 +28,8 @@ public class MainMenuGameControl : MonoBehaviour {
 		// At launch the saved data is read, and the menu waits for the shell's own loading screen.
 		if(GlobalData.gameState == GameState.Init){
 			GameData.init();
+			AchievementData.init();
+			AchievementData.getAchievementData();
 			if(GameData.isFirstPlay){
 				GameData.isFirstPlay = false;
 				GameData.startSaleTime = Timer.instance.StartCountTime();

@@ -21,6 +21,7 @@ public class PlayerControlInMenu : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		init();
 	}
 	
 	void OnDestroy()

@@ -12,7 +12,7 @@ public static class GameStart {
 	/// </summary>
 	static string[] plainUI = {
 		"UICreatePlayer", "UIExit", "UISetting", "UIPopWindow", "UIVRHintWindow", "UIVRPopWindow",
-		"UIDailyBonus", "UISale", "UIPublic", "UIQuickStart", "UICareerMode", "UIGold", "UIMoney", "UIAchievement"
+		"UIDailyBonus", "UISale", "UIPublic", "UIAchievement"
 	};
 	
 	public static void register(){
@@ -21,7 +21,14 @@ public static class GameStart {
 			string componentName = name;
 			Engine.prefabs["UI/" + name] = () => new GameObject(componentName, Type.GetType(componentName));
 		}
-		Engine.prefabs["UI/UISelecteMoto"] = () => new GameObject("UISelecteMoto", typeof(UISelectMoto));
+		Engine.prefabs["UI/UISelecteMoto"] = selectMoto;
+		Engine.prefabs["UI/UICareerMode"] = careerMode;
+		Engine.prefabs["UI/UIQuickStart"] = quickStart;
+		Engine.prefabs["UI/UIGold"] = gold;
+		Engine.prefabs["UI/UIMoney"] = money;
+		for(int i = 0; i < MotoShowManager.motoShowName.Length; i++){
+			Engine.prefabs["motoForShow/" + MotoShowManager.motoShowName[i]] = motoForShow;
+		}
 		Engine.prefabs["UI/UIHomePage"] = () => new GameObject("UIHomePage", typeof(UIHomePage), typeof(Animation));
 		Engine.prefabs["UI/UIHintConnection"] = () => new GameObject("UIHintConnection", typeof(UILabel), typeof(TweenPosition));
 	}
@@ -30,6 +37,69 @@ public static class GameStart {
 		GameObject go = new GameObject(name, components);
 		go.transform.parent = parent.transform;
 		return go;
+	}
+	
+	static GameObject[] buttons(GameObject parent, string name, int count){
+		GameObject[] result = new GameObject[count];
+		for(int i = 0; i < count; i++){
+			result[i] = child(parent, name + i, typeof(UIButton));
+		}
+		return result;
+	}
+	
+	static GameObject careerMode(){
+		UICareerMode career = new GameObject("UICareerMode", typeof(UICareerMode)).GetComponent<UICareerMode>();
+		career.grid = child(career.gameObject, "grid", typeof(UIWidget), typeof(UICenterOnChild)).transform;
+		UILevelItem item = new GameObject("levelItem", typeof(UILevelItem)).GetComponent<UILevelItem>();
+		item.unlockUp = child(item.gameObject, "unlockUp", typeof(UISprite), typeof(Animation)).GetComponent<UISprite>();
+		item.unlockDown = child(item.gameObject, "unlockDown", typeof(UISprite), typeof(Animation)).GetComponent<UISprite>();
+		career.itemPrefab = item.gameObject;
+		return career.gameObject;
+	}
+	
+	static GameObject quickStart(){
+		UIQuickStart quick = new GameObject("UIQuickStart", typeof(UIQuickStart)).GetComponent<UIQuickStart>();
+		quick.btTrack = buttons(quick.gameObject, "btTrack", TrackData.trackName.Length);
+		return quick.gameObject;
+	}
+	
+	/// <summary>
+	/// The shops' packs are the billing products': gold first, then money.
+	/// </summary>
+	static GameObject gold(){
+		UIGold shop = new GameObject("UIGold", typeof(UIGold)).GetComponent<UIGold>();
+		shop.btBuyGold = buttons(shop.gameObject, "btBuyGold", 6);
+		Array.Copy(Platform.COINS_ADD, 0, shop.goldValue, 0, 6);
+		return shop.gameObject;
+	}
+	
+	static GameObject money(){
+		UIMoney shop = new GameObject("UIMoney", typeof(UIMoney)).GetComponent<UIMoney>();
+		shop.btBuyMoney = buttons(shop.gameObject, "btBuyMoney", 6);
+		Array.Copy(Platform.COINS_ADD, 6, shop.moneyValue, 0, 6);
+		return shop.gameObject;
+	}
+	
+	static GameObject selectMoto(){
+		UISelectMoto select = new GameObject("UISelecteMoto", typeof(UISelectMoto)).GetComponent<UISelectMoto>();
+		select.unlock1 = child(select.gameObject, "unlock1", typeof(UISprite), typeof(Animation));
+		select.unlock2 = child(select.gameObject, "unlock2", typeof(UISprite), typeof(Animation));
+		select.highLightMoveSpeed = 3f;
+		return select.gameObject;
+	}
+	
+	/// <summary>
+	/// A garage bike: body, handlebar glass and wheels, with its rider.
+	/// </summary>
+	static GameObject motoForShow(){
+		MotoShowPart moto = new GameObject("motoShow", typeof(MotoShowPart)).GetComponent<MotoShowPart>();
+		moto.rendersObj = new GameObject[]{child(moto.gameObject, "body", typeof(MeshRenderer))};
+		moto.boli = child(moto.gameObject, "boli", typeof(MeshRenderer));
+		moto.wheels = new GameObject[]{child(moto.gameObject, "wheelFront", typeof(MeshRenderer)), child(moto.gameObject, "wheelBack", typeof(MeshRenderer))};
+		PlayerControlInMenu rider = child(moto.gameObject, "player", typeof(PlayerControlInMenu)).GetComponent<PlayerControlInMenu>();
+		rider.playerBody = child(rider.gameObject, "playerBody", typeof(SkinnedMeshRenderer), typeof(PlayerMaterialInMenu));
+		rider.materialCtrl = rider.playerBody.GetComponent<PlayerMaterialInMenu>();
+		return moto.gameObject;
 	}
 	
 	/// <summary>

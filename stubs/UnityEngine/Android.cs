@@ -57,12 +57,13 @@ namespace UnityEngine
 			});
 		}
 
-		/// <summary>How long, in ms, the shell's own loading screen has shown.</summary>
-		public float internalGetLeftTime() { return Time.realtimeSinceStartup * 1000f; }
+		/// <summary>How long, in ms, the shell's own loading screen has shown; a reward video is ready.</summary>
+		public float internalGetLeftTime() { reply("setVideoButton", "1"); return Time.realtimeSinceStartup * 1000f; }
 		public void internalHideFakeLoading() { }
 		public void creatBilling() { }
 		public void callBilling(int id) { say("billing asked for product " + (id + 1) + "; not paid"); }
-		public void internalPlayReward() { say("reward video played"); reply("videoReward", ""); }
+		/// <summary>The video ends at once; the next one is ready straight after.</summary>
+		public void internalPlayReward() { say("reward video played"); reply("videoReward", ""); reply("setVideoButton", "1"); }
 		public bool internalCanVedioBtShow() { return true; }
 
 		public void internalShowFullScreenSmall() { }

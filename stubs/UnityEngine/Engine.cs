@@ -25,9 +25,10 @@ namespace UnityEngine
 		static List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
 		static List<Action> posted = new List<Action>();
 
+		static List<GameObject> prefabObjects = new List<GameObject>();
 		internal static void created(GameObject g)
 		{
-			if (prefabBuilding > 0) { g.isPrefab = true; return; }
+			if (prefabBuilding > 0) { g.isPrefab = true; prefabObjects.Add(g); return; }
 			g.inScene = true;
 			objects.Add(g);
 		}
@@ -203,7 +204,8 @@ namespace UnityEngine
 			prefabBuilding++;
 			g = start();
 			g.name = path.Substring(path.LastIndexOf('/') + 1);
-			foreach (Transform t in t0(g)) fillInspector(t.gameObject);
+			for (int i = 0; i < prefabObjects.Count; i++) fillInspector(prefabObjects[i]);
+			prefabObjects.Clear();
 			prefabBuilding--;
 			return prefabCache[path] = g;
 		}
