@@ -7,7 +7,7 @@ public class GameController : MonoBehaviour
 	public const int EndCountShowAds = 1;
 
 	public static GameController instance;
-	public static bool debugMode = true;
+	public static bool debugMode = false;
 	[HideInInspector]
 	public Camera mainCamera;
 	

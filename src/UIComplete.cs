@@ -452,13 +452,12 @@ public class UIComplete : MonoBehaviour {
                     //verity data
                     for (int j = 0; j < 3; j ++) {
                         // Records are "kind,name,score" strings, one per level and slot. A score
-                        // of "N/A" marks an empty slot. The first empty slot met stores this rider
-                        // in slot i, which is its own rank, not slot j.
+                        // of "N/A" marks an empty slot. The first empty slot met stores this rider.
                         string[] tempScore = GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, j].Split(new char[1]{','});
                         if (tempScore[2].CompareTo("N/A") == 0) {
                             //no record
-                            GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, i] = "d," + rankPlayerName[i].text + "," + top3Dis[i].ToString("0");
-                            GameData.setLevelTopNameAndScore(GlobalData.currentLevel.levelID, i + 1, GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, i]);
+                            GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, j] = "d," + rankPlayerName[i].text + "," + top3Dis[i].ToString("0");
+                            GameData.setLevelTopNameAndScore(GlobalData.currentLevel.levelID, j + 1, GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, j]);
                             break;
                         }
                         // Slots above any "N/A" must hold numbers, or float.Parse throws and the
@@ -492,8 +491,8 @@ public class UIComplete : MonoBehaviour {
                         string[] tempScore = GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, j].Split(new char[1]{','});
                         if (tempScore[2].CompareTo("N/A") == 0) {
                             //no record
-                            GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, i] = "t," + rankPlayerName[i].text + "," + top3Time[i].ToString("0");
-                            GameData.setLevelTopNameAndScore(GlobalData.currentLevel.levelID, i + 1, GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, i]);
+                            GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, j] = "t," + rankPlayerName[i].text + "," + top3Time[i].ToString("0");
+                            GameData.setLevelTopNameAndScore(GlobalData.currentLevel.levelID, j + 1, GameData.levelTop3ScoreAndName[GlobalData.currentLevel.levelID - 1, j]);
                             break;
                         }
                         float tempLevelScore = float.Parse(tempScore[2]);

@@ -17,6 +17,7 @@ public static class GameStart {
 	
 	public static void register(){
 		Engine.scenes["MainMenu"] = mainMenu;
+		RacingStart.register();
 		foreach(string name in plainUI){
 			string componentName = name;
 			Engine.prefabs["UI/" + name] = () => new GameObject(componentName, Type.GetType(componentName));
@@ -105,7 +106,7 @@ public static class GameStart {
 	/// <summary>
 	/// The shell's Platform object, the sound sources in AudioType order, and the tutorial.
 	/// </summary>
-	static void common(){
+	public static GameObject common(){
 		new GameObject("Platform", typeof(Platform));
 		AudioController audio = new GameObject("AudioController", typeof(AudioController)).GetComponent<AudioController>();
 		for(AudioType type = AudioType.Menu; type < AudioType.Null_End; type++){
@@ -115,10 +116,12 @@ public static class GameStart {
 		TurtorialManager turtorial = new GameObject("TurtorialManager", typeof(TurtorialManager)).GetComponent<TurtorialManager>();
 		turtorial.ojHighLight = child(turtorial.gameObject, "ojHighLight", typeof(UISprite), typeof(Animation)).GetComponent<UISprite>();
 		new GameObject("PlayAnimationWhenPause", typeof(PlayAnimationWhenPause));
-		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+		GameObject camera = new GameObject("Main Camera", typeof(Camera));
+		camera.tag = "MainCamera";
+		return camera;
 	}
 	
-	static GameObject uiRoot(params Type[] components){
+	public static GameObject uiRoot(params Type[] components){
 		GameObject root = new GameObject("UI Root", components);
 		root.AddComponent<UIRoot>();
 		child(root, "Camera", typeof(Camera), typeof(UICamera)).GetComponent<Camera>().orthographic = true;

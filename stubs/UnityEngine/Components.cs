@@ -11,7 +11,7 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		public int value;
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Road", "Moto", "PlayerMoto" };
+		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Road", "Moto", "PlayerMoto", "Brake" };
 		public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
 		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
 		public static implicit operator int(LayerMask m) { return m.value; }
@@ -89,13 +89,15 @@ namespace UnityEngine
 		public float motorTorque, brakeTorque, steerAngle, rpm;
 		public JointSpring suspensionSpring;
 		public WheelFrictionCurve forwardFriction, sidewaysFriction;
-		public bool isGrounded { get { return true; } }
+		public bool isGrounded { get { WheelHit h; return GetGroundHit(out h); } }
+		/// <summary>The ground under the wheel, within its radius and suspension.</summary>
 		public bool GetGroundHit(out WheelHit hit)
 		{
-			hit = new WheelHit { point = transform.position - transform.up * radius, normal = Vector3.up };
+			hit = new WheelHit();
 			RaycastHit rh;
-			if (Physics.Raycast(transform.position, Vector3.down, out rh, radius + suspensionDistance + 1))
-				hit.collider = rh.collider;
+			if (!Physics.Raycast(transform.position, Vector3.down, out rh, radius + suspensionDistance + 0.5f)) return false;
+			Vector3 forward = transform.forward;
+			hit = new WheelHit { point = rh.point, normal = Vector3.up, collider = rh.collider, forwardDir = forward, sidewaysDir = Vector3.Cross(Vector3.up, forward).normalized };
 			return true;
 		}
 	}
@@ -150,9 +152,10 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in colliders.ToArray())
 			{
-				if (c.destroyed || !c.enabled || c.isTrigger || c is WheelCollider || !c.gameObject.activeInHierarchy || (mask & (1 << c.gameObject.layer)) == 0) continue;
+				if (c.destroyed || !c.enabled || c is WheelCollider || !c.gameObject.activeInHierarchy || (mask & (1 << c.gameObject.layer)) == 0) continue;
 				float t;
-				if (intersect(c.bounds, origin, d, out t) && t <= best)
+				Bounds box = c.bounds;
+				if (!box.Contains(origin) && intersect(box, origin, d, out t) && t <= best)
 				{
 					best = t;
 					found = true;
@@ -177,15 +180,84 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>One fixed step: bodies move by their velocity.</summary>
+		/// <summary>
+		/// One fixed step. A body with wheel colliders rides flat ground at its height: the wheels'
+		/// motor and brake torques change its speed along its forward, the steered wheel turns it
+		/// (wheelbase from the wheels' spacing), its drag slows it. Other bodies move by their
+		/// velocity. Then colliders' bounds that meet or part give the trigger and collision messages.
+		/// </summary>
 		internal static void step(float dt)
 		{
 			foreach (Rigidbody b in bodies.ToArray())
 			{
 				if (b.destroyed || b.isKinematic || !b.gameObject.activeInHierarchy) continue;
+				WheelCollider[] wheels = b.GetComponentsInChildren<WheelCollider>().Where(w => w.enabled && !w.destroyed).ToArray();
+				if (wheels.Length > 0) drive(b, wheels, dt);
 				b.transform.position += b.velocity * dt;
 			}
+			contact();
 		}
+
+		static void drive(Rigidbody b, WheelCollider[] wheels, float dt)
+		{
+			Vector3 forward = b.transform.forward;
+			forward.y = 0;
+			forward.Normalize();
+			float speed = Vector3.Dot(b.velocity, forward), force = 0, brake = 0, steer = 0, front = float.MinValue, back = float.MaxValue;
+			foreach (WheelCollider w in wheels)
+			{
+				force += w.motorTorque / w.radius;
+				brake += Math.Abs(w.brakeTorque) / w.radius;
+				if (Math.Abs(w.steerAngle) > Math.Abs(steer)) steer = w.steerAngle;
+				float along = Vector3.Dot(w.transform.position - b.transform.position, forward);
+				front = Math.Max(front, along);
+				back = Math.Min(back, along);
+			}
+			speed += force / b.mass * dt;
+			float slow = brake / b.mass * dt;
+			speed = Math.Abs(speed) <= slow ? 0 : speed - Math.Sign(speed) * slow;
+			speed *= Mathf.Clamp01(1 - b.drag * dt);
+			float wheelbase = Math.Max(front - back, 0.5f);
+			b.transform.Rotate(0, speed * Mathf.Tan(steer * Mathf.Deg2Rad) / wheelbase * Mathf.Rad2Deg * dt, 0, Space.World);
+			forward = b.transform.forward;
+			forward.y = 0;
+			b.velocity = forward.normalized * speed;
+			foreach (WheelCollider w in wheels) w.rpm = speed / (2 * Mathf.PI * w.radius) * 60;
+		}
+
+		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+		static void contact()
+		{
+			Collider[] all = colliders.Where(c => !c.destroyed && c.enabled && !(c is WheelCollider) && c.gameObject.activeInHierarchy).ToArray();
+			Bounds[] bounds = all.Select(c => c.bounds).ToArray();
+			var now = new HashSet<KeyValuePair<Collider, Collider>>();
+			for (int i = 0; i < all.Length; i++)
+				for (int j = i + 1; j < all.Length; j++)
+				{
+					Collider a = all[i], b = all[j];
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if ((ra == null && rb == null) || ra == rb || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
+					if (!bounds[i].Intersects(bounds[j])) continue;
+					var pair = new KeyValuePair<Collider, Collider>(a, b);
+					now.Add(pair);
+					if (!touching.Contains(pair)) message(a, b, "Enter");
+				}
+			foreach (var pair in touching)
+				if (!now.Contains(pair) && !pair.Key.destroyed && !pair.Value.destroyed) message(pair.Key, pair.Value, "Exit");
+			touching = now;
+		}
+		static void message(Collider a, Collider b, string phase)
+		{
+			bool trigger = a.isTrigger || b.isTrigger;
+			foreach (var side in new[] { new[] { a, b }, new[] { b, a } })
+			{
+				Collider self = side[0], other = side[1];
+				object arg = trigger ? (object)other : new Collision { collider = other, relativeVelocity = velocity(other) - velocity(self) };
+				foreach (GameObject g in new[] { self.gameObject, self.attachedRigidbody != null ? self.attachedRigidbody.gameObject : null }.Distinct())
+					if (g != null && g.activeInHierarchy) g.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase, arg, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		static Vector3 velocity(Collider c) { return c.attachedRigidbody != null ? c.attachedRigidbody.velocity : Vector3.zero; }
 	}
 
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }

@@ -98,7 +98,8 @@ namespace UnityEngine
 		}
 		internal static void logException(Exception e)
 		{
-			Debug.LogError(e.GetType().Name + ": " + e.Message + " " + (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim());
+			string[] frames = (e.StackTrace ?? "").Split('\n').Select(f => f.Trim()).ToArray();
+			Debug.LogError(e.GetType().Name + ": " + e.Message + " " + (frames.FirstOrDefault(f => !f.StartsWith("at UnityEngine.")) ?? frames.FirstOrDefault()));
 		}
 
 		static IEnumerable<Behaviour> running()
