@@ -36,7 +36,7 @@ public static class GameStart {
 	
 	static GameObject child(GameObject parent, string name, params Type[] components){
 		GameObject go = new GameObject(name, components);
-		go.transform.parent = parent.transform;
+		go.transform.SetParent(parent.transform, false);
 		return go;
 	}
 	
@@ -124,7 +124,12 @@ public static class GameStart {
 	public static GameObject uiRoot(params Type[] components){
 		GameObject root = new GameObject("UI Root", components);
 		root.AddComponent<UIRoot>();
-		child(root, "Camera", typeof(Camera), typeof(UICamera)).GetComponent<Camera>().orthographic = true;
+		// As NGUI's root scales it, one unit of the UI is one pixel of the 480 pixel high screen.
+		root.transform.localScale = Vector3.one * (2f / 480f);
+		Camera camera = child(root, "Camera", typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = 1f;
+		camera.transform.localPosition = new Vector3(0, 0, -100f);
 		child(root, "FakeLoading", typeof(FakeLoading));
 		return root;
 	}

@@ -31,7 +31,7 @@ public static class RacingStart {
 	
 	static GameObject child(GameObject parent, string name, Vector3 localPosition, params Type[] components){
 		GameObject go = new GameObject(name, components);
-		go.transform.parent = parent.transform;
+		go.transform.SetParent(parent.transform, false);
 		go.transform.localPosition = localPosition;
 		return go;
 	}
@@ -55,7 +55,6 @@ public static class RacingStart {
 		GameObject root = GameStart.uiRoot(typeof(UIControlInPlay));
 		GameController game = new GameObject("GameController", typeof(GameController)).GetComponent<GameController>();
 		game.thisRoot = root.GetComponent<UIRoot>();
-		game.uiCamera = root.transform.Find("Camera");
 		game.engineAudio = child(game.gameObject, "engineAudio", Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
 		game.engineAudio.loop = true;
 		game.gravityControlCurve = AnimationCurve.Linear(-1, -1, 1, 1);
@@ -172,6 +171,17 @@ public static class RacingStart {
 		across(track, "colliderEndBrake", count / 4, 60f);
 		across(track, "brakeZone", count / 4 - 6, 30f).layer = LayerMask.NameToLayer("Brake");
 		across(track, "brakeZone", count * 3 / 4 - 6, 30f).layer = LayerMask.NameToLayer("Brake");
+		
+		// Walls across both ends of the loop's straights, for a bike that does not turn.
+		Vector3 along = (points[1] - points[0]).normalized, side = Vector3.Cross(Vector3.up, along);
+		float[] reach = points.Select(point => Vector3.Dot(point - points[0], along)).ToArray();
+		float[] width = points.Select(point => Vector3.Dot(point - points[0], side)).ToArray();
+		Vector3 middle = points[0] + side * (width.Max() + width.Min()) / 2;
+		foreach(float end in new float[]{reach.Max() + 25f, reach.Min() - 25f}){
+			GameObject wall = child(track, "wall", local(middle + along * end), typeof(BoxCollider));
+			wall.transform.rotation = Quaternion.LookRotation(along);
+			wall.GetComponent<BoxCollider>().size = new Vector3(width.Max() - width.Min() + 100f, 6f, 2f);
+		}
 		
 		TimeFlagTrack flags = track.AddComponent<TimeFlagTrack>();
 		flags.timeFlagParent = child(track, "timeFlags", Vector3.zero);

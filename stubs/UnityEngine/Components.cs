@@ -47,6 +47,14 @@ namespace UnityEngine
 		public bool enabled { get { return on; } set { on = value; } }
 		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) if (t.rigidbody) return t.rigidbody; return null; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		/// <summary>The collider as an oriented box: centre, axes and half sizes.</summary>
+		internal virtual void box(out Vector3 centre, out Vector3[] axes, out Vector3 half)
+		{
+			Bounds b = bounds;
+			centre = b.center;
+			axes = new[] { Vector3.right, Vector3.up, Vector3.forward };
+			half = b.extents;
+		}
 		internal override void added() { Physics.colliders.Add(this); }
 		internal override void removed() { Physics.colliders.Remove(this); }
 	}
@@ -54,6 +62,14 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 center, size = Vector3.one;
+		internal override void box(out Vector3 centre, out Vector3[] axes, out Vector3 half)
+		{
+			Quaternion r = transform.rotation;
+			centre = transform.TransformPoint(center);
+			axes = new[] { r * Vector3.right, r * Vector3.up, r * Vector3.forward };
+			half = Vector3.Scale(transform.lossyScale, size) * 0.5f;
+			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
+		}
 		public override Bounds bounds
 		{
 			get
@@ -154,8 +170,7 @@ namespace UnityEngine
 			{
 				if (c.destroyed || !c.enabled || c is WheelCollider || !c.gameObject.activeInHierarchy || (mask & (1 << c.gameObject.layer)) == 0) continue;
 				float t;
-				Bounds box = c.bounds;
-				if (!box.Contains(origin) && intersect(box, origin, d, out t) && t <= best)
+				if (intersect(c, origin, d, out t) && t <= best)
 				{
 					best = t;
 					found = true;
@@ -164,20 +179,27 @@ namespace UnityEngine
 			}
 			return found;
 		}
-		static bool intersect(Bounds b, Vector3 o, Vector3 d, out float t)
+		/// <summary>The ray against the collider's oriented box; a ray starting inside misses it, as in Unity.</summary>
+		static bool intersect(Collider c, Vector3 origin, Vector3 direction, out float t)
 		{
+			Vector3 centre, half;
+			Vector3[] axes;
+			c.box(out centre, out axes, out half);
 			float near = 0, far = float.PositiveInfinity;
+			bool inside = true;
 			t = 0;
 			for (int i = 0; i < 3; i++)
 			{
-				if (Math.Abs(d[i]) < 1e-8f) { if (o[i] < b.min[i] || o[i] > b.max[i]) return false; continue; }
-				float a = (b.min[i] - o[i]) / d[i], c = (b.max[i] - o[i]) / d[i];
-				near = Math.Max(near, Math.Min(a, c));
-				far = Math.Min(far, Math.Max(a, c));
+				float o = Vector3.Dot(origin - centre, axes[i]), d = Vector3.Dot(direction, axes[i]), h = half[i];
+				inside &= Math.Abs(o) <= h;
+				if (Math.Abs(d) < 1e-8f) { if (Math.Abs(o) > h) return false; continue; }
+				float a = (-h - o) / d, b = (h - o) / d;
+				near = Math.Max(near, Math.Min(a, b));
+				far = Math.Min(far, Math.Max(a, b));
 				if (near > far) return false;
 			}
 			t = near;
-			return true;
+			return !inside;
 		}
 
 		/// <summary>
@@ -230,6 +252,7 @@ namespace UnityEngine
 		{
 			Collider[] all = colliders.Where(c => !c.destroyed && c.enabled && !(c is WheelCollider) && c.gameObject.activeInHierarchy).ToArray();
 			Bounds[] bounds = all.Select(c => c.bounds).ToArray();
+			var boxes = all.Select(c => { Vector3 m, h; Vector3[] a; c.box(out m, out a, out h); return Tuple.Create(m, a, h); }).ToArray();
 			var now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
@@ -237,7 +260,7 @@ namespace UnityEngine
 					Collider a = all[i], b = all[j];
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if ((ra == null && rb == null) || ra == rb || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
-					if (!bounds[i].Intersects(bounds[j])) continue;
+					if (!bounds[i].Intersects(bounds[j]) || !overlap(boxes[i], boxes[j])) continue;
 					var pair = new KeyValuePair<Collider, Collider>(a, b);
 					now.Add(pair);
 					if (!touching.Contains(pair)) message(a, b, "Enter");
@@ -246,6 +269,22 @@ namespace UnityEngine
 				if (!now.Contains(pair) && !pair.Key.destroyed && !pair.Value.destroyed) message(pair.Key, pair.Value, "Exit");
 			touching = now;
 		}
+		/// <summary>Separating axis test of two oriented boxes.</summary>
+		static bool overlap(Tuple<Vector3, Vector3[], Vector3> a, Tuple<Vector3, Vector3[], Vector3> b)
+		{
+			var axes = a.Item2.Concat(b.Item2).ToList();
+			foreach (Vector3 u in a.Item2) foreach (Vector3 v in b.Item2) axes.Add(Vector3.Cross(u, v));
+			Vector3 d = b.Item1 - a.Item1;
+			foreach (Vector3 axis in axes)
+			{
+				if (axis.sqrMagnitude < 1e-8f) continue;
+				Func<Tuple<Vector3, Vector3[], Vector3>, float> reach = box =>
+					Math.Abs(Vector3.Dot(box.Item2[0], axis)) * box.Item3.x + Math.Abs(Vector3.Dot(box.Item2[1], axis)) * box.Item3.y + Math.Abs(Vector3.Dot(box.Item2[2], axis)) * box.Item3.z;
+				if (Math.Abs(Vector3.Dot(d, axis)) > reach(a) + reach(b)) return false;
+			}
+			return true;
+		}
+
 		static void message(Collider a, Collider b, string phase)
 		{
 			bool trigger = a.isTrigger || b.isTrigger;
@@ -281,15 +320,20 @@ namespace UnityEngine
 		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
-			Vector3 v = transform.InverseTransformPoint(p);
-			float f = pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			return v.z == 0 ? Vector3.zero : new Vector3(pixelWidth * 0.5f + v.x / v.z * f, pixelHeight * 0.5f + v.y / v.z * f, v.z);
+			Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+			float h = pixelHeight * 0.5f, w = pixelWidth * 0.5f;
+			if (orthographic) return new Vector3(w + v.x / orthographicSize * h, h + v.y / orthographicSize * h, v.z);
+			float f = h / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			return v.z == 0 ? Vector3.zero : new Vector3(w + v.x / v.z * f, h + v.y / v.z * f, v.z);
 		}
 		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
-			float f = pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			return new Ray(transform.position, transform.TransformDirection(new Vector3(p.x - pixelWidth * 0.5f, p.y - pixelHeight * 0.5f, f)));
+			float h = pixelHeight * 0.5f, w = pixelWidth * 0.5f;
+			if (orthographic)
+				return new Ray(transform.position + transform.rotation * new Vector3((p.x - w) / h * orthographicSize, (p.y - h) / h * orthographicSize, 0), transform.forward);
+			float f = h / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			return new Ray(transform.position, transform.TransformDirection(new Vector3(p.x - w, p.y - h, f)));
 		}
 		public void Render() { }
 		public void CopyFrom(Camera c)
