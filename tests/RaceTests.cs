@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -31,5 +32,90 @@ public class RaceTests
 		Assert.Contains("UIRate(Clone)/btYes [enabled]", s[0]);
 		Assert.Contains("UIQuickStart(Clone)/btTrack0 [enabled]", s[1]);
 		Assert.Contains("completeraceNum\t1", saved(dir));
+	}
+
+	[Fact]
+	public void PauseResumesRestartsFromCountdownAndReturnsToQuickRaceWithStickChoiceSaved()
+	{
+		string dir = player();
+		string[] s = screens(HostRun.run(dir, "tap btQuickGame", "tap btTrack0", "wait 9", "press btAddSpeed", "wait 2",
+			"tap btPause", "screen", "tap btResume", "wait 1", "screen", "key Escape", "tap btJoyStickNormal", "tap btReset", "wait 0.5", "screen",
+			"wait 4", "key Escape", "tap btMenu", "wait 5", "screen"));
+		Assert.Contains("UIPause(Clone)/btResume [enabled]", s[0]);
+		Assert.Matches("speedValue \"(1[5-9]|2)[0-9]{1,2} km/h\"", s[1]);
+		Assert.Contains("UIPlay/speedValue \"000 km/h\"", s[2]);
+		Assert.Contains("UIPlay/btPause [disabled]", s[2]);
+		Assert.Contains("UIQuickStart(Clone)/btTrack0 [enabled]", s[3]);
+		Assert.Contains("isGravity\t0", saved(dir));
+	}
+
+	[Fact]
+	public void BrakeSlowsTheBikeAndHardHitCrashesAndRespawnsIt()
+	{
+		string[] drive = { "tap btQuickGame", "tap btTrack0", "wait 9", "press btAddSpeed", "wait 5", "screen", "press btReduceSpeed", "wait 1", "screen", "release btReduceSpeed" };
+		string[] s = screens(HostRun.run(player(), drive.Concat(Enumerable.Repeat(new[] { "wait 0.5", "screen" }, 16).SelectMany(c => c)).ToArray()));
+		Assert.True(speed(s[1]) < speed(s[0]) - 20, speed(s[0]) + " then " + speed(s[1]));
+		int crash = Array.FindIndex(s, x => x.Contains("AudioController/Shuaidao (playing)"));
+		Assert.True(crash > 1, "no crash");
+		Assert.Contains("UIPlay/btAddSpeed [disabled]", s[crash]);
+		Assert.Contains("UIPlay/btAddSpeed [enabled]", s[s.Length - 1]);
+		Assert.True(speed(s[s.Length - 1]) > 0);
+	}
+
+	static int speed(string screen)
+	{
+		return int.Parse(screen.Split('\n').First(l => l.Contains("UIPlay/speedValue")).Split('"')[1].Split(' ')[0]);
+	}
+
+	[Fact]
+	public void KnockOutPutsTheLastRiderOutAndEndsWhenThePlayerIsOut()
+	{
+		string[] s = screens(HostRun.run(player("islevelunlock1", "1"), "tap btCareer", "tap btTrack1", "tap btStart", "wait 9", "screen", "wait 40", "screen"));
+		Assert.Contains("UIPlay/timeValue \"00:3", s[0]);
+		Assert.Contains("UIComplete(Clone)/playMethod \"KnockOut\"", s[1]);
+		Assert.Contains("UIComplete(Clone)/currentPlayerRank \"6th\"", s[1]);
+	}
+
+	[Fact]
+	public void TimeTrialFlagsAddTimeAndTheRaceEndsWhenTimeRunsOut()
+	{
+		string[] s = screens(HostRun.run(player("islevelunlock2", "1"), "tap btCareer", "tap btTrack2", "tap btStart", "wait 9", "screen",
+			"press btAddSpeed", "wait 5.5", "screen", "release btAddSpeed", "press btReduceSpeed", "wait 120", "screen"));
+		int before = seconds(s[0]), after = seconds(s[1]);
+		Assert.True(after > before, before + " then " + after);
+		Assert.Contains("UIComplete(Clone)/playMethod \"TimeTrail\"", s[2]);
+	}
+
+	static int seconds(string screen)
+	{
+		string time = screen.Split('\n').First(l => l.Contains("UIPlay/timeValue")).Split('"')[1];
+		return int.Parse(time.Split(':')[0]) * 60 + int.Parse(time.Split(':')[1]);
+	}
+
+	[Fact]
+	public void CareerWinUnlocksTheNextLevelAndRetryGoesToTheGarage()
+	{
+		string dir = player();
+		string[] s = screens(HostRun.run(dir, new[] { "tap btCareer", "tap btTrack0", "tap btStart" }.Concat(oneLap.Skip(2))
+			.Concat(new[] { "screen", "tap btNo", "tap btRetry", "wait 5", "screen", "key Escape", "screen" }).ToArray()));
+		Assert.Contains("UIComplete(Clone)/rewardMoney", s[0]);
+		Assert.Contains("UISelecteMoto(Clone)/btStart [enabled]", s[1]);
+		Assert.Contains("grid/item02/btTrack1 [enabled]", s[2]);
+		Assert.Contains("grid/item01/rankNum \"1st\"", s[2]);
+		Assert.Contains("islevelunlock1\t1", saved(dir));
+		Assert.Contains("shell.money\t500", saved(dir));
+		Assert.Contains("level0topScore2", saved(dir));
+	}
+
+	[Fact]
+	public void BackKeyPausesResumesAndLeavesTheResults()
+	{
+		string[] s = screens(HostRun.run(player(), "tap btQuickGame", "tap btTrack0", "wait 9", "key Escape", "screen", "key Escape", "screen"));
+		Assert.Contains("UIPause(Clone)/btResume [enabled]", s[0]);
+		Assert.DoesNotContain("UIPause(Clone)/btResume", s[1]);
+		Assert.Contains("UIPlay/btPause [enabled]", s[1]);
+
+		string[] done = screens(HostRun.run(player(), oneLap.Concat(new[] { "tap btNo", "key Escape", "wait 5", "screen" }).ToArray()));
+		Assert.Contains("UIQuickStart(Clone)/btTrack0 [enabled]", done[0]);
 	}
 }
