@@ -18,6 +18,7 @@ public static class GameStart {
 	public static void register(){
 		Engine.scenes["MainMenu"] = mainMenu;
 		RacingStart.register();
+		VRStart.register();
 		foreach(string name in plainUI){
 			string componentName = name;
 			Engine.prefabs["UI/" + name] = () => new GameObject(componentName, Type.GetType(componentName));

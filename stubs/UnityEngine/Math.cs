@@ -352,7 +352,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rnd = new System.Random();
+		/// <summary>RANDOM_SEED, where set, makes a run repeat itself.</summary>
+		static System.Random rnd = Environment.GetEnvironmentVariable("RANDOM_SEED") != null
+			? new System.Random(int.Parse(Environment.GetEnvironmentVariable("RANDOM_SEED"))) : new System.Random();
 		public static float Range(float min, float max) { return min + (float)rnd.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rnd.Next(min, max); }
 		public static float value { get { return (float)rnd.NextDouble(); } }
