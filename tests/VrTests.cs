@@ -17,7 +17,7 @@ public class VrTests
 	/// <summary>A ride with no steering, two seconds a screen, on the traffic the seed gives.</summary>
 	static string[] ride(string dir, int screenCount)
 	{
-		return screens(HostRun.runWith("RANDOM_SEED=12", dir, new[] { "tap btVRMode", "tap btOK" }
+		return screens(HostRun.runWith("RANDOM_SEED=19", dir, new[] { "tap btVRMode", "tap btOK" }
 			.Concat(Enumerable.Repeat(new[] { "wait 2", "screen" }, screenCount).SelectMany(c => c)).ToArray()));
 	}
 
@@ -47,11 +47,11 @@ public class VrTests
 	{
 		string dir = player();
 		string[] s = ride(dir, 7);
-		Assert.Contains("VRUIComplete/scoreLabel \"252\"", s[4]);
-		Assert.Contains("VRUIComplete/bestLabel \"252\"", s[4]);
+		Assert.Contains("VRUIComplete/scoreLabel \"250\"", s[4]);
+		Assert.Contains("VRUIComplete/bestLabel \"250\"", s[4]);
 		Assert.Contains("VRUIComplete/restartTime \"3\"", s[4]);
 		Assert.DoesNotContain("VRUIComplete", s[6]);
 		Assert.Contains("uiPlay/speedLabel", s[6]);
-		Assert.Contains("bestScore\t252", saved(dir));
+		Assert.Contains("bestScore\t250", saved(dir));
 	}
 }

@@ -127,7 +127,7 @@ public static class GameStart {
 		root.AddComponent<UIRoot>();
 		// As NGUI's root scales it, one unit of the UI is one pixel of the 480 pixel high screen.
 		root.transform.localScale = Vector3.one * (2f / 480f);
-		Camera camera = child(root, "Camera", typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
+		Camera camera = child(root, "Camera", typeof(Camera), typeof(UICamera), typeof(UICameraAdjust)).GetComponent<Camera>();
 		camera.orthographic = true;
 		camera.orthographicSize = 1f;
 		camera.transform.localPosition = new Vector3(0, 0, -100f);

@@ -446,7 +446,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		/// <summary>The simulated length of one frame, in seconds.</summary>
-		public const float frameLength = 1f / 30f;
+		public const float frameLength = 1f / 60f;
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		static float scaledDelta;

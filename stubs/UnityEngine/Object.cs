@@ -141,7 +141,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject g in Engine.liveObjects())
-				if (g.activeInHierarchy && (g.name == name || (name.Contains("/") && g.transform.path().EndsWith("/" + name.TrimStart('/')))))
+				if (g.activeInHierarchy && (g.name == name || (name.Contains("/") && ("/" + g.transform.path()).EndsWith("/" + name.TrimStart('/')))))
 					return g;
 			return null;
 		}
