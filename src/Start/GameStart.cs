@@ -31,7 +31,7 @@ public static class GameStart {
 		for(int i = 0; i < MotoShowManager.motoShowName.Length; i++){
 			Engine.prefabs["motoForShow/" + MotoShowManager.motoShowName[i]] = motoForShow;
 		}
-		Engine.prefabs["UI/UIHomePage"] = () => new GameObject("UIHomePage", typeof(UIHomePage), typeof(Animation));
+		Engine.prefabs["UI/UIHomePage"] = homePage;
 		Engine.prefabs["UI/UIHintConnection"] = () => new GameObject("UIHintConnection", typeof(UILabel), typeof(TweenPosition));
 	}
 	
@@ -47,6 +47,12 @@ public static class GameStart {
 			result[i] = child(parent, name + i, typeof(UIButton));
 		}
 		return result;
+	}
+	
+	static GameObject homePage(){
+		UIHomePage home = new GameObject("UIHomePage", typeof(UIHomePage), typeof(Animation)).GetComponent<UIHomePage>();
+		home.moreGameGlare = child(home.gameObject, "moreGameGlare", typeof(UISprite), typeof(Animation));
+		return home.gameObject;
 	}
 	
 	static GameObject careerMode(){
@@ -91,16 +97,13 @@ public static class GameStart {
 	}
 	
 	/// <summary>
-	/// A garage bike: body, handlebar glass and wheels, with its rider.
+	/// A garage bike: body, handlebar glass and wheels.
 	/// </summary>
 	static GameObject motoForShow(){
 		MotoShowPart moto = new GameObject("motoShow", typeof(MotoShowPart)).GetComponent<MotoShowPart>();
 		moto.rendersObj = new GameObject[]{child(moto.gameObject, "body", typeof(MeshRenderer))};
 		moto.boli = child(moto.gameObject, "boli", typeof(MeshRenderer));
 		moto.wheels = new GameObject[]{child(moto.gameObject, "wheelFront", typeof(MeshRenderer)), child(moto.gameObject, "wheelBack", typeof(MeshRenderer))};
-		PlayerControlInMenu rider = child(moto.gameObject, "player", typeof(PlayerControlInMenu)).GetComponent<PlayerControlInMenu>();
-		rider.playerBody = child(rider.gameObject, "playerBody", typeof(SkinnedMeshRenderer), typeof(PlayerMaterialInMenu));
-		rider.materialCtrl = rider.playerBody.GetComponent<PlayerMaterialInMenu>();
 		return moto.gameObject;
 	}
 	
@@ -142,6 +145,9 @@ public static class GameStart {
 		MotoShowPlatform platform = child(new GameObject("garage"), "motoShowPlatform", typeof(MotoShowPlatform)).GetComponent<MotoShowPlatform>();
 		platform.speedKWithTouch = 5f;
 		platform.speedReduceSpeed = 2f;
+		PlayerControlInMenu rider = child(platform.gameObject, "player", typeof(PlayerControlInMenu)).GetComponent<PlayerControlInMenu>();
+		rider.playerBody = child(rider.gameObject, "playerBody", typeof(SkinnedMeshRenderer), typeof(PlayerMaterialInMenu));
+		rider.materialCtrl = rider.playerBody.GetComponent<PlayerMaterialInMenu>();
 		GameObject root = uiRoot(typeof(UIControlInMainMenu), typeof(MainMenuGameControl));
 		MainMenuGameControl control = root.GetComponent<MainMenuGameControl>();
 		control.thisRoot = root.GetComponent<UIRoot>();
