@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>Runs the host as a player would: a new process, commands on its standard input.</summary>
 public static class HostRun
@@ -41,4 +42,21 @@ public static class HostRun
 			return output;
 		}
 	}
+
+	/// <summary>A named player past every tutorial step, with the given saved values.</summary>
+	public static string player(params string[] more)
+	{
+		string[] passed = Enumerable.Range(0, 8).SelectMany(i => new[] { "haspasstutorial" + i, "1" }).ToArray();
+		return savedPrefs(passed.Concat(new[] { "hascreatename", "1" }).Concat(more).ToArray());
+	}
+
+	public static string saved(string dir) { return File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")); }
+
+	/// <summary>What each command with the given start printed, up to the next command.</summary>
+	public static string[] after(string output, string command)
+	{
+		return output.Split("\n> ").Where(c => c.StartsWith(command)).Select(c => c.Substring(c.IndexOf('\n') + 1)).ToArray();
+	}
+
+	public static string[] screens(string output) { return after(output, "screen"); }
 }

@@ -5,16 +5,7 @@ using Xunit;
 
 public class RaceTests
 {
-	static string player(params string[] more)
-	{
-		string[] passed = Enumerable.Range(0, 8).SelectMany(i => new[] { "haspasstutorial" + i, "1" }).ToArray();
-		return HostRun.savedPrefs(passed.Concat(new[] { "hascreatename", "1", "ismotobuy1", "1", "shell.money", "0" }).Concat(more).ToArray());
-	}
-	static string saved(string dir) { return File.ReadAllText(Path.Combine(dir, "PlayerPrefs.txt")); }
-	static string[] screens(string output)
-	{
-		return output.Split("\n> ").Where(c => c.StartsWith("screen")).Select(c => c.Substring(c.IndexOf('\n') + 1)).ToArray();
-	}
+	static string racer(params string[] more) { return HostRun.player(new[] { "ismotobuy1", "1", "shell.money", "0" }.Concat(more).ToArray()); }
 
 	/// <summary>Full throttle on the first track: out along the straight, two right U-turns, back over the line.</summary>
 	public static readonly string[] oneLap = {
@@ -25,20 +16,20 @@ public class RaceTests
 	[Fact]
 	public void OneLapQuickRaceIsFinishedByAcceleratingAndSteering()
 	{
-		string dir = player();
-		string[] s = screens(HostRun.run(dir, oneLap.Concat(new[] { "screen", "tap btNo", "tap btNextRace", "wait 5", "screen" }).ToArray()));
+		string dir = racer();
+		string[] s = HostRun.screens(HostRun.run(dir, oneLap.Concat(new[] { "screen", "tap btNo", "tap btNextRace", "wait 5", "screen" }).ToArray()));
 		Assert.Contains("UIComplete(Clone)/currentPlayerRank \"1st\"", s[0]);
 		Assert.Contains("UIComplete(Clone)/trackName \"Mountain\"", s[0]);
 		Assert.Contains("UIRate(Clone)/btYes [enabled]", s[0]);
 		Assert.Contains("UIQuickStart(Clone)/btTrack0 [enabled]", s[1]);
-		Assert.Contains("completeraceNum\t1", saved(dir));
+		Assert.Contains("completeraceNum\t1", HostRun.saved(dir));
 	}
 
 	[Fact]
 	public void PauseResumesRestartsFromCountdownAndReturnsToQuickRaceWithStickChoiceSaved()
 	{
-		string dir = player();
-		string[] s = screens(HostRun.run(dir, "tap btQuickGame", "tap btTrack0", "wait 9", "press btAddSpeed", "wait 2",
+		string dir = racer();
+		string[] s = HostRun.screens(HostRun.run(dir, "tap btQuickGame", "tap btTrack0", "wait 9", "press btAddSpeed", "wait 2",
 			"tap btPause", "screen", "tap btResume", "wait 1", "screen", "key Escape", "tap btJoyStickNormal", "tap btReset", "wait 0.5", "screen",
 			"wait 4", "key Escape", "tap btMenu", "wait 5", "screen"));
 		Assert.Contains("UIPause(Clone)/btResume [enabled]", s[0]);
@@ -46,14 +37,14 @@ public class RaceTests
 		Assert.Contains("UIPlay/speedValue \"000 km/h\"", s[2]);
 		Assert.Contains("UIPlay/btPause [disabled]", s[2]);
 		Assert.Contains("UIQuickStart(Clone)/btTrack0 [enabled]", s[3]);
-		Assert.Contains("isGravity\t0", saved(dir));
+		Assert.Contains("isGravity\t0", HostRun.saved(dir));
 	}
 
 	[Fact]
 	public void BrakeSlowsTheBikeAndHardHitCrashesAndRespawnsIt()
 	{
 		string[] drive = { "tap btQuickGame", "tap btTrack0", "wait 9", "press btAddSpeed", "wait 5", "screen", "press btReduceSpeed", "wait 1", "screen", "release btReduceSpeed" };
-		string[] s = screens(HostRun.run(player(), drive.Concat(Enumerable.Repeat(new[] { "wait 0.5", "screen" }, 16).SelectMany(c => c)).ToArray()));
+		string[] s = HostRun.screens(HostRun.run(racer(), drive.Concat(Enumerable.Repeat(new[] { "wait 0.5", "screen" }, 16).SelectMany(c => c)).ToArray()));
 		Assert.True(speed(s[1]) < speed(s[0]) - 20, speed(s[0]) + " then " + speed(s[1]));
 		int crash = Array.FindIndex(s, x => x.Contains("AudioController/Shuaidao (playing)"));
 		Assert.True(crash > 1, "no crash");
@@ -70,7 +61,7 @@ public class RaceTests
 	[Fact]
 	public void KnockOutPutsTheLastRiderOutAndEndsWhenThePlayerIsOut()
 	{
-		string[] s = screens(HostRun.run(player("islevelunlock1", "1"), "tap btCareer", "tap btTrack1", "tap btStart", "wait 9", "screen", "wait 40", "screen"));
+		string[] s = HostRun.screens(HostRun.run(racer("islevelunlock1", "1"), "tap btCareer", "tap btTrack1", "tap btStart", "wait 9", "screen", "wait 40", "screen"));
 		Assert.Contains("UIPlay/timeValue \"00:3", s[0]);
 		Assert.Contains("UIComplete(Clone)/playMethod \"KnockOut\"", s[1]);
 		Assert.Contains("UIComplete(Clone)/currentPlayerRank \"6th\"", s[1]);
@@ -79,7 +70,7 @@ public class RaceTests
 	[Fact]
 	public void TimeTrialFlagsAddTimeAndTheRaceEndsWhenTimeRunsOut()
 	{
-		string[] s = screens(HostRun.run(player("islevelunlock2", "1"), "tap btCareer", "tap btTrack2", "tap btStart", "wait 9", "screen",
+		string[] s = HostRun.screens(HostRun.run(racer("islevelunlock2", "1"), "tap btCareer", "tap btTrack2", "tap btStart", "wait 9", "screen",
 			"press btAddSpeed", "wait 5.5", "screen", "release btAddSpeed", "press btReduceSpeed", "wait 120", "screen"));
 		int before = seconds(s[0]), after = seconds(s[1]);
 		Assert.True(after > before, before + " then " + after);
@@ -95,27 +86,27 @@ public class RaceTests
 	[Fact]
 	public void CareerWinUnlocksTheNextLevelAndRetryGoesToTheGarage()
 	{
-		string dir = player();
-		string[] s = screens(HostRun.run(dir, new[] { "tap btCareer", "tap btTrack0", "tap btStart" }.Concat(oneLap.Skip(2))
+		string dir = racer();
+		string[] s = HostRun.screens(HostRun.run(dir, new[] { "tap btCareer", "tap btTrack0", "tap btStart" }.Concat(oneLap.Skip(2))
 			.Concat(new[] { "screen", "tap btNo", "tap btRetry", "wait 5", "screen", "key Escape", "screen" }).ToArray()));
 		Assert.Contains("UIComplete(Clone)/rewardMoney", s[0]);
 		Assert.Contains("UISelecteMoto(Clone)/btStart [enabled]", s[1]);
 		Assert.Contains("grid/item02/btTrack1 [enabled]", s[2]);
 		Assert.Contains("grid/item01/rankNum \"1st\"", s[2]);
-		Assert.Contains("islevelunlock1\t1", saved(dir));
-		Assert.Contains("shell.money\t500", saved(dir));
-		Assert.Contains("level0topScore2", saved(dir));
+		Assert.Contains("islevelunlock1\t1", HostRun.saved(dir));
+		Assert.Contains("shell.money\t500", HostRun.saved(dir));
+		Assert.Contains("level0topScore2", HostRun.saved(dir));
 	}
 
 	[Fact]
 	public void BackKeyPausesResumesAndLeavesTheResults()
 	{
-		string[] s = screens(HostRun.run(player(), "tap btQuickGame", "tap btTrack0", "wait 9", "key Escape", "screen", "key Escape", "screen"));
+		string[] s = HostRun.screens(HostRun.run(racer(), "tap btQuickGame", "tap btTrack0", "wait 9", "key Escape", "screen", "key Escape", "screen"));
 		Assert.Contains("UIPause(Clone)/btResume [enabled]", s[0]);
 		Assert.DoesNotContain("UIPause(Clone)/btResume", s[1]);
 		Assert.Contains("UIPlay/btPause [enabled]", s[1]);
 
-		string[] done = screens(HostRun.run(player(), oneLap.Concat(new[] { "tap btNo", "key Escape", "wait 5", "screen" }).ToArray()));
+		string[] done = HostRun.screens(HostRun.run(racer(), oneLap.Concat(new[] { "tap btNo", "key Escape", "wait 5", "screen" }).ToArray()));
 		Assert.Contains("UIQuickStart(Clone)/btTrack0 [enabled]", done[0]);
 	}
 }

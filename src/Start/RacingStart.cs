@@ -29,7 +29,7 @@ public static class RacingStart {
 		Engine.prefabs["UI/UIRate"] = () => new GameObject("UIRate", typeof(UIRate));
 	}
 	
-	static GameObject child(GameObject parent, string name, Vector3 localPosition, params Type[] components){
+	public static GameObject child(GameObject parent, string name, Vector3 localPosition, params Type[] components){
 		GameObject go = new GameObject(name, components);
 		go.transform.SetParent(parent.transform, false);
 		go.transform.localPosition = localPosition;

@@ -13,18 +13,11 @@ public static class VRStart {
 		Engine.scenes["VRMode"] = vrMode;
 	}
 	
-	static GameObject child(GameObject parent, string name, Vector3 localPosition, params Type[] components){
-		GameObject go = new GameObject(name, components);
-		go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = localPosition;
-		return go;
-	}
-	
 	/// <summary>
 	/// A trigger of the given tag and size, the kind the riding camera meets.
 	/// </summary>
 	static GameObject trigger(GameObject parent, string name, string tag, Vector3 localPosition, Vector3 size, params Type[] components){
-		GameObject go = child(parent, name, localPosition, components);
+		GameObject go = RacingStart.child(parent, name, localPosition, components);
 		go.tag = tag;
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.isTrigger = true;
@@ -52,14 +45,14 @@ public static class VRStart {
 		rider.motorAcc = 5f;
 		rider.maxSpeed = 60f;
 		rider.brakeAccWhenCollider = 20f;
-		rider.uiPlay = child(root, "uiPlay", Vector3.zero);
+		rider.uiPlay = RacingStart.child(root, "uiPlay", Vector3.zero);
 		foreach(string label in new string[]{"speedLabel", "disLabel", "coinLabel"}){
-			typeof(VRCameraController).GetField(label).SetValue(rider, child(rider.uiPlay, label, Vector3.zero, typeof(UILabel)).GetComponent<UILabel>());
+			typeof(VRCameraController).GetField(label).SetValue(rider, RacingStart.child(rider.uiPlay, label, Vector3.zero, typeof(UILabel)).GetComponent<UILabel>());
 		}
-		rider.coinObj = child(rider.uiPlay, "coinObj", Vector3.zero, typeof(UISprite)).GetComponent<UISprite>();
-		rider.playerCamera = child(rider.gameObject, "playerCamera", Vector3.zero, typeof(Camera), typeof(Eye)).transform;
+		rider.coinObj = RacingStart.child(rider.uiPlay, "coinObj", Vector3.zero, typeof(UISprite)).GetComponent<UISprite>();
+		rider.playerCamera = RacingStart.child(rider.gameObject, "playerCamera", Vector3.zero, typeof(Camera), typeof(Eye)).transform;
 		rider.playerCamera.GetComponent<Eye>().stereoScreen = new RenderTexture(Screen.width, Screen.height, 16);
-		rider.skyCamera = child(rider.gameObject, "skyCamera", Vector3.zero, typeof(Camera)).transform;
+		rider.skyCamera = RacingStart.child(rider.gameObject, "skyCamera", Vector3.zero, typeof(Camera)).transform;
 		PostRender post = new GameObject("PostRender", typeof(Camera), typeof(PostRender)).GetComponent<PostRender>();
 		post.arrCamera = new Camera[]{rider.playerCamera.camera, rider.skyCamera.camera};
 		post.postRenderCamDepth = 24;
@@ -73,14 +66,14 @@ public static class VRStart {
 			game.roadSide[i] = trigger(game.gameObject, sides[i], sides[i], new Vector3(i == 0 ? 23f : 44f, 1f, 0), new Vector3(2f, 6f, 40f), typeof(VRRoadsideCollider)).GetComponent<VRRoadsideCollider>();
 			game.roadSide[i].playerMoto = rider.transform;
 		}
-		game.uicomplete = child(root, "VRUIComplete", Vector3.zero, typeof(VRUIComplete)).GetComponent<VRUIComplete>();
+		game.uicomplete = RacingStart.child(root, "VRUIComplete", Vector3.zero, typeof(VRUIComplete)).GetComponent<VRUIComplete>();
 		game.uicomplete.downSpeed = 960f;
 		game.uicomplete.gameObject.SetActiveRecursively(false);
 		
 		VRRoadManager roads = new GameObject("VRRoadManager", typeof(VRRoadManager)).GetComponent<VRRoadManager>();
 		roads.road = new Transform[roads.visionRoadNum];
 		for(int i = 0; i < roads.road.Length; i++){
-			roads.road[i] = child(roads.gameObject, "road" + i, new Vector3(0, 0, roads.roadLength * i), typeof(MeshRenderer)).transform;
+			roads.road[i] = RacingStart.child(roads.gameObject, "road" + i, new Vector3(0, 0, roads.roadLength * i), typeof(MeshRenderer)).transform;
 			trigger(roads.road[i].gameObject, "RoadEnd", "RoadEnd", new Vector3(33.5f, 1f, roads.roadLength), new Vector3(24f, 6f, 1f));
 		}
 		new GameObject("VRAiPool", typeof(VRAiPool)).GetComponent<VRAiPool>().carList = pool(GameObject.Find("VRAiPool"), "car", "AICar", 8, new Vector3(2f, 3f, 4f), typeof(VRAiMoveControl));
