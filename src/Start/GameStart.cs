@@ -134,7 +134,6 @@ public static class GameStart {
 		camera.orthographic = true;
 		camera.orthographicSize = 1f;
 		camera.transform.localPosition = new Vector3(0, 0, -100f);
-		child(root, "FakeLoading", typeof(FakeLoading));
 		return root;
 	}
 	
@@ -149,6 +148,7 @@ public static class GameStart {
 		rider.playerBody = child(rider.gameObject, "playerBody", typeof(SkinnedMeshRenderer), typeof(PlayerMaterialInMenu));
 		rider.materialCtrl = rider.playerBody.GetComponent<PlayerMaterialInMenu>();
 		GameObject root = uiRoot(typeof(UIControlInMainMenu), typeof(MainMenuGameControl));
+		child(root, "FakeLoading", typeof(FakeLoading));
 		MainMenuGameControl control = root.GetComponent<MainMenuGameControl>();
 		control.thisRoot = root.GetComponent<UIRoot>();
 		control.garage.motoShowPlatform = platform.transform;

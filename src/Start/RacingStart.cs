@@ -53,6 +53,7 @@ public static class RacingStart {
 			.Select(i => child(GameObject.Find("BrakeMark"), "brakeMark" + i, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshFilter>()).ToArray();
 		
 		GameObject root = GameStart.uiRoot(typeof(UIControlInPlay));
+		child(root, "FakeLoading", Vector3.zero, typeof(FakeLoading));
 		GameController game = new GameObject("GameController", typeof(GameController)).GetComponent<GameController>();
 		game.thisRoot = root.GetComponent<UIRoot>();
 		game.engineAudio = child(game.gameObject, "engineAudio", Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();

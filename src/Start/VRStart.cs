@@ -35,8 +35,6 @@ public static class VRStart {
 	
 	static void vrMode(){
 		GameObject root = GameStart.uiRoot();
-		root.transform.Find("FakeLoading").parent = null;
-		GameObject.Destroy(GameObject.Find("FakeLoading"));
 		
 		VRCameraController rider = new GameObject("VRCamera", typeof(Rigidbody), typeof(BoxCollider), typeof(VRCameraController), typeof(VRInputController)).GetComponent<VRCameraController>();
 		rider.transform.position = new Vector3(33.5f, 0, 0);
@@ -46,9 +44,9 @@ public static class VRStart {
 		rider.maxSpeed = 60f;
 		rider.brakeAccWhenCollider = 20f;
 		rider.uiPlay = RacingStart.child(root, "uiPlay", Vector3.zero);
-		foreach(string label in new string[]{"speedLabel", "disLabel", "coinLabel"}){
-			typeof(VRCameraController).GetField(label).SetValue(rider, RacingStart.child(rider.uiPlay, label, Vector3.zero, typeof(UILabel)).GetComponent<UILabel>());
-		}
+		rider.speedLabel = RacingStart.child(rider.uiPlay, "speedLabel", Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
+		rider.disLabel = RacingStart.child(rider.uiPlay, "disLabel", Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
+		rider.coinLabel = RacingStart.child(rider.uiPlay, "coinLabel", Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
 		rider.coinObj = RacingStart.child(rider.uiPlay, "coinObj", Vector3.zero, typeof(UISprite)).GetComponent<UISprite>();
 		rider.playerCamera = RacingStart.child(rider.gameObject, "playerCamera", Vector3.zero, typeof(Camera), typeof(Eye)).transform;
 		rider.playerCamera.GetComponent<Eye>().stereoScreen = new RenderTexture(Screen.width, Screen.height, 16);
