@@ -59,12 +59,17 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void KnockOutPutsTheLastRiderOutAndEndsWhenThePlayerIsOut()
+	public void LoadingRidersAndCountdownLeadToAKnockOutThatEndsWhenThePlayerIsOut()
 	{
-		string[] s = HostRun.screens(HostRun.run(racer("islevelunlock1", "1"), "tap btCareer", "tap btTrack1", "tap btStart", "wait 9", "screen", "wait 40", "screen"));
-		Assert.Contains("UIPlay/timeValue \"00:3", s[0]);
-		Assert.Contains("UIComplete(Clone)/playMethod \"KnockOut\"", s[1]);
-		Assert.Contains("UIComplete(Clone)/currentPlayerRank \"6th\"", s[1]);
+		string[] s = HostRun.screens(HostRun.run(racer("islevelunlock1", "1"), "tap btCareer", "tap btTrack1", "tap btStart",
+			"wait 0.5", "screen", "wait 1.5", "screen", "wait 7", "screen", "wait 40", "screen"));
+		Assert.Matches("FakeLoading/progressTXT \"[1-9][0-9]%\"", s[0]);
+		Assert.Contains("FakeLoading/description \"Make sure you are not the last one", s[0]);
+		Assert.Contains("UIBikerShow/bikerName5 \"Player\"", s[1]);
+		Assert.Contains("UIBikerShow/countryName \"Holland\"", s[1]);
+		Assert.Contains("UIPlay/timeValue \"00:3", s[2]);
+		Assert.Contains("UIComplete(Clone)/playMethod \"KnockOut\"", s[3]);
+		Assert.Contains("UIComplete(Clone)/currentPlayerRank \"6th\"", s[3]);
 	}
 
 	[Fact]

@@ -44,4 +44,16 @@ public class VrTests
 		Assert.Contains("uiPlay/speedLabel", s[6]);
 		Assert.Contains("bestScore\t250", HostRun.saved(dir));
 	}
+
+	[Fact]
+	public void SteeringKeysTurnTheRideIntoARoadsideWhichBrakes()
+	{
+		foreach (string key in new[] { "A", "D" })
+		{
+			string[] s = HostRun.screens(HostRun.run(HostRun.player(), "tap btVRMode", "tap btOK", "wait 1", "screen", "hold " + key, "wait 2", "screen"));
+			Assert.Contains("speedLabel \"041km/h\"", s[0]);
+			Assert.Matches("speedLabel \"0[34][0-9]km/h\"", s[1]);
+		}
+		Assert.Contains("speedLabel \"053km/h\"", HostRun.screens(HostRun.run(HostRun.player(), "tap btVRMode", "tap btOK", "wait 3", "screen"))[0]);
+	}
 }
