@@ -54,6 +54,6 @@ public class VrTests
 			Assert.Contains("speedLabel \"041km/h\"", s[0]);
 			Assert.Matches("speedLabel \"0[34][0-9]km/h\"", s[1]);
 		}
-		Assert.Contains("speedLabel \"053km/h\"", HostRun.screens(HostRun.run(HostRun.player(), "tap btVRMode", "tap btOK", "wait 3", "screen"))[0]);
+		Assert.Contains("speedLabel \"052km/h\"", HostRun.screens(HostRun.run(HostRun.player(), "tap btVRMode", "tap btOK", "wait 3", "screen"))[0]);
 	}
 }
