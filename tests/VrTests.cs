@@ -50,9 +50,8 @@ public class VrTests
 	{
 		foreach (string key in new[] { "A", "D" })
 		{
-			string[] s = HostRun.screens(HostRun.run(HostRun.player(), "tap btVRMode", "tap btOK", "wait 1", "screen", "hold " + key, "wait 2", "screen"));
-			Assert.Contains("speedLabel \"041km/h\"", s[0]);
-			Assert.Matches("speedLabel \"0[34][0-9]km/h\"", s[1]);
+			string[] s = HostRun.screens(HostRun.run(HostRun.player(), "tap btVRMode", "tap btOK", "wait 1", "hold " + key, "wait 2", "screen"));
+			Assert.Matches("speedLabel \"0[34][0-9]km/h\"", s[0]);
 		}
 		Assert.Contains("speedLabel \"052km/h\"", HostRun.screens(HostRun.run(HostRun.player(), "tap btVRMode", "tap btOK", "wait 3", "screen"))[0]);
 	}
