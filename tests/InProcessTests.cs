@@ -160,4 +160,38 @@ public class InProcessTests
 		PlayerPrefs.Save();
 		Assert.Equal(140, PlayerPrefs.GetInt("shell.gold"));
 	}
+
+	[Fact]
+	public void VrOilBoostsTheSpeedForAWhileThenItFallsBack()
+	{
+		start();
+		tap("btVRMode");
+		tap("btOK");
+		VRCameraController rider = VRCameraController.instance;
+		rider.spawnAiDisDiffStage = new float[]{float.MaxValue};
+		rider.spawnAiDis = float.MaxValue;
+		rider.leftOffsetSpeed = 0;
+		run(10);
+		Assert.Equal(rider.maxSpeed, rider.currentSpeed);
+		VROilPool.instance.setOil(rider.transform.position + Vector3.forward * 5);
+		run(2);
+		Assert.True(rider.currentSpeed > rider.maxSpeed);
+		run(rider.oilMaxSpeedTime + 2);
+		Assert.Equal(rider.maxSpeed, rider.currentSpeed);
+	}
+
+	[Fact]
+	public void VrPastMaxPoszTheWorldShiftsBackAndTheNextStageApplies()
+	{
+		start();
+		tap("btVRMode");
+		tap("btOK");
+		run(1);
+		VRCameraController rider = VRCameraController.instance;
+		rider.transform.position += Vector3.forward * (VRGameController.instance.maxPosz - rider.transform.position.z);
+		run(0.1f);
+		Assert.True(rider.transform.position.z < 10);
+		Assert.Equal(1, VRGameController.instance.currentRoadIndex);
+		Assert.Equal(rider.spawnAiDisDiffStage[1], rider.spawnAiDis);
+	}
 }
