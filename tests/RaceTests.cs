@@ -89,9 +89,9 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void CareerWinUnlocksTheNextLevelAndRetryGoesToTheGarage()
+	public void CareerWinUnlocksTheNextLevelKeepsEveryRecordAndRetryGoesToTheGarage()
 	{
-		string dir = racer();
+		string dir = racer("level0topScore0", "t,Ace,10");
 		string[] s = HostRun.screens(HostRun.run(dir, new[] { "tap btCareer", "tap btTrack0", "tap btStart" }.Concat(oneLap.Skip(2))
 			.Concat(new[] { "screen", "tap btNo", "tap btRetry", "wait 5", "screen", "key Escape", "screen" }).ToArray()));
 		Assert.Contains("UIComplete(Clone)/rewardMoney", s[0]);
@@ -100,7 +100,9 @@ public class RaceTests
 		Assert.Contains("grid/item01/rankNum \"1st\"", s[2]);
 		Assert.Contains("islevelunlock1\t1", HostRun.saved(dir));
 		Assert.Contains("shell.money\t500", HostRun.saved(dir));
-		Assert.Contains("level0topScore2", HostRun.saved(dir));
+		Assert.Contains("level0topScore0\tt%2CAce%2C10", HostRun.saved(dir));
+		Assert.Contains("level0topScore1\tt%2CPlayer%2C", HostRun.saved(dir));
+		Assert.Contains("level0topScore2\tt%2C", HostRun.saved(dir));
 	}
 
 	[Fact]
