@@ -158,7 +158,7 @@ public class InProcessTests
 		Assert.True(GameData.hasBuySale);
 		Assert.Equal(31000, GameData.currentMoney);
 		PlayerPrefs.Save();
-		Assert.Equal(140, PlayerPrefs.GetInt("shell.gold"));
+		Assert.Equal(140, PlayerPrefs.GetInt("shell.gold", 0));
 	}
 
 	[Fact]

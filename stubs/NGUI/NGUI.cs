@@ -10,7 +10,6 @@ public class UIWidget : MonoBehaviour
 	public int width = 100, height = 100, depth;
 	public float alpha { get { return color.a; } set { color.a = value; } }
 	public virtual Texture mainTexture { get; set; }
-	public void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
@@ -47,18 +46,15 @@ public class UISlider : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
 	public string value = "";
-	public UILabel label;
 }
 
 public class UIRoot : MonoBehaviour
 {
-	public int manualHeight = 480, manualWidth = 800, minimumHeight = 320, maximumHeight = 1536;
-	public int activeHeight { get { return manualHeight; } }
+	public int manualHeight = 480, manualWidth = 800;
 }
 
 public class UIPanel : MonoBehaviour
 {
-	public float alpha = 1;
 	public Transform cachedTransform { get { return transform; } }
 	public static UIPanel Find(Transform t, bool createIfMissing)
 	{
@@ -67,12 +63,9 @@ public class UIPanel : MonoBehaviour
 	}
 }
 
-public class UIScrollView : MonoBehaviour
-{
-	public void ResetPosition() { }
-}
+public class UIScrollView : MonoBehaviour { }
 
-/// <summary>Centres a child of its object: the child given, or the one nearest the centre.</summary>
+/// <summary>Centres the given child of its object.</summary>
 public class UICenterOnChild : MonoBehaviour
 {
 	public GameObject centeredObject;
@@ -81,14 +74,6 @@ public class UICenterOnChild : MonoBehaviour
 		if (t == null) return;
 		centeredObject = t.gameObject;
 		transform.localPosition -= Vector3.Scale(t.localPosition, Vector3.one) + transform.localPosition;
-	}
-	public void Recenter()
-	{
-		Transform best = null;
-		foreach (Transform c in transform)
-			if (c.gameObject.activeInHierarchy && (best == null || (c.localPosition + transform.localPosition).sqrMagnitude < (best.localPosition + transform.localPosition).sqrMagnitude))
-				best = c;
-		CenterOn(best);
 	}
 }
 
@@ -105,33 +90,9 @@ public class TweenPosition : MonoBehaviour
 		transform.localPosition = Vector3.Lerp(from, to, factor);
 		if (factor >= 1) enabled = false;
 	}
-	public void PlayForward() { enabled = true; factor = 0; }
 }
 
-/// <summary>Springs its object's local (or world) position towards target while enabled.</summary>
-public class SpringPosition : MonoBehaviour
-{
-	public Vector3 target;
-	public float strength = 10;
-	public bool worldSpace;
-	public delegate void OnFinished();
-	public OnFinished onFinished;
-	void Update()
-	{
-		Vector3 p = worldSpace ? transform.position : transform.localPosition;
-		p = NGUIMath.SpringLerp(p, target, strength, Time.deltaTime);
-		if ((p - target).sqrMagnitude < 0.0001f) { p = target; enabled = false; if (onFinished != null) onFinished(); }
-		if (worldSpace) transform.position = p; else transform.localPosition = p;
-	}
-	public static SpringPosition Begin(GameObject go, Vector3 pos, float strength)
-	{
-		SpringPosition sp = go.GetComponent<SpringPosition>() ?? go.AddComponent<SpringPosition>();
-		sp.target = pos;
-		sp.strength = strength;
-		sp.enabled = true;
-		return sp;
-	}
-}
+public class SpringPosition : MonoBehaviour { }
 
 public class UIEventListener : MonoBehaviour
 {

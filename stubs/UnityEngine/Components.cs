@@ -13,7 +13,6 @@ namespace UnityEngine
 		public int value;
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Road", "Moto", "PlayerMoto", "Brake" };
 		public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
@@ -35,7 +34,6 @@ namespace UnityEngine
 			float dt = Time.fixedDeltaTime;
 			velocity += mode == ForceMode.Force ? f * dt / mass : mode == ForceMode.Acceleration ? f * dt : mode == ForceMode.Impulse ? f / mass : f;
 		}
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
 		internal override void added() { Physics.bodies.Add(this); }
 		internal override void removed() { Physics.bodies.Remove(this); }
 	}
@@ -84,9 +82,6 @@ namespace UnityEngine
 			}
 		}
 	}
-	public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; }
-	public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2; }
-	public class MeshCollider : Collider { public Mesh sharedMesh; }
 
 	public struct JointSpring { public float spring, damper, targetPosition; }
 	public struct WheelFrictionCurve { public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness; }
@@ -105,7 +100,6 @@ namespace UnityEngine
 		public float motorTorque, brakeTorque, steerAngle, rpm;
 		public JointSpring suspensionSpring;
 		public WheelFrictionCurve forwardFriction, sidewaysFriction;
-		public bool isGrounded { get { WheelHit h; return GetGroundHit(out h); } }
 		/// <summary>The ground under the wheel, within its radius and suspension.</summary>
 		public bool GetGroundHit(out WheelHit hit)
 		{
@@ -127,16 +121,12 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
-	public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 
 	public class Collision
 	{
 		public Collider collider;
 		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -300,22 +290,18 @@ namespace UnityEngine
 	}
 
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum DepthTextureMode { None = 0, Depth = 1 }
 
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { GameObject g = GameObject.FindGameObjectWithTag("MainCamera"); return g == null ? null : g.camera; } }
-		public static Camera current { get { return main; } }
 		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, orthographicSize = 5, aspect = 800f / 480f;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public float[] layerCullDistances = new float[32];
-		public bool layerCullSpherical;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public Color backgroundColor;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture;
-		public DepthTextureMode depthTextureMode;
 		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
 		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
 		public Vector3 WorldToScreenPoint(Vector3 p)
@@ -335,7 +321,6 @@ namespace UnityEngine
 			float f = h / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Ray(transform.position, transform.TransformDirection(new Vector3(p.x - w, p.y - h, f)));
 		}
-		public void Render() { }
 		public void CopyFrom(Camera c)
 		{
 			fieldOfView = c.fieldOfView; nearClipPlane = c.nearClipPlane; farClipPlane = c.farClipPlane; depth = c.depth;
@@ -359,8 +344,6 @@ namespace UnityEngine
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh = new Mesh(); public Transform[] bones = new Transform[0]; }
-	public class LineRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time; }
 	public class MeshFilter : Component
 	{
 		Mesh m = new Mesh();
@@ -382,12 +365,10 @@ namespace UnityEngine
 			bounds = vertices.Length == 0 ? new Bounds() : new Bounds(vertices[0], Vector3.zero);
 			foreach (Vector3 v in vertices) bounds.Encapsulate(v);
 		}
-		public void MarkDynamic() { }
 	}
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
@@ -413,15 +394,10 @@ namespace UnityEngine
 
 	public enum TextureFormat { ARGB32 = 5, RGB24 = 3 }
 	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public class Texture : Object
 	{
 		public int width = 1, height = 1;
-		public FilterMode filterMode;
-		public TextureWrapMode wrapMode;
-		public int anisoLevel;
 	}
 	public class Texture2D : Texture
 	{
@@ -436,14 +412,10 @@ namespace UnityEngine
 		public bool isPowerOfTwo;
 		public RenderTexture(int w, int h, int depth) { width = w; height = h; this.depth = depth; }
 		public RenderTexture(int w, int h, int depth, RenderTextureFormat f) : this(w, h, depth) { format = f; }
-		public bool Create() { return true; }
-		public void Release() { }
-		public bool IsCreated() { return true; }
 	}
 
 	public class Skybox : Behaviour { public Material material; }
-	public enum LightType { Spot, Directional, Point }
-	public class Light : Behaviour { public Color color = Color.white; public float intensity = 1, range = 10; public LightType type; }
+	public class Light : Behaviour { }
 	public class LightmapData { public Texture2D lightmapFar, lightmapNear; }
 	public class LightProbes : Object { }
 	public static class LightmapSettings
@@ -457,7 +429,6 @@ namespace UnityEngine
 		public static bool fog;
 		public static Material skybox;
 	}
-	public static class QualitySettings { public static int antiAliasing; public static int vSyncCount; }
 
 	public class GUIElement : Behaviour { }
 	public class GUIText : GUIElement
@@ -465,19 +436,15 @@ namespace UnityEngine
 		public string text = "";
 		public Material material = new Material();
 		public Color color = Color.white;
-		public int fontSize;
 	}
 	public class GUITexture : GUIElement
 	{
 		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
-		public bool HitTest(Vector3 p) { return pixelInset.Contains(p); }
 	}
-	public class GUILayer : Behaviour { }
 
 	public class AudioClip : Object { public float length = 1; }
-	public class AudioListener : Behaviour { public static float volume = 1; public static bool pause; }
 	/// <summary>Plays for its clip's length (1 s for a placeholder) unless it loops.</summary>
 	public class AudioSource : Behaviour
 	{
@@ -491,11 +458,7 @@ namespace UnityEngine
 			get { return playingState && enabled && gameObject.activeInHierarchy && (loop || Time.realtimeSinceStartup - started < (clip != null ? clip.length : 1)); }
 		}
 		public void Play() { playingState = true; started = Time.realtimeSinceStartup; }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { playingState = false; }
-		public void Pause() { playingState = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volume) { }
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
@@ -514,8 +477,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 		public AnimationClip clip = new AnimationClip();
-		public void AddMixingTransform(Transform t) { }
-		public void AddMixingTransform(Transform t, bool recursive) { }
 	}
 
 	/// <summary>Animations of any clip name; a clip plays for its length (1 s) unless it loops.</summary>
@@ -535,7 +496,6 @@ namespace UnityEngine
 			}
 		}
 		public bool isPlaying { get { return states.Values.Any(s => s.enabled && (s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || s.wrapMode == WrapMode.ClampForever || s.time < s.length)); } }
-		public bool IsPlaying(string name) { return states.ContainsKey(name) && this[name].enabled; }
 		public bool Play() { return Play(clip != null ? clip.name : states.Keys.FirstOrDefault() ?? ""); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode)
@@ -550,14 +510,8 @@ namespace UnityEngine
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fade) { Play(name); }
 		public void CrossFade(string name, float fade, PlayMode mode) { Play(name); }
-		public AnimationState PlayQueued(string name) { Play(name); return this[name]; }
-		public void Blend(string name) { this[name].enabled = true; }
-		public void Blend(string name, float weight) { this[name].enabled = true; this[name].weight = weight; }
-		public void Blend(string name, float weight, float fade) { Blend(name, weight); }
 		public void Stop() { foreach (AnimationState s in states.Values) s.enabled = false; }
 		public void Stop(string name) { this[name].enabled = false; }
-		public void Sample() { }
-		public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 		void Update()
 		{
@@ -571,7 +525,6 @@ namespace UnityEngine
 	{
 		public float time, value, inTangent, outTangent;
 		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
 	/// <summary>A curve through its keys, linear between them and flat beyond the ends.</summary>
@@ -600,14 +553,10 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public bool enableEmission = true;
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 		public void Play() { playing = true; }
 		public void Play(bool children) { playing = true; }
 		public void Stop() { playing = false; }
 		public void Stop(bool children) { playing = false; }
 		public void Pause() { playing = false; }
-		public void Clear() { }
-		public void Emit(int n) { }
 	}
-	public class ParticleEmitter : Component { public bool emit; }
 }

@@ -91,7 +91,7 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
-				if (r is IEnumerator && c is MonoBehaviour) startCoroutine((MonoBehaviour)c, (IEnumerator)r, name);
+				if (r is IEnumerator && c is MonoBehaviour) startCoroutine((MonoBehaviour)c, (IEnumerator)r);
 			}
 			catch (TargetInvocationException e) { logException(e.InnerException); }
 			return true;
@@ -366,21 +366,20 @@ namespace UnityEngine
 		}
 
 		// ---- Invoke
-		class Invocation { public MonoBehaviour target; public string name; public float at, repeat; }
+		class Invocation { public MonoBehaviour target; public string name; public float at; }
 		static List<Invocation> invokes = new List<Invocation>();
-		internal static void invoke(MonoBehaviour b, string name, float time, float repeat)
+		internal static void invoke(MonoBehaviour b, string name, float time)
 		{
-			invokes.Add(new Invocation { target = b, name = name, at = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { target = b, name = name, at = Time.time + time });
 		}
 		internal static void cancelInvoke(MonoBehaviour b, string name) { invokes.RemoveAll(i => i.target == (object)b && (name == null || i.name == name)); }
-		internal static bool isInvoking(MonoBehaviour b, string name) { return invokes.Any(i => i.target == (object)b && i.name == name); }
 		static void runInvokes()
 		{
 			foreach (Invocation i in invokes.OrderBy(x => x.at).ToArray())
 			{
 				if (i.target.destroyed) { invokes.Remove(i); continue; }
 				if (i.at > Time.time || !invokes.Contains(i)) continue;
-				if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				call(i.target, i.name, null, false);
 			}
 		}
@@ -388,23 +387,18 @@ namespace UnityEngine
 		// ---- Coroutines
 		class Routine
 		{
-			public MonoBehaviour owner; public string name; public Stack<IEnumerator> stack = new Stack<IEnumerator>();
+			public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public Coroutine handle = new Coroutine(); public float until; public object wait; public int frame;
 		}
 		static List<Routine> routines = new List<Routine>();
-		internal static Coroutine startCoroutine(MonoBehaviour b, IEnumerator e, string name)
+		internal static Coroutine startCoroutine(MonoBehaviour b, IEnumerator e)
 		{
-			Routine r = new Routine { owner = b, name = name };
+			Routine r = new Routine { owner = b };
 			r.stack.Push(e);
 			routines.Add(r);
 			advance(r);
 			return r.handle;
 		}
-		internal static void stopCoroutines(MonoBehaviour b, string name)
-		{
-			foreach (Routine r in routines.Where(r => r.owner == (object)b && (name == null || r.name == name)).ToArray()) finish(r);
-		}
-		internal static void stopCoroutine(IEnumerator e) { foreach (Routine r in routines.Where(r => r.stack.Contains(e)).ToArray()) finish(r); }
 		static void finish(Routine r) { routines.Remove(r); r.handle.done = true; }
 		static void advance(Routine r)
 		{
@@ -452,8 +446,6 @@ namespace UnityEngine
 		static float scaledDelta;
 		internal static bool inFixed;
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : scaledDelta; } }
-		public static float smoothDeltaTime { get { return scaledDelta; } }
-		public static float unscaledDeltaTime { get { return frameLength; } }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get; private set; }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objName = "";
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags;
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -38,7 +37,6 @@ namespace UnityEngine
 		public static void Destroy(Object o) { Destroy(o, 0); }
 		public static void Destroy(Object o, float t) { if (o != null) Engine.destroyLater(o, t); }
 		public static void DestroyObject(Object o) { Destroy(o, 0); }
-		public static void DestroyImmediate(Object o) { if (o != null) Engine.destroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o is Component ? ((Component)o).gameObject : o as GameObject;
@@ -54,7 +52,6 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type t) { return Engine.liveObjects().SelectMany(g => g.components).FirstOrDefault(c => t.IsInstanceOfType(c)); }
 	}
 
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
 	public sealed class GameObject : Object
 	{
@@ -132,11 +129,6 @@ namespace UnityEngine
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in trans.subtree())
-				if (t.gameObject.activeInHierarchy) t.gameObject.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -145,7 +137,6 @@ namespace UnityEngine
 					return g;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
@@ -185,7 +176,6 @@ namespace UnityEngine
 		public void SendMessage(string method) { go.SendMessage(method); }
 		public void SendMessage(string method, object value) { go.SendMessage(method, value); }
 		public void SendMessage(string method, object value, SendMessageOptions o) { go.SendMessage(method, value, o); }
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(method, value, o); }
 		public Animation animation { get { return go.animation; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
@@ -260,7 +250,7 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
 		public bool IsChildOf(Transform t) { for (Transform c = this; c != null; c = c.parentT) if (c == t) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
+		public Transform FindChild(string path) { return Find(path); }
 		public Transform Find(string path)
 		{
 			Transform t = this;
@@ -271,7 +261,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		internal IEnumerable<Transform> subtree()
 		{
@@ -281,9 +270,6 @@ namespace UnityEngine
 		}
 		internal string path() { return parentT == null ? name : parentT.path() + "/" + name; }
 
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
-		public void Translate(Vector3 v, Space space) { position += space == Space.Self ? TransformDirection(v) : v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(Vector3 euler, Space space)
 		{
@@ -298,12 +284,6 @@ namespace UnityEngine
 		{
 			if (space == Space.Self) lr = lr * Quaternion.AngleAxis(angle, axis);
 			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 		public void LookAt(Transform t) { LookAt(t.position, Vector3.up); }
 		public void LookAt(Transform t, Vector3 up) { LookAt(t.position, up); }
@@ -331,41 +311,29 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public bool useGUILayout = true;
-		public void Invoke(string method, float time) { Engine.invoke(this, method, time, -1); }
-		public void InvokeRepeating(string method, float time, float repeat) { Engine.invoke(this, method, time, repeat); }
+		public void Invoke(string method, float time) { Engine.invoke(this, method, time); }
 		public void CancelInvoke() { Engine.cancelInvoke(this, null); }
 		public void CancelInvoke(string method) { Engine.cancelInvoke(this, method); }
-		public bool IsInvoking(string method) { return Engine.isInvoking(this, method); }
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
 		public Coroutine StartCoroutine(string method, object value)
 		{
 			MethodInfo m = Engine.method(GetType(), method, value != null);
-			return m == null ? null : Engine.startCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }), method);
+			return m == null ? null : Engine.startCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
 		}
-		public void StopCoroutine(string method) { Engine.stopCoroutines(this, method); }
-		public void StopCoroutine(IEnumerator routine) { Engine.stopCoroutine(routine); }
-		public void StopAllCoroutines() { Engine.stopCoroutines(this, null); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public class YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction { internal bool done; }
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction
 	{
 		internal int readyFrame;
 		public bool isDone { get { return Time.frameCount >= readyFrame; } }
 		public float progress { get { return isDone ? 1 : 0; } }
-		public bool allowSceneActivation = true;
 	}
 }

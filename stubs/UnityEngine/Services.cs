@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string loadedLevelName { get; internal set; }
 		public static int targetFrameRate = -1;
-		public static bool isPlaying { get { return true; } }
 		public static void LoadLevel(string name) { Engine.loadLevel(name); }
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
@@ -59,7 +58,6 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -106,12 +104,10 @@ namespace UnityEngine
 			if (name == "Vertical") return (held.Contains(KeyCode.W) || held.Contains(KeyCode.UpArrow) ? 1 : 0) - (held.Contains(KeyCode.S) || held.Contains(KeyCode.DownArrow) ? 1 : 0);
 			return 0;
 		}
-		public static bool GetMouseButton(int b) { return b == 0 && mouseHeld; }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && mouseHeld && !mouseBefore; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && !mouseHeld && mouseBefore; }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
-		public static bool multiTouchEnabled = true;
 	}
 
 	public static class PlayerPrefs
@@ -146,16 +142,9 @@ namespace UnityEngine
 		static void set(string key, string value) { all[key] = value; dirty = true; }
 		static string get(string key) { string v; return all.TryGetValue(key, out v) ? v : null; }
 		public static void SetInt(string key, int value) { set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { set(key, value); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int def) { int v; return int.TryParse(get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : def; }
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float def) { float v; return float.TryParse(get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : def; }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string def) { return get(key) ?? def; }
-		public static bool HasKey(string key) { return get(key) != null; }
-		public static void DeleteKey(string key) { all.Remove(key); dirty = true; }
 		public static void DeleteAll() { all.Clear(); dirty = true; }
 		public static void Save()
 		{
@@ -186,7 +175,6 @@ namespace UnityEngine
 			o.name = Path.GetFileName(path);
 			return o;
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 		internal static Object placeholder(Type t)
 		{
 			if (t == typeof(Texture)) t = typeof(Texture2D);
@@ -208,11 +196,8 @@ namespace UnityEngine
 	{
 		public static int width { get { return 800; } }
 		public static int height { get { return 480; } }
-		public static float dpi { get { return 160; } }
-		public static int sleepTimeout;
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class SystemInfo
 	{
@@ -227,7 +212,5 @@ namespace UnityEngine
 		}
 		public static int graphicsMemorySize { get { return 512; } }
 		public static int graphicsShaderLevel { get { return 30; } }
-		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static string deviceModel { get { return Environment.MachineName; } }
 	}
 }
