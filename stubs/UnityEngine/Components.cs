@@ -25,7 +25,7 @@ namespace UnityEngine
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public float mass = 1, drag, angularDrag = 0.05f;
-		public bool isKinematic, useGravity = true, freezeRotation;
+		public bool isKinematic;
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddForce(Vector3 f, ForceMode mode)
@@ -88,10 +88,9 @@ namespace UnityEngine
 
 	public struct WheelHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public Collider collider;
-		public Vector3 forwardDir, sidewaysDir;
-		public float forwardSlip, sidewaysSlip;
+		public Vector3 sidewaysDir;
 	}
 
 	public class WheelCollider : Collider
@@ -107,7 +106,7 @@ namespace UnityEngine
 			RaycastHit rh;
 			if (!Physics.Raycast(transform.position, Vector3.down, out rh, radius + suspensionDistance + 0.5f)) return false;
 			Vector3 forward = transform.forward;
-			hit = new WheelHit { point = rh.point, normal = Vector3.up, collider = rh.collider, forwardDir = forward, sidewaysDir = Vector3.Cross(Vector3.up, forward).normalized };
+			hit = new WheelHit { point = rh.point, collider = rh.collider, sidewaysDir = Vector3.Cross(Vector3.up, forward).normalized };
 			return true;
 		}
 	}
@@ -333,14 +332,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] mats = { new Material() };
-		public bool enabled = true, castShadows, receiveShadows;
-		public int lightmapIndex = -1;
+		public bool enabled = true;
 		public Material material { get { return mats[0]; } set { mats[0] = value; } }
 		public Material sharedMaterial { get { return mats[0]; } set { mats[0] = value; } }
-		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh = new Mesh(); public Transform[] bones = new Transform[0]; }
@@ -353,13 +348,11 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];
+		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
 		public int[] triangles = new int[0];
 		public Bounds bounds;
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-		public void RecalculateNormals() { normals = new Vector3[vertices.Length]; }
+		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
 			bounds = vertices.Length == 0 ? new Bounds() : new Bounds(vertices[0], Vector3.zero);
