@@ -129,6 +129,19 @@ public class MenuScreensTests
 		Assert.Contains("haspasstutorial0\t1", HostRun.saved(dir));
 		Assert.Contains("haspasstutorial1\t1", HostRun.saved(dir));
 		Assert.Contains("btSetting [enabled]", HostRun.screens(HostRun.run(dir, "screen"))[0]);
+
+		string garage = HostRun.savedPrefs("hascreatename", "1", "haspasstutorial0", "1", "haspasstutorial1", "1", "haspasstutorial2", "1",
+			"haspasstutorial3", "1", "haspasstutorial7", "1", "shell.money", "20000", "shell.gold", "100", "motolevel0", "5");
+		s = HostRun.screens(HostRun.run(garage, "tap btCareer", "tap btTrack0", "screen", "tap btUpgrade", "tap btFinish", "wait 1", "screen",
+			"tap btNext", "wait 1", "screen", "tap btBuy", "wait 2", "screen"));
+		Assert.Contains("btUpgrade [enabled]", s[0]);
+		Assert.Contains("btStart [disabled]", s[0]);
+		Assert.Contains("btNext [enabled]", s[1]);
+		Assert.Contains("btStart [disabled]", s[1]);
+		Assert.Contains("btBuy [enabled]", s[2]);
+		Assert.Contains("btPrevious [disabled]", s[2]);
+		Assert.Contains("btPrevious [enabled]", s[3]);
+		Assert.Contains("haspasstutorial6\t1", HostRun.saved(garage));
 	}
 
 	[Fact]
