@@ -120,7 +120,7 @@ namespace UnityEngine
 			get
 			{
 				string dir = Environment.GetEnvironmentVariable("PLAYERPREFS_DIR");
-				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".bike-racing");
+				if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-prefs");
 				return Path.Combine(dir, "PlayerPrefs.txt");
 			}
 		}
