@@ -32,6 +32,7 @@ public static class HostRun
 			RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
 		};
 		start.Environment["PLAYERPREFS_DIR"] = prefs;
+		start.Environment["RANDOM_SEED"] = "1";
 		if (setting.Contains("=")) start.Environment[setting.Split('=')[0]] = setting.Split('=')[1];
 		using (Process p = Process.Start(start))
 		{
