@@ -29,14 +29,13 @@ namespace UnityEngine
 		internal static void created(GameObject g)
 		{
 			if (prefabBuilding > 0) { g.isPrefab = true; prefabObjects.Add(g); return; }
-			g.inScene = true;
 			objects.Add(g);
 		}
 		internal static GameObject[] liveObjects() { return objects.Where(g => !g.destroyed).ToArray(); }
 		static bool live(GameObject g) { return !g.isPrefab && building == 0 && prefabBuilding == 0; }
 
 		internal static void componentAdded(Component c) { if (live(c.gameObject)) refresh(c.gameObject, false); }
-		internal static void activeChanged(GameObject g, bool was) { if (live(g)) refresh(g, true); }
+		internal static void activeChanged(GameObject g) { if (live(g)) refresh(g, true); }
 		internal static void enabledChanged(Behaviour b) { if (live(b.gameObject)) refresh(b); }
 
 		static void refresh(GameObject g, bool tree)

@@ -56,7 +56,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
-		internal bool selfActive = true, keep, isPrefab, inScene;
+		internal bool selfActive = true, keep, isPrefab;
 		Transform trans;
 		public string tag = "Untagged";
 		public int layer;
@@ -82,15 +82,13 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			if (selfActive == value) return;
-			bool was = activeInHierarchy;
 			selfActive = value;
-			Engine.activeChanged(this, was);
+			Engine.activeChanged(this);
 		}
 		public void SetActiveRecursively(bool value)
 		{
-			bool was = activeInHierarchy;
 			foreach (Transform t in trans.subtree()) t.gameObject.selfActive = value;
-			Engine.activeChanged(this, was);
+			Engine.activeChanged(this);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -231,7 +229,6 @@ namespace UnityEngine
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == this || (p != null && p.IsChildOf(this))) return;
-			bool was = gameObject.activeInHierarchy;
 			Vector3 wp = position, ws = lossyScale;
 			Quaternion wr = rotation;
 			if (parentT != null) parentT.children.Remove(this);
@@ -244,7 +241,7 @@ namespace UnityEngine
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				ls = new Vector3(ps.x == 0 ? 0 : ws.x / ps.x, ps.y == 0 ? 0 : ws.y / ps.y, ps.z == 0 ? 0 : ws.z / ps.z);
 			}
-			Engine.activeChanged(gameObject, was);
+			Engine.activeChanged(gameObject);
 		}
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
