@@ -56,7 +56,9 @@ public static class Host
 				break;
 			case "drag":
 				if ((target = find(arg)) != null) UICamera.drag(target, new Vector2(number, 0));
+				Input.touches.Add(new Touch { position = UICamera.currentTouch.pos, deltaPosition = new Vector2(number, 0), phase = TouchPhase.Moved });
 				frames(1);
+				Input.touches.Clear();
 				break;
 			case "key":
 				Input.SetKey(key(arg), true);
@@ -113,6 +115,7 @@ public static class Host
 			if (label != null && label.enabled) Console.WriteLine(path(t) + " \"" + label.text.Replace("\n", " ") + "\"");
 			if (input != null) Console.WriteLine(path(t) + " input \"" + input.value + "\"");
 			if (t.GetComponent<AudioSource>() != null && t.GetComponent<AudioSource>().isPlaying) Console.WriteLine(path(t) + " (playing)");
+			if (t.GetComponent<MotoShowPlatform>() != null) Console.WriteLine(path(t) + " heading " + t.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture));
 		}
 	}
 }

@@ -31,8 +31,8 @@ public class MainMenuGameControl : MonoBehaviour {
 			AchievementData.init();
 			AchievementData.getAchievementData();
 			if(GameData.isFirstPlay){
-				GameData.isFirstPlay = false;
-				GameData.startSaleTime = Timer.instance.StartCountTime();
+				GameData.setIsFirstPlay(false);
+				GameData.setStartSaleTime(Timer.instance.StartCountTime());
 				GameData.saveData();
 			}
 			Invoke("waitFakeLoadingOver", Platform.lanuchWaitTime);
@@ -72,6 +72,8 @@ public class MainMenuGameControl : MonoBehaviour {
 				UIControlInMainMenu.instance.showSecondary();
 				break;
 			case GameState.QuickStart:
+				GlobalData.currentPlayerMotoID = GameData.currentPlayerMoto;
+				GlobalData.currentColorIndex = GameData.motoColorIndex[GlobalData.currentPlayerMotoID];
 				UIControlInMainMenu.instance.showSelectTrack();
 				break;
 			case GameState.SelectMoto:
@@ -90,16 +92,22 @@ public class MainMenuGameControl : MonoBehaviour {
 	
 	public void showGold(){
 		UIControlInMainMenu.instance.isShowGold = true;
+		UIControlInMainMenu.instance.isShowMoney = false;
+		UIControlInMainMenu.instance.isShowAchievement = false;
 		UIControlInMainMenu.instance.showGold();
 	}
 	
 	public void showMoney(){
 		UIControlInMainMenu.instance.isShowMoney = true;
+		UIControlInMainMenu.instance.isShowGold = false;
+		UIControlInMainMenu.instance.isShowAchievement = false;
 		UIControlInMainMenu.instance.showMoney();
 	}
 	
 	public void showAchievement(){
 		UIControlInMainMenu.instance.isShowAchievement = true;
+		UIControlInMainMenu.instance.isShowGold = false;
+		UIControlInMainMenu.instance.isShowMoney = false;
 		UIControlInMainMenu.instance.showAchievement();
 	}
 	

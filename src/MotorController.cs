@@ -978,10 +978,10 @@ public class MotorController : MonoBehaviour
 					}
 				}
                 // Once a driven wheel spins faster than wanted, forward torque bleeds off slowly
-                // instead of being cut, so RPM holds steady.
+                // under a held throttle instead of being cut, so RPM holds steady.
                 if (Mathf.Abs(currentWheelCol.rpm) > Mathf.Abs(wantedRPM))
 				{
-					if (currentGear > 0 && accel >= 0)
+					if (currentGear > 0 && accel > 0)
 					{
 						// 没有转矩添加 所以这样RMP是常数
                         currentWheelCol.motorTorque -= timeDelta * motorTorqueReduceSpeed;
@@ -996,7 +996,7 @@ public class MotorController : MonoBehaviour
 					// 玩家操作最大速度
 					if (speed >= currentMaxSpeed)
 					{
-						currentWheelCol.motorTorque = motoTorque;
+						currentWheelCol.motorTorque = 0;
 					}
 					else
 					{

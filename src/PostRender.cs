@@ -41,12 +41,12 @@ public class PostRender : MonoBehaviour
         stereoScreen = new RenderTexture((int)screenWidth, (int)screenHeight, postRenderCamDepth, RenderTextureFormat.ARGB32);
         meshMaterial = new Material(_shader);
 
-        // Must run before eyeRealSeperation is set below, so eye cameras created here get a
-        // separation of zero; they also take stereoScreen, which must already exist.
-        CreateScence();
-
         // 6.4 centimetres between the eyes, in metres.
         eyeRealSeperation = 6.4f/100.0f;
+
+        // The eye cameras created here take eyeRealSeperation and stereoScreen, which must already
+        // be set.
+        CreateScence();
         // Ratio of a 6.4 unit separation to the physical screen width reported by Platform;
         // clamped to [0,1] below.
         eyeSeperationRange = 6.4f/Platform.getScreenWidth();

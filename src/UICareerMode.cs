@@ -264,8 +264,8 @@ public class UICareerMode : MonoBehaviour
 			else
 			{
 				this.levelItem[i].rankNum.text = this.rankTXT[num - 1];
-				// This pass hides the cup for every rank except 1st.
-				if (num != 1)
+				// This pass hides the cup above 3rd.
+				if (num > 3)
 				{
 					this.levelItem[i].cup.gameObject.SetActiveRecursively(false);
 				}

@@ -850,7 +850,7 @@ public class UISelectMoto : MonoBehaviour {
 		btPrevious.isEnabled = true;
 		if(GlobalData.currentPlayerMotoID > 0)
 		{
-			if(!GameData.isMotoBuy[GlobalData.currentPlayerMotoID-1])
+			if(GameData.motoLevel[GlobalData.currentPlayerMotoID-1] < 6)
 			{
 				btBuy.isEnabled = false;
 			}

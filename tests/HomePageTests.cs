@@ -33,6 +33,7 @@ public class HomePageTests
 		Assert.Contains("btGet2 [enabled]", screens[0]);
 		Assert.Contains("daysIcon2 \"claim\"", screens[0]);
 		Assert.Contains("btGet2 [disabled]", screens[1]);
+		Assert.Contains("daysIcon3 \"day4\"", screens[1]);
 		Assert.Contains("shell.money\t3000", HostRun.saved(dir));
 		Assert.Contains("shell.gold\t100", HostRun.saved(dir));
 		Assert.Contains("cangetachievement0\t0", HostRun.saved(dir));
@@ -47,7 +48,7 @@ public class HomePageTests
 	{
 		string output = HostRun.runWith("SHELL_OFFLINE=1", HostRun.player(), "tap btDailyBonus", "screen", "wait 3.5", "screen");
 		string[] screens = HostRun.after(output, "screen");
-		Assert.Contains("UIHomePage(Clone)/UIHintConnection(Clone)", screens[0]);
+		Assert.Contains("UIHomePage(Clone)/UIHintConnection(Clone) \"No network connection\"", screens[0]);
 		Assert.DoesNotContain("UIDailyBonus", output);
 		Assert.DoesNotContain("UIHintConnection", screens[1]);
 	}

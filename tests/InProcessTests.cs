@@ -162,6 +162,26 @@ public class InProcessTests
 	}
 
 	[Fact]
+	public void CareerListKeepsTheCupOfASecondPlace()
+	{
+		start("levelrank2", "2");
+		tap("btCareer");
+		Assert.NotNull(GameObject.Find("item02/rankObj/cup"));
+	}
+
+	[Fact]
+	public void VrRideOpensWithAnOilAheadAndTheEyesApart()
+	{
+		start();
+		tap("btVRMode");
+		tap("btOK");
+		run(0.1f);
+		Assert.Single(VROilPool.instance.usingList);
+		Assert.Equal(-0.032f, GameObject.Find("playerCamera/LeftEye").transform.localPosition.x, 3);
+		Assert.Equal(0.032f, GameObject.Find("playerCamera/RightEye").transform.localPosition.x, 3);
+	}
+
+	[Fact]
 	public void VrOilBoostsTheSpeedForAWhileThenItFallsBack()
 	{
 		start();

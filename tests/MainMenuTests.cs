@@ -8,19 +8,24 @@ public class MainMenuTests
 	[Fact]
 	public void StartShowsHomePageWithQuickRaceLockedAndSaleCountdown()
 	{
-		string screen = HostRun.run(HostRun.savedPrefs(named, "1", passedCareerHint, "1"), "screen");
+		string dir = HostRun.savedPrefs(named, "1", passedCareerHint, "1");
+		string screen = HostRun.run(dir, "screen");
 		Assert.Contains("UIHomePage(Clone)/btCareer [enabled]", screen);
 		Assert.Contains("UIHomePage(Clone)/btQuickGame [disabled]", screen);
 		Assert.Matches(new Regex("saleTimeCount \"4[78]:[0-5][0-9]:[0-5][0-9]\""), screen);
 		Assert.DoesNotContain("UICreatePlayer", screen);
+		Assert.Contains("isfirstplay\t0", HostRun.saved(dir));
+		Assert.Contains("startSaleTime\t", HostRun.saved(dir));
 	}
 
 	[Fact]
 	public void FirstStartAsksForNameAndLaterStartsRememberIt()
 	{
 		string prefs = HostRun.newPrefs();
-		string first = HostRun.run(prefs, "screen", "type inputField Rider", "tap btCreate", "screen");
+		string first = HostRun.run(prefs, "screen", "type inputField Rider", "tap btCreate", "tap btCareer", "screen");
 		Assert.Contains("UICreatePlayer(Clone)/btCreate [enabled]", first);
+		Assert.Contains("UIPublic(Clone)/moneyValue \"0\"", first);
+		Assert.Contains("UIPublic(Clone)/goldValue \"0\"", first);
 		Assert.Contains("playername\tRider", System.IO.File.ReadAllText(prefs + "/PlayerPrefs.txt"));
 		string next = HostRun.run(prefs, "screen");
 		Assert.DoesNotContain("UICreatePlayer", next);

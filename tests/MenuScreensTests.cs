@@ -16,7 +16,8 @@ public class MenuScreensTests
 		Assert.Contains("grid/item03/btTrack2 [disabled]", s[0]);
 		Assert.Contains("grid/item40/levelID \"40\"", s[0]);
 		Assert.Contains("grid/item02/raceLabel \"KnockOut\"", s[0]);
-		Assert.Contains("grid/item02/rankNum \"2nd\"", s[0]);
+		Assert.Contains("grid/item02/rankObj/rankNum \"2nd\"", s[0]);
+		Assert.DoesNotContain("item03/rankObj", s[0]);
 		Assert.Contains("UISelecteMoto(Clone)/btStart [enabled]", s[1]);
 		Assert.Contains("currentTrack\t1", HostRun.saved(dir));
 	}
@@ -40,8 +41,28 @@ public class MenuScreensTests
 		Assert.Contains("ismotobuy1\t1", HostRun.saved(dir));
 		Assert.Contains("shell.money\t10000", HostRun.saved(dir));
 
-		string locked = HostRun.screens(HostRun.run(HostRun.player("shell.money", "20000"), "tap btCareer", "tap btTrack0", "tap btNext", "screen"))[0];
-		Assert.Contains("btBuy [disabled]", locked);
+		string[] locked = HostRun.screens(HostRun.run(HostRun.player("shell.money", "20000"), "tap btCareer", "tap btTrack0", "tap btNext", "screen",
+			"tap btRewardVideo", "wait 0.2", "tap btOK", "screen"));
+		Assert.Contains("btBuy [disabled]", locked[0]);
+		Assert.Contains("btBuy [disabled]", locked[1]);
+	}
+
+	[Fact]
+	public void GarageTurntableTurnsWithADragAndSlowsToAStop()
+	{
+		string[] s = HostRun.screens(HostRun.run(HostRun.player(), "tap btCareer", "tap btTrack0", "screen", "drag motoShowPlatform 40", "wait 1", "screen", "wait 4", "screen", "wait 1", "screen"));
+		Func<string, string> heading = screen => screen.Split('\n').First(l => l.Contains("motoShowPlatform heading"));
+		Assert.NotEqual(heading(s[0]), heading(s[1]));
+		Assert.Equal(heading(s[2]), heading(s[3]));
+	}
+
+	[Fact]
+	public void ShopsOpenInPlaceOfEachOtherAndBackLeavesThemAtOnce()
+	{
+		string[] s = HostRun.screens(HostRun.run(HostRun.player(), "tap btCareer", "tap btGold", "tap btMoney", "tap btBack", "screen", "tap btBack", "screen"));
+		Assert.Equal(40, s[0].Split('\n').Count(l => l.Contains("/levelID")));
+		Assert.DoesNotContain("UIMoney", s[0]);
+		Assert.Contains("UIHomePage(Clone)/btCareer [enabled]", s[1]);
 	}
 
 	[Fact]

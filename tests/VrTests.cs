@@ -16,6 +16,8 @@ public class VrTests
 	{
 		string[] s = HostRun.screens(HostRun.run(HostRun.player("shell.gold", "0"), "tap btVRMode", "tap btOK", "wait 2", "screen", "key Escape", "wait 5", "screen"));
 		Assert.Contains("UI Root/uiPlay/speedLabel", s[0]);
+		Assert.Contains("VRCamera/engineAudio (playing)", s[0]);
+		Assert.Contains("VRCamera/background (playing)", s[0]);
 		Assert.Contains("UIHomePage(Clone)/btVRMode [enabled]", s[1]);
 		Assert.DoesNotContain("uiPlay", s[1]);
 	}

@@ -32,7 +32,11 @@ public static class GameStart {
 			Engine.prefabs["motoForShow/" + MotoShowManager.motoShowName[i]] = motoForShow;
 		}
 		Engine.prefabs["UI/UIHomePage"] = homePage;
-		Engine.prefabs["UI/UIHintConnection"] = () => new GameObject("UIHintConnection", typeof(UILabel), typeof(TweenPosition));
+		Engine.prefabs["UI/UIHintConnection"] = () => {
+			GameObject hint = new GameObject("UIHintConnection", typeof(UILabel), typeof(TweenPosition));
+			hint.GetComponent<UILabel>().text = "No network connection";
+			return hint;
+		};
 	}
 	
 	static GameObject child(GameObject parent, string name, params Type[] components){
@@ -61,6 +65,9 @@ public static class GameStart {
 		UILevelItem item = new GameObject("levelItem", typeof(UILevelItem)).GetComponent<UILevelItem>();
 		item.unlockUp = child(item.gameObject, "unlockUp", typeof(UISprite), typeof(Animation)).GetComponent<UISprite>();
 		item.unlockDown = child(item.gameObject, "unlockDown", typeof(UISprite), typeof(Animation)).GetComponent<UISprite>();
+		item.rankObj = child(item.gameObject, "rankObj");
+		item.rankNum = child(item.rankObj, "rankNum", typeof(UILabel)).GetComponent<UILabel>();
+		item.cup = child(item.rankObj, "cup", typeof(UITexture)).GetComponent<UITexture>();
 		career.itemPrefab = item.gameObject;
 		return career.gameObject;
 	}

@@ -25,7 +25,7 @@ public static class RacingStart {
 		Engine.prefabs["gameResources/Effect_Speed"] = () => new GameObject("Effect_Speed", typeof(ParticleSystem));
 		Engine.prefabs["gameResources/Particle_win"] = () => new GameObject("Particle_win", typeof(ParticleSystem));
 		Engine.prefabs["UI/UIPause"] = () => new GameObject("UIPause", typeof(UIPause));
-		Engine.prefabs["UI/UIComplete"] = () => new GameObject("UIComplete", typeof(UIComplete));
+		Engine.prefabs["UI/UIComplete"] = complete;
 		Engine.prefabs["UI/UIRate"] = () => new GameObject("UIRate", typeof(UIRate));
 	}
 	
@@ -34,6 +34,13 @@ public static class RacingStart {
 		go.transform.SetParent(parent.transform, false);
 		go.transform.localPosition = localPosition;
 		return go;
+	}
+	
+	static GameObject complete(){
+		UIComplete complete = new GameObject("UIComplete", typeof(UIComplete)).GetComponent<UIComplete>();
+		complete.rewardMoneyObj = child(complete.gameObject, "rewardMoneyObj", Vector3.zero);
+		complete.rewardMoney = child(complete.rewardMoneyObj, "rewardMoney", Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
+		return complete.gameObject;
 	}
 	
 	static void racing(){
@@ -66,6 +73,12 @@ public static class RacingStart {
 		UIPlay play = child(root, "UIPlay", Vector3.zero, typeof(UIPlay)).GetComponent<UIPlay>();
 		play.addSpeedTime = 1f;
 		play.directionJoyLeprpSpeed = 5f;
+		play.countStartTime = child(play.gameObject, "countStartTime", Vector3.zero);
+		play.redLight = child(play.countStartTime, "redLight", Vector3.zero);
+		play.yellowLight = child(play.countStartTime, "yellowLight", Vector3.zero);
+		play.greenLight = child(play.countStartTime, "greenLight", Vector3.zero);
+		play.timeHintInKnockOut = child(play.gameObject, "timeHintInKnockOut", Vector3.zero);
+		play.timeHintValueInKnockOut = child(play.timeHintInKnockOut, "timeHintValueInKnockOut", Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
 		play.gravity = child(play.gameObject, "gravity", Vector3.zero, typeof(GravityControl));
 		play.joyStick = child(play.gameObject, "joyStick", Vector3.zero, typeof(UIDragButtonSpring));
 		play.directionJoy = play.joyStick.GetComponent<UIDragButtonSpring>();
@@ -125,6 +138,8 @@ public static class RacingStart {
 		manager.playerCtrl.bonesRoot = child(rider, "bonesRoot", Vector3.zero, typeof(Rigidbody)).transform;
 		manager.playerCtrl.playerMesh = child(rider, "playerMesh", Vector3.zero, typeof(SkinnedMeshRenderer)).transform;
 		GameObject freeze = child(moto, "freezeCollider", Vector3.zero, typeof(FreezeCollider), typeof(BoxCollider));
+		freeze.layer = moto.layer;
+		freeze.tag = moto.tag;
 		manager.freezeCol = freeze.GetComponent<FreezeCollider>();
 		manager.freezeCol.motor = moto.transform;
 		manager.freezeCol.boxCol = freeze.GetComponent<BoxCollider>();

@@ -35,6 +35,10 @@ public static class VRStart {
 	
 	static void vrMode(){
 		GameObject root = GameStart.uiRoot();
+		// The pools fill their lists in Start, before the rider's Start asks them for the first oil.
+		new GameObject("VRAiPool", typeof(VRAiPool)).GetComponent<VRAiPool>().carList = pool(GameObject.Find("VRAiPool"), "car", "AICar", 8, new Vector3(2f, 3f, 4f), typeof(VRAiMoveControl));
+		new GameObject("VRCoinPool", typeof(VRCoinPool)).GetComponent<VRCoinPool>().coinList = pool(GameObject.Find("VRCoinPool"), "coin", "Coin", 10, new Vector3(2f, 4f, 2f), typeof(VRCoinRotate));
+		new GameObject("VROilPool", typeof(VROilPool)).GetComponent<VROilPool>().oilList = pool(GameObject.Find("VROilPool"), "oil", "Oil", 4, new Vector3(2f, 4f, 2f));
 		
 		VRCameraController rider = new GameObject("VRCamera", typeof(Rigidbody), typeof(BoxCollider), typeof(VRCameraController), typeof(VRInputController)).GetComponent<VRCameraController>();
 		rider.transform.position = new Vector3(33.5f, 0, 0);
@@ -43,6 +47,12 @@ public static class VRStart {
 		rider.motorAcc = 5f;
 		rider.maxSpeed = 60f;
 		rider.brakeAccWhenCollider = 20f;
+		rider.engineAudio = RacingStart.child(rider.gameObject, "engineAudio", Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+		rider.background = RacingStart.child(rider.gameObject, "background", Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+		foreach(AudioSource source in new AudioSource[]{rider.engineAudio, rider.background}){
+			source.loop = true;
+			source.playOnAwake = true;
+		}
 		rider.uiPlay = RacingStart.child(root, "uiPlay", Vector3.zero);
 		rider.speedLabel = RacingStart.child(rider.uiPlay, "speedLabel", Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
 		rider.disLabel = RacingStart.child(rider.uiPlay, "disLabel", Vector3.zero, typeof(UILabel)).GetComponent<UILabel>();
@@ -74,9 +84,6 @@ public static class VRStart {
 			roads.road[i] = RacingStart.child(roads.gameObject, "road" + i, new Vector3(0, 0, roads.roadLength * i), typeof(MeshRenderer)).transform;
 			trigger(roads.road[i].gameObject, "RoadEnd", "RoadEnd", new Vector3(33.5f, 1f, roads.roadLength), new Vector3(24f, 6f, 1f));
 		}
-		new GameObject("VRAiPool", typeof(VRAiPool)).GetComponent<VRAiPool>().carList = pool(GameObject.Find("VRAiPool"), "car", "AICar", 8, new Vector3(2f, 3f, 4f), typeof(VRAiMoveControl));
-		new GameObject("VRCoinPool", typeof(VRCoinPool)).GetComponent<VRCoinPool>().coinList = pool(GameObject.Find("VRCoinPool"), "coin", "Coin", 10, new Vector3(2f, 4f, 2f), typeof(VRCoinRotate));
-		new GameObject("VROilPool", typeof(VROilPool)).GetComponent<VROilPool>().oilList = pool(GameObject.Find("VROilPool"), "oil", "Oil", 4, new Vector3(2f, 4f, 2f));
 		new GameObject("sky", typeof(MeshRenderer), typeof(VRSkyRotate));
 	}
 }

@@ -94,17 +94,18 @@ namespace UnityEngine
 			if (notifications.Remove(id)) say("notification " + id + " cancelled");
 		}
 
-		public int internalGetGoldAmounts() { return PlayerPrefs.GetInt("shell.gold", -1); }
+		public int internalGetGoldAmounts() { return PlayerPrefs.GetInt("shell.gold", 0); }
 		public void internalSaveGoldAmounts(int gold) { PlayerPrefs.SetInt("shell.gold", gold); }
-		public int internalGetMoneyAmounts() { return PlayerPrefs.GetInt("shell.money", -1); }
+		public int internalGetMoneyAmounts() { return PlayerPrefs.GetInt("shell.money", 0); }
 		public void internalSaveMoneyAmounts(int money) { PlayerPrefs.SetInt("shell.money", money); }
 
-		// The daily bonus: one claim a day; the slot is the claim count in a 7-day cycle.
+		// The daily bonus: one claim a day; the slot is the claim count in a 7-day cycle, and the count
+		// the game reads is of the claims before today's.
 		int claims { get { return PlayerPrefs.GetInt("shell.bonusCount", 0); } }
 		bool claimedToday { get { return PlayerPrefs.GetString("shell.bonusDate", "") == today().ToString("yyyyMMdd"); } }
 		public bool internalCanShowBonus() { return online; }
 		public int internalGetDailyBonusDay() { return claimedToday ? -1 : claims % 7; }
-		public int internalGetBonusAlreadyGetCount() { return claims; }
+		public int internalGetBonusAlreadyGetCount() { return claimedToday ? claims - 1 : claims; }
 		public void internalSetDailyBonusDay()
 		{
 			if (claimedToday) return;

@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics, rendering, audio, animation and particle components: plain
 // state (nothing is drawn or heard), Rigidbody moved by its velocity, Raycast against the
-// colliders' bounds, and the layers' names.
+// colliders' bounds, and the layers' names. A prefab template is not in the world; its instances are.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +34,7 @@ namespace UnityEngine
 			float dt = Time.fixedDeltaTime;
 			velocity += mode == ForceMode.Force ? f * dt / mass : mode == ForceMode.Acceleration ? f * dt : mode == ForceMode.Impulse ? f / mass : f;
 		}
-		internal override void added() { Physics.bodies.Add(this); }
+		internal override void added() { if (!gameObject.isPrefab) Physics.bodies.Add(this); }
 		internal override void removed() { Physics.bodies.Remove(this); }
 	}
 
@@ -53,7 +53,7 @@ namespace UnityEngine
 			axes = new[] { Vector3.right, Vector3.up, Vector3.forward };
 			half = b.extents;
 		}
-		internal override void added() { Physics.colliders.Add(this); }
+		internal override void added() { if (!gameObject.isPrefab) Physics.colliders.Add(this); }
 		internal override void removed() { Physics.colliders.Remove(this); }
 	}
 
@@ -438,18 +438,19 @@ namespace UnityEngine
 	}
 
 	public class AudioClip : Object { public float length = 1; }
-	/// <summary>Plays for its clip's length (1 s for a placeholder) unless it loops.</summary>
+	/// <summary>Plays for its clip's length (1 s for a placeholder) unless it loops; from Awake when set to play on awake.</summary>
 	public class AudioSource : Behaviour
 	{
 		bool playingState;
 		float started;
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, mute, playOnAwake;
 		public bool isPlaying
 		{
 			get { return playingState && enabled && gameObject.activeInHierarchy && (loop || Time.realtimeSinceStartup - started < (clip != null ? clip.length : 1)); }
 		}
+		void Awake() { if (playOnAwake) Play(); }
 		public void Play() { playingState = true; started = Time.realtimeSinceStartup; }
 		public void Stop() { playingState = false; }
 	}
