@@ -68,7 +68,6 @@ public static class Host
 				break;
 			case "hold": Input.SetKey(key(arg), true); frames(1); break;
 			case "up": Input.SetKey(key(arg), false); frames(1); break;
-			case "axis": Input.SetAxis(arg, number); frames(1); break;
 			case "tilt": Input.acceleration = new Vector3(number, 0, 0); frames(1); break;
 			case "type":
 				if ((target = find(arg)) != null && target.GetComponent<UIInput>() != null) target.GetComponent<UIInput>().value = rest;

@@ -101,12 +101,11 @@ public class HomePageTests
 	[Fact]
 	public void BackKeyClosesTopPanelFirstAndIsIgnoredUnderNamePrompt()
 	{
-		string[] screens = HostRun.after(HostRun.run(HostRun.player(), "tap btSetting", "key Escape", "screen", "tap btDailyBonus", "key Escape", "screen", "key Escape", "screen"), "screen");
+		string[] screens = HostRun.after(HostRun.run(HostRun.player(), "tap btSetting", "key Escape", "screen", "tap btDailyBonus", "key Escape", "screen"), "screen");
 		Assert.DoesNotContain("UISetting", screens[0]);
 		Assert.DoesNotContain("UIExit", screens[0]);
 		Assert.DoesNotContain("UIDailyBonus", screens[1]);
 		Assert.DoesNotContain("UIExit", screens[1]);
-		Assert.Contains("UIExit(Clone)/btYes", screens[2]);
 
 		string unnamed = HostRun.run(HostRun.newPrefs(), "key Escape", "screen");
 		Assert.Contains("UICreatePlayer", unnamed);

@@ -47,16 +47,30 @@ public class InProcessTests
 	[Fact]
 	public void ScreenAdaptersFitTheLayoutToTheScreen()
 	{
-		start();
-		Assert.Equal(800f / 480f, GameObject.Find("UI Root/Camera").camera.aspect, 3);
-		GameObject ortho = new GameObject("ortho", typeof(Camera));
-		ortho.camera.orthographic = true;
-		ortho.AddComponent<TestCamera>();
-		Assert.Equal(5f, ortho.camera.orthographicSize);
-		GameObject texture = new GameObject("texture", typeof(GUITexture));
-		texture.guiTexture.pixelInset = new Rect(10, 20, 100, 50);
-		texture.AddComponent<UIadjustScreen>();
-		Assert.Equal(new Rect(10, 20, 100, 50), texture.guiTexture.pixelInset);
+		Screen.width = 1280;
+		Screen.height = 720;
+		try
+		{
+			start();
+			Assert.Equal(1280f / 720f, new GameObject("plain", typeof(Camera)).camera.aspect, 3);
+			Assert.Equal(800f / 480f, GameObject.Find("UI Root/Camera").camera.aspect, 3);
+			Screen.height = 1024;
+			GameObject ortho = new GameObject("ortho", typeof(Camera));
+			ortho.camera.orthographic = true;
+			ortho.AddComponent<TestCamera>();
+			Assert.Equal(4f / 3f, ortho.camera.orthographicSize, 3);
+			Screen.width = 1600;
+			Screen.height = 960;
+			GameObject texture = new GameObject("texture", typeof(GUITexture));
+			texture.guiTexture.pixelInset = new Rect(10, 20, 100, 50);
+			texture.AddComponent<UIadjustScreen>();
+			Assert.Equal(new Rect(20, 40, 200, 100), texture.guiTexture.pixelInset);
+		}
+		finally
+		{
+			Screen.width = 800;
+			Screen.height = 480;
+		}
 	}
 
 	[Fact]

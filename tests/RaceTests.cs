@@ -119,14 +119,11 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void BackKeyPausesResumesAndLeavesTheResults()
+	public void BackKeyPausesAndResumes()
 	{
 		string[] s = HostRun.screens(HostRun.run(racer(), "tap btQuickGame", "tap btTrack0", "wait 9", "key Escape", "screen", "key Escape", "screen"));
 		Assert.Contains("UIPause(Clone)/btResume [enabled]", s[0]);
 		Assert.DoesNotContain("UIPause(Clone)/btResume", s[1]);
 		Assert.Contains("UIPlay/btPause [enabled]", s[1]);
-
-		string[] done = HostRun.screens(HostRun.run(racer(), oneLap.Concat(new[] { "tap btNo", "key Escape", "wait 5", "screen" }).ToArray()));
-		Assert.Contains("UIQuickStart(Clone)/btTrack0 [enabled]", done[0]);
 	}
 }

@@ -9,7 +9,6 @@ public class UIWidget : MonoBehaviour
 	public Color color = Color.white;
 	public int width = 100, height = 100, depth;
 	public float alpha { get { return color.a; } set { color.a = value; } }
-	public virtual Texture mainTexture { get; set; }
 }
 
 public class UILabel : UIWidget
@@ -19,20 +18,17 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-	public string spriteName = "";
 	public float fillAmount = 1;
 }
 
 public class UITexture : UIWidget
 {
-	Texture tex;
-	public override Texture mainTexture { get { return tex; } set { tex = value; } }
+	public Texture mainTexture;
 }
 
 public class UIButton : MonoBehaviour
 {
 	bool on = true;
-	public Color defaultColor = Color.white;
 	/// <summary>A disabled button takes no touch.</summary>
 	public bool isEnabled { get { return on && enabled; } set { on = value; } }
 }
@@ -40,7 +36,6 @@ public class UIButton : MonoBehaviour
 public class UISlider : MonoBehaviour
 {
 	public float value;
-	public float sliderValue { get { return value; } set { this.value = value; } }
 }
 
 public class UIInput : MonoBehaviour
@@ -98,13 +93,10 @@ public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 	public VoidDelegate onClick;
 	public BoolDelegate onPress;
-	public VectorDelegate onDrag;
 	void OnClick() { if (onClick != null) onClick(gameObject); }
 	void OnPress(bool pressed) { if (onPress != null) onPress(gameObject, pressed); }
-	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 	public static UIEventListener Get(GameObject go)
 	{
 		return go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
@@ -114,10 +106,10 @@ public class UIEventListener : MonoBehaviour
 /// <summary>Delivers touches on widgets: the host names the object touched.</summary>
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum ClickNotification { Always, BasedOnDelta }
 	public class MouseOrTouch
 	{
-		public Vector2 pos, delta;
+		public Vector2 pos;
 		public ClickNotification clickNotification = ClickNotification.Always;
 	}
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
@@ -141,7 +133,6 @@ public class UICamera : MonoBehaviour
 	{
 		if (!takes(go)) return false;
 		begin(go);
-		currentTouch.delta = Vector2.zero;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
@@ -154,7 +145,6 @@ public class UICamera : MonoBehaviour
 	/// <summary>Drag while held: OnDrag(delta) with the touch moved by delta pixels.</summary>
 	public static void drag(GameObject go, Vector2 delta)
 	{
-		currentTouch.delta = delta;
 		currentTouch.pos += delta;
 		go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 	}

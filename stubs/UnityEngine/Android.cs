@@ -23,13 +23,12 @@ namespace UnityEngine
 		}
 		public void Call(string name, params object[] args) { find(name, args).Invoke(target, args); }
 		public T Call<T>(string name, params object[] args) { return (T)Convert.ChangeType(find(name, args).Invoke(target, args), typeof(T)); }
-		public T GetStatic<T>(string name) { return default(T); }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) : base(className) { }
-		public new T GetStatic<T>(string name)
+		public T GetStatic<T>(string name)
 		{
 			if (typeof(T) == typeof(AndroidJavaObject) && name == "currentActivity") return (T)(object)new AndroidJavaObject(AppShell.activity);
 			return default(T);
@@ -44,8 +43,6 @@ namespace UnityEngine
 		public static bool online = Environment.GetEnvironmentVariable("SHELL_OFFLINE") != "1";
 		/// <summary>The notifications set and not cancelled, by id.</summary>
 		public Dictionary<int, string> notifications = new Dictionary<int, string>();
-		/// <summary>The day the daily bonus tracker counts as today.</summary>
-		public static Func<DateTime> today = () => DateTime.Today;
 
 		static void say(string what) { Debug.Log("[shell] " + what); }
 		static void reply(string method, string arg)
@@ -59,8 +56,6 @@ namespace UnityEngine
 
 		/// <summary>How long, in ms, the shell's own loading screen has shown; a reward video is ready.</summary>
 		public float internalGetLeftTime() { reply("setVideoButton", "1"); return Time.realtimeSinceStartup * 1000f; }
-		public void internalHideFakeLoading() { }
-		public void creatBilling() { }
 		public void callBilling(int id) { say("billing asked for product " + (id + 1) + "; not paid"); }
 		/// <summary>The video ends at once; the next one is ready straight after.</summary>
 		public void internalPlayReward() { say("reward video played"); reply("videoReward", ""); reply("setVideoButton", "1"); }
@@ -76,7 +71,6 @@ namespace UnityEngine
 		public void internalSetAdFreeTrue() { PlayerPrefs.SetInt("shell.adFree", 1); }
 		public bool internalGetAdFree() { return PlayerPrefs.GetInt("shell.adFree", 0) == 1; }
 
-		public double GetScreenInches() { return 5.0; }
 		public float GetScreenInchesWidth() { return 4.29f; }
 		public float GetScreenInchesHeight() { return 2.57f; }
 
@@ -102,7 +96,7 @@ namespace UnityEngine
 		// The daily bonus: one claim a day; the slot is the claim count in a 7-day cycle, and the count
 		// the game reads is of the claims before today's.
 		int claims { get { return PlayerPrefs.GetInt("shell.bonusCount", 0); } }
-		bool claimedToday { get { return PlayerPrefs.GetString("shell.bonusDate", "") == today().ToString("yyyyMMdd"); } }
+		bool claimedToday { get { return PlayerPrefs.GetString("shell.bonusDate", "") == DateTime.Today.ToString("yyyyMMdd"); } }
 		public bool internalCanShowBonus() { return online; }
 		public int internalGetDailyBonusDay() { return claimedToday ? -1 : claims % 7; }
 		public int internalGetBonusAlreadyGetCount() { return claimedToday ? claims - 1 : claims; }
@@ -110,24 +104,12 @@ namespace UnityEngine
 		{
 			if (claimedToday) return;
 			PlayerPrefs.SetInt("shell.bonusCount", claims + 1);
-			PlayerPrefs.SetString("shell.bonusDate", today().ToString("yyyyMMdd"));
+			PlayerPrefs.SetString("shell.bonusDate", DateTime.Today.ToString("yyyyMMdd"));
 		}
 
-		// The limited-time offer: 24 hours from its start, -1 when none runs.
-		public void internalSaveTimeLimitedOffer(int complete)
-		{
-			PlayerPrefs.SetString("shell.offerStart", complete == 1 ? "" : DateTime.UtcNow.Ticks.ToString());
-		}
-		public int internalGetRemainLimitedTime()
-		{
-			long start;
-			if (!long.TryParse(PlayerPrefs.GetString("shell.offerStart", ""), out start)) return -1;
-			int left = 24 * 3600 - (int)((DateTime.UtcNow.Ticks - start) / TimeSpan.TicksPerSecond);
-			return left > 0 ? left : -1;
-		}
+		/// <summary>No limited-time offer runs: nothing in the game starts one.</summary>
+		public int internalGetRemainLimitedTime() { return -1; }
 
 		public void flurryEvent_onRetryTime(int levelID) { }
-		public void flurryEvent_onLogLevelSecondDay(int levelID) { }
-		public void flurryEvent_onLogMotoLevel(int motoID, int motoLevel) { }
 	}
 }

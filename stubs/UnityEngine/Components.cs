@@ -17,8 +17,6 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -26,14 +24,8 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public float mass = 1, drag, angularDrag = 0.05f;
 		public bool isKinematic;
-		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-		public void AddForce(Vector3 f, ForceMode mode)
-		{
-			if (isKinematic) return;
-			float dt = Time.fixedDeltaTime;
-			velocity += mode == ForceMode.Force ? f * dt / mass : mode == ForceMode.Acceleration ? f * dt : mode == ForceMode.Impulse ? f / mass : f;
-		}
+		public void AddForce(Vector3 f) { if (!isKinematic) velocity += f * Time.fixedDeltaTime / mass; }
 		internal override void added() { if (!gameObject.isPrefab) Physics.bodies.Add(this); }
 		internal override void removed() { Physics.bodies.Remove(this); }
 	}
@@ -84,7 +76,7 @@ namespace UnityEngine
 	}
 
 	public struct JointSpring { public float spring, damper, targetPosition; }
-	public struct WheelFrictionCurve { public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness; }
+	public struct WheelFrictionCurve { public float extremumSlip, asymptoteSlip, asymptoteValue, stiffness; }
 
 	public struct WheelHit
 	{
@@ -113,8 +105,7 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
@@ -124,7 +115,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
@@ -133,7 +123,6 @@ namespace UnityEngine
 		internal static List<Rigidbody> bodies = new List<Rigidbody>();
 		internal static List<Collider> colliders = new List<Collider>();
 		static HashSet<int> ignored = new HashSet<int>();
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		public static void IgnoreLayerCollision(int a, int b, bool ignore)
 		{
@@ -142,13 +131,9 @@ namespace UnityEngine
 		}
 		public static bool GetIgnoreLayerCollision(int a, int b) { return ignored.Contains(Math.Min(a, b) * 32 + Math.Max(a, b)); }
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, float.PositiveInfinity, -1); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance, -1); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int mask) { RaycastHit h; return Raycast(origin, direction, out h, distance, mask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, float.PositiveInfinity, -1); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, -1); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, -1); }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int mask) { return Raycast(ray.origin, ray.direction, out hit, distance, mask); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int mask)
 		{
 			hit = new RaycastHit();
@@ -163,7 +148,7 @@ namespace UnityEngine
 				{
 					best = t;
 					found = true;
-					hit = new RaycastHit { point = origin + d * t, distance = t, collider = c, normal = -d };
+					hit = new RaycastHit { point = origin + d * t, collider = c };
 				}
 			}
 			return found;
@@ -280,20 +265,22 @@ namespace UnityEngine
 			foreach (var side in new[] { new[] { a, b }, new[] { b, a } })
 			{
 				Collider self = side[0], other = side[1];
-				object arg = trigger ? (object)other : new Collision { collider = other, relativeVelocity = velocity(other) - velocity(self) };
+				object arg = trigger ? (object)other : new Collision { collider = other };
 				foreach (GameObject g in new[] { self.gameObject, self.attachedRigidbody != null ? self.attachedRigidbody.gameObject : null }.Distinct())
 					if (g != null && g.activeInHierarchy) g.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase, arg, SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		static Vector3 velocity(Collider c) { return c.attachedRigidbody != null ? c.attachedRigidbody.velocity : Vector3.zero; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
 
 	public class Camera : Behaviour
 	{
 		public static Camera main { get { GameObject g = GameObject.FindGameObjectWithTag("MainCamera"); return g == null ? null : g.camera; } }
-		public float fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth, orthographicSize = 5, aspect = 800f / 480f;
+		public float fieldOfView = 60, depth, orthographicSize = 5;
+		float? setAspect;
+		/// <summary>The pixel rect's width over its height, until it is set.</summary>
+		public float aspect { get { return setAspect ?? (float)pixelWidth / pixelHeight; } set { setAspect = value; } }
 		public bool orthographic;
 		public int cullingMask = -1;
 		public float[] layerCullDistances = new float[32];
@@ -311,7 +298,6 @@ namespace UnityEngine
 			float f = h / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return v.z == 0 ? Vector3.zero : new Vector3(w + v.x / v.z * f, h + v.y / v.z * f, v.z);
 		}
-		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			float h = pixelHeight * 0.5f, w = pixelWidth * 0.5f;
@@ -322,7 +308,7 @@ namespace UnityEngine
 		}
 		public void CopyFrom(Camera c)
 		{
-			fieldOfView = c.fieldOfView; nearClipPlane = c.nearClipPlane; farClipPlane = c.farClipPlane; depth = c.depth;
+			fieldOfView = c.fieldOfView; depth = c.depth;
 			orthographic = c.orthographic; orthographicSize = c.orthographicSize; cullingMask = c.cullingMask; rect = c.rect;
 			backgroundColor = c.backgroundColor; clearFlags = c.clearFlags; aspect = c.aspect;
 			transform.position = c.transform.position; transform.rotation = c.transform.rotation;
@@ -379,37 +365,26 @@ namespace UnityEngine
 		public Color GetColor(string n) { object v; return props.TryGetValue(n, out v) ? (Color)v : Color.white; }
 		public void SetTexture(string n, Texture t) { props[n] = t; }
 		public Texture GetTexture(string n) { object v; return props.TryGetValue(n, out v) ? (Texture)v : null; }
-		public void SetFloat(string n, float f) { props[n] = f; }
-		public float GetFloat(string n) { object v; return props.TryGetValue(n, out v) ? (float)v : 0; }
 		public void SetTextureOffset(string n, Vector2 o) { props[n + "_Offset"] = o; }
 		public Vector2 GetTextureOffset(string n) { object v; return props.TryGetValue(n + "_Offset", out v) ? (Vector2)v : Vector2.zero; }
 	}
 
-	public enum TextureFormat { ARGB32 = 5, RGB24 = 3 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+	public enum RenderTextureFormat { ARGB32 = 0 }
 
 	public class Texture : Object
 	{
 		public int width = 1, height = 1;
 	}
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int w, int h) { width = w; height = h; }
-		public Texture2D(int w, int h, TextureFormat f, bool mip) { width = w; height = h; }
-	}
+	public class Texture2D : Texture { }
 	public class RenderTexture : Texture
 	{
 		public int depth;
-		public RenderTextureFormat format;
-		public bool isPowerOfTwo;
 		public RenderTexture(int w, int h, int depth) { width = w; height = h; this.depth = depth; }
-		public RenderTexture(int w, int h, int depth, RenderTextureFormat f) : this(w, h, depth) { format = f; }
+		public RenderTexture(int w, int h, int depth, RenderTextureFormat f) : this(w, h, depth) { }
 	}
 
 	public class Skybox : Behaviour { public Material material; }
-	public class Light : Behaviour { }
-	public class LightmapData { public Texture2D lightmapFar, lightmapNear; }
+	public class LightmapData { public Texture2D lightmapFar; }
 	public class LightProbes : Object { }
 	public static class LightmapSettings
 	{
@@ -419,7 +394,6 @@ namespace UnityEngine
 	public static class RenderSettings
 	{
 		public static Color ambientLight;
-		public static bool fog;
 		public static Material skybox;
 	}
 
@@ -442,22 +416,21 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		bool playingState;
-		float started;
+		float playedAt;
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, time;
-		public bool loop, mute, playOnAwake;
+		public float volume = 1, pitch = 1;
+		public bool loop, playOnAwake;
 		public bool isPlaying
 		{
-			get { return playingState && enabled && gameObject.activeInHierarchy && (loop || Time.realtimeSinceStartup - started < (clip != null ? clip.length : 1)); }
+			get { return playingState && enabled && gameObject.activeInHierarchy && (loop || Time.realtimeSinceStartup - playedAt < (clip != null ? clip.length : 1)); }
 		}
 		void Awake() { if (playOnAwake) Play(); }
-		public void Play() { playingState = true; started = Time.realtimeSinceStartup; }
+		public void Play() { playingState = true; playedAt = Time.realtimeSinceStartup; }
 		public void Stop() { playingState = false; }
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum PlayMode { StopSameLayer = 0 }
 	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public class AnimationClip : Object { public float length = 1; public WrapMode wrapMode; }
@@ -465,7 +438,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		public string name;
-		public float time, speed = 1, weight, length = 1, normalizedTime;
+		public float time, speed = 1, weight, length = 1;
 		public bool enabled;
 		public int layer;
 		public WrapMode wrapMode;
@@ -478,7 +451,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		public AnimationState this[string name]
 		{
@@ -503,22 +475,21 @@ namespace UnityEngine
 		}
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fade) { Play(name); }
-		public void CrossFade(string name, float fade, PlayMode mode) { Play(name); }
 		public void Stop() { foreach (AnimationState s in states.Values) s.enabled = false; }
 		public void Stop(string name) { this[name].enabled = false; }
 		public IEnumerator GetEnumerator() { return states.Values.ToList().GetEnumerator(); }
 		void Update()
 		{
 			foreach (AnimationState s in states.Values)
-				if (s.enabled) { s.time += Time.deltaTime * s.speed; s.normalizedTime = s.time / s.length; }
+				if (s.enabled) s.time += Time.deltaTime * s.speed;
 		}
 	}
 
 	[Serializable]
 	public struct Keyframe
 	{
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
 	/// <summary>A curve through its keys, linear between them and flat beyond the ends.</summary>
@@ -542,15 +513,9 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		bool playing;
-		public bool loop = true, playOnAwake = true;
-		public float emissionRate = 10, startSpeed = 1, startSize = 1, startLifetime = 1;
-		public Color startColor = Color.white;
-		public bool enableEmission = true;
+		public bool loop = true;
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = true; }
-		public void Play(bool children) { playing = true; }
 		public void Stop() { playing = false; }
-		public void Stop(bool children) { playing = false; }
-		public void Pause() { playing = false; }
 	}
 }

@@ -166,7 +166,6 @@ namespace UnityEngine
 				if (g.transform.parent == null && !g.keep) destroyNow(g);
 			toDestroy.RemoveAll(d => d.Key.destroyed);
 			Time.levelLoaded();
-			Application.loadedLevelName = name;
 			Action start;
 			if (!scenes.TryGetValue(name, out start))
 			{
@@ -226,7 +225,7 @@ namespace UnityEngine
 				if (isStub(c.GetType())) continue;
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				{
-					if (f.IsDefined(typeof(HideInInspector), true) || f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.IsDefined(typeof(HideInInspector), true) || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
 					Type ft = f.FieldType;
 					object v = f.GetValue(c);
 					if (v == null)
@@ -255,7 +254,7 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate: the whole hierarchy, references inside it pointing into the copy.
-		internal static Object instantiate(Object original, Vector3? pos = null, Quaternion? rot = null)
+		internal static Object instantiate(Object original)
 		{
 			GameObject src = original is Component ? ((Component)original).gameObject : original as GameObject;
 			if (src == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -265,7 +264,6 @@ namespace UnityEngine
 			foreach (var pair in map.ToArray())
 				if (pair.Key is Component && !(pair.Key is Transform)) copyFields((Component)pair.Key, (Component)pair.Value, map);
 			copy.name = src.name + "(Clone)";
-			if (pos != null) { copy.transform.position = pos.Value; copy.transform.rotation = rot.Value; }
 			building--;
 			if (live(copy)) refresh(copy, true);
 			return (Object)map[original];
@@ -301,7 +299,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					if (!isStub(t) && ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.IsNotSerialized)) continue;
+					if (!isStub(t) && ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.IsDefined(typeof(NonSerializedAttribute), false))) continue;
 					f.SetValue(dst, cloneValue(f.GetValue(src), map));
 				}
 			dst.added();
@@ -325,7 +323,7 @@ namespace UnityEngine
 				foreach (object o in (IList)v) l.Add(cloneValue(o, map));
 				return l;
 			}
-			if (t.IsSerializable && !isStub(t) && t.GetConstructor(Type.EmptyTypes) != null)
+			if (t.IsDefined(typeof(SerializableAttribute), false) && !isStub(t) && t.GetConstructor(Type.EmptyTypes) != null)
 			{
 				object n = Activator.CreateInstance(t);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -371,7 +369,7 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { target = b, name = name, at = Time.time + time });
 		}
-		internal static void cancelInvoke(MonoBehaviour b, string name) { invokes.RemoveAll(i => i.target == (object)b && (name == null || i.name == name)); }
+		internal static void cancelInvoke(MonoBehaviour b) { invokes.RemoveAll(i => i.target == (object)b); }
 		static void runInvokes()
 		{
 			foreach (Invocation i in invokes.OrderBy(x => x.at).ToArray())

@@ -9,12 +9,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static string loadedLevelName { get; internal set; }
 		public static int targetFrameRate = -1;
 		public static void LoadLevel(string name) { Engine.loadLevel(name); }
 		public static AsyncOperation LoadLevelAsync(string name)
@@ -37,25 +36,18 @@ namespace UnityEngine
 		public static void Log(object message) { write("", message); }
 		public static void LogWarning(object message) { write("Warning: ", message); }
 		public static void LogError(object message) { write("Error: ", message); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
-		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319, Mouse0 = 323,
+		Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
 	}
@@ -63,20 +55,15 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<KeyCode> held = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
-		static Dictionary<string, float> axes = new Dictionary<string, float>();
-		static bool mouseHeld, mouseBefore;
 		/// <summary>The touches of this frame; the host sets them.</summary>
 		public static List<Touch> touches = new List<Touch>();
 		public static Vector3 acceleration = Vector3.zero;
 		public static Vector3 mousePosition = Vector3.zero;
 
 		public static void SetKey(KeyCode k, bool down) { if (down) held.Add(k); else held.Remove(k); }
-		public static void SetAxis(string name, float value) { axes[name] = value; }
-		public static void SetMouse(bool down) { mouseHeld = down; }
 		internal static void endFrame()
 		{
 			before = new HashSet<KeyCode>(held);
-			mouseBefore = mouseHeld;
 			for (int i = 0; i < touches.Count; i++)
 			{
 				Touch t = touches[i];
@@ -98,14 +85,13 @@ namespace UnityEngine
 		}
 		public static float GetAxis(string name)
 		{
-			float v;
-			if (axes.TryGetValue(name, out v)) return v;
 			if (name == "Horizontal") return (held.Contains(KeyCode.D) || held.Contains(KeyCode.RightArrow) ? 1 : 0) - (held.Contains(KeyCode.A) || held.Contains(KeyCode.LeftArrow) ? 1 : 0);
 			if (name == "Vertical") return (held.Contains(KeyCode.W) || held.Contains(KeyCode.UpArrow) ? 1 : 0) - (held.Contains(KeyCode.S) || held.Contains(KeyCode.DownArrow) ? 1 : 0);
 			return 0;
 		}
-		public static bool GetMouseButtonDown(int b) { return b == 0 && mouseHeld && !mouseBefore; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && !mouseHeld && mouseBefore; }
+		/// <summary>A phone has no mouse.</summary>
+		public static bool GetMouseButtonDown(int b) { return false; }
+		public static bool GetMouseButtonUp(int b) { return false; }
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int i) { return touches[i]; }
 	}
@@ -187,15 +173,14 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly string content;
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
 	}
 
+	/// <summary>800 x 480 unless a test sets another size.</summary>
 	public static class Screen
 	{
-		public static int width { get { return 800; } }
-		public static int height { get { return 480; } }
+		public static int width = 800, height = 480;
 	}
 
 
