@@ -388,6 +388,7 @@ public class GameController : MonoBehaviour
 		motoCtrl[4].motoTorque = aiTorque*1.1f;
 		motoCtrl[3].motoMaxSpeed = aiMaxSpeed*2f;
 		motoCtrl[4].motoMaxSpeed = aiMaxSpeed*2f;
+		CancelInvoke("setAiTorqueNormal");
 		Invoke("setAiTorqueNormal",10f);
 	}
 

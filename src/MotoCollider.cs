@@ -34,10 +34,9 @@ public class MotoCollider : MonoBehaviour {
 			isInCollision = true;		//碰到道路侧面或至少两个轮子在道路边缘算车子碰到道路，平时容易入弯时在弯外 
 
         //车子歪曲碰撞护栏，车子摔倒
-		if(transform.eulerAngles.z < 90f && transform.eulerAngles.z > collideMaxAngle || transform.eulerAngles.z > 300f && transform.eulerAngles.z < 360f - collideMaxAngle){
+		if(transform.eulerAngles.z < 90f && transform.eulerAngles.z > collideMaxAngle || transform.eulerAngles.z > 270f && transform.eulerAngles.z < 360f - collideMaxAngle){
 			// AI bikes never fall from leaning into a barrier here, only through the checks below.
-			if(motoCtrl.isAI) return;
-            if( !motoCtrl.isCrash && collision.gameObject.layer != LayerMask.NameToLayer("Road") ) {
+            if( !motoCtrl.isAI && !motoCtrl.isCrash && collision.gameObject.layer != LayerMask.NameToLayer("Road") ) {
                 crash();
             }
         }
@@ -52,7 +51,7 @@ public class MotoCollider : MonoBehaviour {
 		}
 
 		//逆行中撞击到AIMoto，玩家摔倒
-		if(!motoCtrl.isAI && motoCtrl.isWrongDirection && collision.gameObject.CompareTag("AIMoto")) {
+		if(!motoCtrl.isAI && !motoCtrl.isCrash && motoCtrl.isWrongDirection && collision.gameObject.CompareTag("AIMoto")) {
 			crash();
 			
 		}
@@ -61,7 +60,7 @@ public class MotoCollider : MonoBehaviour {
 			// Bike against bike falls only when leaning past the limit; speed alone does not knock
 			// a bike down.
 			if(collision.gameObject.layer == LayerMask.NameToLayer("Moto") || collision.gameObject.layer == LayerMask.NameToLayer("PlayerMoto")){
-				if(transform.eulerAngles.z < 90f && transform.eulerAngles.z > collideMaxAngle || transform.eulerAngles.z > 300f && transform.eulerAngles.z < 360f - collideMaxAngle){
+				if(transform.eulerAngles.z < 90f && transform.eulerAngles.z > collideMaxAngle || transform.eulerAngles.z > 270f && transform.eulerAngles.z < 360f - collideMaxAngle){
 					crash();
 				}
 			}
@@ -85,7 +84,7 @@ public class MotoCollider : MonoBehaviour {
         // While still touching a non-road object, leaning past the limit causes a fall on the
         // following frame even without a new contact.
         if(isInCollision) {
-            if(transform.eulerAngles.z < 90f && transform.eulerAngles.z > collideMaxAngle || transform.eulerAngles.z > 300f && transform.eulerAngles.z < 360f - collideMaxAngle) {
+            if(transform.eulerAngles.z < 90f && transform.eulerAngles.z > collideMaxAngle || transform.eulerAngles.z > 270f && transform.eulerAngles.z < 360f - collideMaxAngle) {
 				if(!motoCtrl.isCrash){
 					crash();
 				}

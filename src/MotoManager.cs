@@ -148,6 +148,7 @@ public class MotoManager : MonoBehaviour {
 
 		player.animation.CrossFade(animationName[1], 0.5f);
 		isReduceSpeed = true;
+		isAddSpeed = false;
 		
 		// Cancels pending renewDrive, blink and collider calls from an earlier fall so they do not
 		// fire after the reset.

@@ -235,7 +235,7 @@ public class SceneLoader : MonoBehaviour {
 		
 		if(TrackData.allTrack[trackID].lightMapName.CompareTo("null") == 0)
 		{
-			LightmapSettings.lightmaps[0].lightmapFar = null; 
+			if(LightmapSettings.lightmaps.Length > 0) LightmapSettings.lightmaps[0].lightmapFar = null; 
 			
 			for( int j = 0 ; j < lightmapTank.Length ; j ++ )
 			{

@@ -85,9 +85,9 @@ public class TempCountTime : MonoBehaviour
 			{
 				isBrake = false;
 				brakeTime = Time.realtimeSinceStartup - startBrakeTime;			
-				brakeTimeUI.text = "100--0km/h Time: " + brakeTime.ToString("000") + "s";
+				brakeTimeUI.text = "100--0km/h Time: " + brakeTime.ToString("0.00") + "s";
 				brakeDisUI.text = "100--0km/h distance: " + brakeDis.ToString("00.00") + "m";
-				Debug.LogWarning("100--0km/h Time: " + brakeTime.ToString("000") + "s");
+				Debug.LogWarning("100--0km/h Time: " + brakeTime.ToString("0.00") + "s");
 				Debug.LogWarning("100--0km/h distance: " + brakeDis.ToString("00.00") + "m");
 			}
 		}

@@ -276,7 +276,7 @@ public class TrackData : MonoBehaviour {
 		              Vector3.zero,
 		              Vector3.zero,
 		              "LightmapFarJapan",
-		              "LightProbesBrazil",
+		              "LightProbesJapan",
 		              "sky",
 		              new Color(0,0,0,1),
 		              "WayPointJapan",

@@ -238,10 +238,9 @@ public class UIComplete : MonoBehaviour {
         // The effect is reparented under this screen and placed by the inspector's local position
         // and angle. It is created only on devices flagged as good.
         GameObject tempObj = GameObject.Instantiate(Resources.Load("gameResources/Particle_win")) as GameObject;
-        tempObj.transform.localScale = Vector3.one;
-        // The scale is set before reparenting, so the effect keeps any scale inherited from the
-        // parent transform.
+        // The scale is set after reparenting, so the effect takes the screen's own scale.
         tempObj.transform.parent = transform;
+        tempObj.transform.localScale = Vector3.one;
         tempObj.transform.localPosition = successParticleLocalPos;
         tempObj.transform.localEulerAngles = successParticleLocalAngle;
     }

@@ -94,6 +94,7 @@ public class UIDragButtonSpring : MonoBehaviour
 				// Disable the spring movement
 				SpringPosition sp = target.GetComponent<SpringPosition>();
 				if (sp != null) sp.enabled = false;				
+				StopCoroutine("SpringPositionUpdate");
 			
 				// Remember the hit position
 				mLastPos = UICamera.lastHit.point;

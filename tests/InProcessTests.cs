@@ -176,6 +176,41 @@ public class InProcessTests
 	}
 
 	[Fact]
+	public void StickGrabbedAgainBeforeItSprangBackKeepsSteering()
+	{
+		start("ismotobuy1", "1", "isGravity", "0");
+		tap("btQuickGame");
+		tap("btTrack0");
+		run(9);
+		GameObject stick = GameObject.Find("joyStick");
+		UICamera.press(stick);
+		UICamera.drag(stick, new Vector2(60, 0));
+		UICamera.release(stick, false);
+		run(0.05f);
+		UICamera.press(stick);
+		UICamera.drag(stick, new Vector2(60, 0));
+		run(1);
+		Assert.True(stick.GetComponent<UIDragButtonSpring>().joyStickPosX > 0.5f);
+	}
+
+	[Fact]
+	public void CareerWinParticleTakesTheResultsScreensScale()
+	{
+		start("ismotobuy1", "1");
+		tap("btCareer");
+		tap("btTrack0");
+		tap("btStart");
+		run(5);
+		UICamera.press(GameObject.Find("btAddSpeed"));
+		foreach (float[] step in new[] { new[] { 0f, 9.3f }, new[] { 0.25f, 6 }, new[] { 0f, 6.5f }, new[] { 0.25f, 6 }, new[] { 0f, 9 } })
+		{
+			Input.acceleration = new Vector3(step[0], 0, 0);
+			run(step[1]);
+		}
+		Assert.Equal(Vector3.one, GameObject.Find("UIComplete(Clone)/Particle_win(Clone)").transform.localScale);
+	}
+
+	[Fact]
 	public void CareerListKeepsTheCupOfASecondPlace()
 	{
 		start("levelrank2", "2");

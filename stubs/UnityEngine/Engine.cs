@@ -369,7 +369,7 @@ namespace UnityEngine
 		{
 			invokes.Add(new Invocation { target = b, name = name, at = Time.time + time });
 		}
-		internal static void cancelInvoke(MonoBehaviour b) { invokes.RemoveAll(i => i.target == (object)b); }
+		internal static void cancelInvoke(MonoBehaviour b, string name) { invokes.RemoveAll(i => i.target == (object)b && (name == null || i.name == name)); }
 		static void runInvokes()
 		{
 			foreach (Invocation i in invokes.OrderBy(x => x.at).ToArray())
@@ -384,19 +384,24 @@ namespace UnityEngine
 		// ---- Coroutines
 		class Routine
 		{
-			public MonoBehaviour owner; public Stack<IEnumerator> stack = new Stack<IEnumerator>();
+			public MonoBehaviour owner; public string name; public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public Coroutine handle = new Coroutine(); public float until; public object wait; public int frame;
 		}
 		static List<Routine> routines = new List<Routine>();
-		internal static Coroutine startCoroutine(MonoBehaviour b, IEnumerator e)
+		internal static Coroutine startCoroutine(MonoBehaviour b, IEnumerator e, string name = null)
 		{
-			Routine r = new Routine { owner = b };
+			Routine r = new Routine { owner = b, name = name };
 			r.stack.Push(e);
 			routines.Add(r);
 			advance(r);
 			return r.handle;
 		}
 		static void finish(Routine r) { routines.Remove(r); r.handle.done = true; }
+		/// <summary>Stops the owner's coroutines: those started by that name, or all with a null name.</summary>
+		internal static void stopCoroutines(MonoBehaviour b, string name)
+		{
+			foreach (Routine r in routines.Where(r => r.owner == b && (name == null || r.name == name)).ToArray()) finish(r);
+		}
 		static void advance(Routine r)
 		{
 			while (true)

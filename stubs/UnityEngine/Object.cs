@@ -274,14 +274,17 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string method, float time) { Engine.invoke(this, method, time); }
-		public void CancelInvoke() { Engine.cancelInvoke(this); }
+		public void CancelInvoke() { Engine.cancelInvoke(this, null); }
+		public void CancelInvoke(string method) { Engine.cancelInvoke(this, method); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.startCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string method) { return StartCoroutine(method, null); }
 		public Coroutine StartCoroutine(string method, object value)
 		{
 			MethodInfo m = Engine.method(GetType(), method, value != null);
-			return m == null ? null : Engine.startCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
+			return m == null ? null : Engine.startCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new[] { value }), method);
 		}
+		public void StopCoroutine(string method) { Engine.stopCoroutines(this, method); }
+		public void StopAllCoroutines() { Engine.stopCoroutines(this, null); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
