@@ -74,6 +74,12 @@ public class PostRender : MonoBehaviour
         meshFilter.mesh = distortionMesh;
     }
 
+    void OnDestroy()
+    {
+        Destroy(stereoScreen);
+        Destroy(meshMaterial);
+    }
+
     private Mesh BuildStereoScreenMesh()
     {
         Mesh mesh = new Mesh();
@@ -359,14 +365,18 @@ public class PostRender : MonoBehaviour
     int screenHeight;
 
     /// <summary>
-    /// Setting rebuilds the distortion mesh, but the FOV arrays are not recomputed here, so the
-    /// mesh reflects the old values.
+    /// Setting recomputes the pixel separation and the FOV arrays, then rebuilds the distortion
+    /// mesh in place of the old one.
     /// </summary>
     public float EyeSeperationRange
     {
         set
         {
             eyeSeperationRange = Mathf.Clamp01(value);
+            eyeSeperation = (int)(screenWidth * eyeSeperationRange);
+            distortedFOV = GetDistortedFOV();
+            realFOV = GetRealFOV(distortedFOV);
+            Destroy(distortionMesh);
             distortionMesh = null;
             distortionMesh = BuildStereoScreenMesh();
             meshFilter.mesh = distortionMesh;

@@ -281,7 +281,7 @@ public class VRCameraController : MonoBehaviour
 				isAddOilSpeed = false;
 			}
 		}
-		else if(isOilReduceSpeed)
+		else if(isOilReduceSpeed && currentSpeed > maxSpeed)
 		{
 			currentSpeed -= Time.deltaTime * (maxSpeedWhenAddOil - maxSpeed);
 			if(currentSpeed < maxSpeed)
@@ -326,7 +326,7 @@ public class VRCameraController : MonoBehaviour
 		}
 		// Hitting traffic freezes input: the crash animation runs for 1 s, then the result panel
 		// appears at 2 s.
-		if(other.CompareTag("AICar"))
+		if(other.CompareTag("AICar") && !isPlayCrashAnim && !hasStop)
 		{
 			engineAudio.Stop();
 			background.Stop();
@@ -387,6 +387,7 @@ public class VRCameraController : MonoBehaviour
 
 	public void reset()
 	{
+		StopAllCoroutines();
 		hasPassSetOilTime = 0;
 		background.Play();
 		setCoinDisCount = 0;

@@ -47,6 +47,7 @@ public class VRUIComplete : MonoBehaviour
 		scoreLabel.text = "0";
 		tempScore = 0;
 		tempBest = GameData.bestScore;
+		tempBestScore = tempBest;
 		if(VRGameController.instance.currentScore > tempBest)
 		{
 			GameData.bestScore = (int)VRGameController.instance.currentScore;
