@@ -30,6 +30,7 @@ public class MotoShowManager : MonoBehaviour
 			return ;
 		}
 		
+		hideCurrentMoto();
 		string path = "motoForShow/" + motoShowName[motoID];
 		currentMoto = Instantiate(Resources.Load(path)) as GameObject;
 		motoPart = currentMoto.GetComponent<MotoShowPart>();

@@ -50,7 +50,8 @@ public class PlayAnimationWhenPause : MonoBehaviour {
 
 	void OnDestroy()
 	{
-		_instance = null;
+		if(_instance == this)
+			_instance = null;
 	}
 
 

@@ -163,12 +163,12 @@ public class UIDailyBonus : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Enables all seven claim buttons, not just today's; refreshBt is what narrows them back down.
+	/// Enables the close button and today's claim button only, as refreshBt leaves them.
 	/// </summary>
 	public void enableControl(){
 		btClose.isEnabled = true;
 		for(int i=0; i<btGet.Length; i++){
-			btGet[i].isEnabled = true;
+			btGet[i].isEnabled = (i == currentDay);
 		}	
 	}
 }

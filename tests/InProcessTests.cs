@@ -176,6 +176,21 @@ public class InProcessTests
 	}
 
 	[Fact]
+	public void GarageShowsOnlyTheSavedBikeAfterBrowsingAnother()
+	{
+		start();
+		tap("btCareer");
+		tap("btTrack0");
+		tap("btNext");
+		Input.SetKey(KeyCode.Escape, true);
+		run(0.02f);
+		Input.SetKey(KeyCode.Escape, false);
+		tap("btTrack0");
+		run(0.1f);
+		Assert.Equal(new[] { "player", "motoShow1(Clone)" }, MainMenuGameControl.instance.garage.motoShowPlatform.Cast<Transform>().Select(t => t.name));
+	}
+
+	[Fact]
 	public void StickGrabbedAgainBeforeItSprangBackKeepsSteering()
 	{
 		start("ismotobuy1", "1", "isGravity", "0");
@@ -208,6 +223,16 @@ public class InProcessTests
 			run(step[1]);
 		}
 		Assert.Equal(Vector3.one, GameObject.Find("UIComplete(Clone)/Particle_win(Clone)").transform.localScale);
+	}
+
+	[Fact]
+	public void DailyBonusEnabledAgainOffersOnlyTodaysSlot()
+	{
+		start();
+		tap("btDailyBonus");
+		UIDailyBonus.instance.disableControl();
+		UIDailyBonus.instance.enableControl();
+		Assert.Equal(new[] { true, false, false, false, false, false, false }, UIDailyBonus.instance.btGet.Select(b => b.isEnabled));
 	}
 
 	[Fact]
