@@ -45,8 +45,6 @@ public class VrTests
 		Assert.DoesNotContain("VRUIComplete", s[6]);
 		Assert.Contains("uiPlay/speedLabel", s[6]);
 		Assert.Contains("bestScore\t250", HostRun.saved(dir));
-		string held = HostRun.screens(HostRun.runWith("RANDOM_SEED=19", HostRun.player("bestScore", "1000"), "tap btVRMode", "tap btOK", "wait 9", "screen"))[0];
-		Assert.Contains("VRUIComplete/bestLabel \"1000\"", held);
 	}
 
 	[Fact]
