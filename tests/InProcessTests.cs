@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The parts nothing in the game places, and the purchase callback that only billing calls: run in
-/// this process, the start's scenes with the component placed as its code expects.
+/// The parts nothing in the game places, the purchase callback that only billing calls, and what the
+/// host's screen does not show: run in this process, the start's scenes with the component placed as
+/// its code expects.
 /// </summary>
 public class InProcessTests
 {
