@@ -107,8 +107,6 @@ public class AIControl : MonoBehaviour
 	
 	private Vector3 tempWayPoint;
 
-	private Vector3 tempPos;
-
 	private float hasStopTime;
 
 	private Vector3 oldPos;
@@ -234,7 +232,6 @@ public class AIControl : MonoBehaviour
 		
 		wayPointsCount = motoCtrl.wayPointsCount;
 		
-		this.isBendRoad = new bool[wayPointsCount];
 		// This refers to the same array as motoCtrl.isBendRoad, so flags changed there are seen
 		// here.
 		this.isBendRoad = motoCtrl.isBendRoad;
@@ -248,15 +245,11 @@ public class AIControl : MonoBehaviour
 	/// </summary>
 	private float getPointIndexToPlayer ()
 	{
-		float deltaIndex = 0;
-		
 		float aiPassePoint = GameController.instance.getAIPassePoint(motoCtrl.currentLoadID);
 		
 		float playerPassePoint = GameController.instance.getAIPassePoint(GameController.instance.playerLoadID);
 		
-		deltaIndex = aiPassePoint - playerPassePoint;
-		
-		return deltaIndex;
+		return aiPassePoint - playerPassePoint;
 		
 	}
 	
@@ -314,9 +307,7 @@ public class AIControl : MonoBehaviour
 	{
 		tempWayPoint = getCurrentTarget();
 
-		tempPos = boxCol.InverseTransformPoint(tempWayPoint);
-
-		pointLocalPos = tempPos;
+		pointLocalPos = boxCol.InverseTransformPoint(tempWayPoint);
 
 	}
 	

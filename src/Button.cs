@@ -118,7 +118,7 @@ public class Button : MonoBehaviour
 		{
 			// A press that starts off the button never counts, even if the finger later slides
 			// onto it.
-			this.isEnter = (this.isTexturePos(position, this.BtCamera) && true);
+			this.isEnter = this.isTexturePos(position, this.BtCamera);
 			this.isClick = false;
 		}
 		// Sliding off cancels the press; sliding back on does not restore it.
@@ -142,7 +142,7 @@ public class Button : MonoBehaviour
 		Vector2 position = Input.mousePosition;
 		if (Input.GetMouseButtonDown(0))
 		{
-			this.isEnter = (this.isTexturePos(position, this.BtCamera) && true);
+			this.isEnter = this.isTexturePos(position, this.BtCamera);
 			this.isClick = false;
 		}
 		if (Input.GetMouseButtonUp(0))
@@ -175,13 +175,13 @@ public class Button : MonoBehaviour
 		{
 			cam = Camera.main;
 		}
-		Vector2 vector = new Vector2(pos.x / (float)Screen.width, pos.y / (float)Screen.height);
+		Vector2 viewportPos = new Vector2(pos.x / Screen.width, pos.y / Screen.height);
 		// Touches outside the camera's viewport rect never hit.
-		if (vector.x < cam.rect.xMin || vector.x > cam.rect.xMax || vector.y < cam.rect.yMin || vector.y > cam.rect.yMax)
+		if (viewportPos.x < cam.rect.xMin || viewportPos.x > cam.rect.xMax || viewportPos.y < cam.rect.yMin || viewportPos.y > cam.rect.yMax)
 		{
 			return false;
 		}
-		Vector3 vector2;
+		Vector3 buttonPos;
 		if (cam)
 		{
 			// A transform outside the 0..1 range is treated as off screen and never hit.
@@ -191,14 +191,14 @@ public class Button : MonoBehaviour
 			}
 			// Example: viewport x 0.5, width 0.5, transform x 0.2 gives screen fraction 0.5 + 0.2
 			// * 0.5 = 0.6.
-			vector2 = new Vector3(cam.rect.x + base.transform.position.x * cam.rect.width, cam.rect.y + base.transform.position.y * cam.rect.height, 0f);
+			buttonPos = new Vector3(cam.rect.x + base.transform.position.x * cam.rect.width, cam.rect.y + base.transform.position.y * cam.rect.height, 0f);
 		}
 		else
 		{
-			vector2 = base.transform.position;
+			buttonPos = base.transform.position;
 		}
-		Vector2 vector3 = new Vector2(vector2.x * (float)Screen.width, vector2.y * (float)Screen.height);
-		Vector2 vector4 = new Vector2(vector2.x * (float)Screen.width + this.normalPixelInset.width, vector2.y * (float)Screen.height + this.normalPixelInset.height);
-		return pos.x >= vector3.x * this.leftScale + base.guiTexture.pixelInset.x && pos.x <= vector4.x * this.rightScale + base.guiTexture.pixelInset.x && pos.y >= vector3.y * this.bottomScale + base.guiTexture.pixelInset.y && pos.y <= vector4.y * this.topScale + base.guiTexture.pixelInset.y;
+		Vector2 minPos = new Vector2(buttonPos.x * Screen.width, buttonPos.y * Screen.height);
+		Vector2 maxPos = new Vector2(buttonPos.x * Screen.width + this.normalPixelInset.width, buttonPos.y * Screen.height + this.normalPixelInset.height);
+		return pos.x >= minPos.x * this.leftScale + base.guiTexture.pixelInset.x && pos.x <= maxPos.x * this.rightScale + base.guiTexture.pixelInset.x && pos.y >= minPos.y * this.bottomScale + base.guiTexture.pixelInset.y && pos.y <= maxPos.y * this.topScale + base.guiTexture.pixelInset.y;
 	}
 }

@@ -166,7 +166,7 @@ public class GameController : MonoBehaviour
 		// bike.
 		if(debugMode)
 		{
-			aiMotoID = new int[6]{0,0,0,0,0,0};
+			aiMotoID = new int[motoNum]{0,0,0,0,0,0};
 			trackID = trackIDForDebug;
 			playerMotoID = playerMotoIDForDebug;
 		}
@@ -174,7 +174,7 @@ public class GameController : MonoBehaviour
 		{
 			trackID = GlobalData.currentTrackID;
 			playerMotoID = GlobalData.currentPlayerMotoID;
-			aiMotoID = new int[6]{aiID,aiID,aiID,aiID,aiID,aiID};
+			aiMotoID = new int[motoNum]{aiID,aiID,aiID,aiID,aiID,aiID};
 		}		
 		SceneLoader.loadScene(trackID,playerMotoID,aiMotoID,GlobalData.isGoodDevice);
 
@@ -299,7 +299,7 @@ public class GameController : MonoBehaviour
 					// Indexing with difficulty-1 requires difficulty to be 1..3. Normal races take
 					// it from the level, and other races use 3.
 					timeTrailTimeLeft = timeRewardInTimeTrail + timeExtraAddAtCount[0] + timeExtraAddWithDifficult[difficulty-1]
-						+ MotoData.getCurrentMotoValue(GlobalData.currentPlayerMotoID,1,GameData.motoLevel[(int)GlobalData.currentPlayerMotoID]);
+						+ MotoData.getCurrentMotoValue(GlobalData.currentPlayerMotoID,1,GameData.motoLevel[GlobalData.currentPlayerMotoID]);
 				}
 				else
 				{
@@ -451,7 +451,7 @@ public class GameController : MonoBehaviour
 	{
 		for(int i=0;i<startRaceTime;i++)
 		{
-			Invoke("countTime",(float)i);
+			Invoke("countTime",i);
 		}
 	}
 
@@ -530,7 +530,7 @@ public class GameController : MonoBehaviour
 			// Time-trail time is rebuilt from the values computed in Start. Extra time from the
 			// earlier run is dropped.
 			timeTrailTimeLeft = timeRewardInTimeTrail + timeExtraAddAtCount[0]+timeExtraAddWithDifficult[difficulty-1]
-					+ MotoData.getCurrentMotoValue(GlobalData.currentPlayerMotoID,1,GameData.motoLevel[(int)GlobalData.currentPlayerMotoID]);
+					+ MotoData.getCurrentMotoValue(GlobalData.currentPlayerMotoID,1,GameData.motoLevel[GlobalData.currentPlayerMotoID]);
 		}
 	}
 
@@ -599,10 +599,9 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	float getPassedPointFloatPart(int motoLoadID)
 	{
-		float dis1 = Vector3.Distance(motoTransform[motoLoadID].position,motoCtrl[motoLoadID].mWayPoints[motoCtrl[motoLoadID].previousTargetCursor]);
-		float dis2 = Vector3.Distance(motoTransform[motoLoadID].position,motoCtrl[motoLoadID].mWayPoints[motoCtrl[motoLoadID].currentTargetCursor]);
-		float result = dis1/(dis1+dis2);
-		return result;
+		float disToPrevious = Vector3.Distance(motoTransform[motoLoadID].position,motoCtrl[motoLoadID].mWayPoints[motoCtrl[motoLoadID].previousTargetCursor]);
+		float disToTarget = Vector3.Distance(motoTransform[motoLoadID].position,motoCtrl[motoLoadID].mWayPoints[motoCtrl[motoLoadID].currentTargetCursor]);
+		return disToPrevious/(disToPrevious+disToTarget);
 	}
 
 	/// <summary>

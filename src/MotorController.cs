@@ -228,7 +228,7 @@ public class MotorController : MonoBehaviour
 	// 轮子碰接触点
 	private Vector3 brakePoint;
 	private float motoAngleZLerpSpeed = 5f;
-	private bool flag;
+	private bool wheelsReady;
 	private bool addPitch = false;
 	/// <summary>轮子打滑判断为刹车的距离值</summary>
     private float deltaMoveForBrakeMark;
@@ -266,18 +266,18 @@ public class MotorController : MonoBehaviour
 			isBendRoad[i] = false;
 			// Neighbours wrap around, so the track is treated as a closed loop: point 0's previous
 			// neighbour is the last point.
-			int plush1 = i - 1;
-			int plush2 = i + 1;
-			if (plush1 < 0)
+			int previousIndex = i - 1;
+			int nextIndex = i + 1;
+			if (previousIndex < 0)
 			{
-				plush1 = wayPointsCount - 1;
+				previousIndex = wayPointsCount - 1;
 			}
-			if (plush2 >= wayPointsCount)
+			if (nextIndex >= wayPointsCount)
 			{
-				plush2 = 0;
+				nextIndex = 0;
 			}
-			Vector2 nextDirection = PublicTools.vector3ToVector2ExceptY(mWayPoints[plush2] - mWayPoints[i]);
-			Vector2 upDirection = PublicTools.vector3ToVector2ExceptY(mWayPoints[plush1] - mWayPoints[i]);
+			Vector2 nextDirection = PublicTools.vector3ToVector2ExceptY(mWayPoints[nextIndex] - mWayPoints[i]);
+			Vector2 upDirection = PublicTools.vector3ToVector2ExceptY(mWayPoints[previousIndex] - mWayPoints[i]);
 			float angle = Vector2.Angle(nextDirection, upDirection);
 			// A point counts as a bend when the angle between the directions to its neighbours is
 			// below bendRoadAngleValue (173 by default). A perfectly straight run gives 180.
@@ -336,7 +336,7 @@ public class MotorController : MonoBehaviour
 		{
 			engineAudio = GameController.instance.engineAudio;
 		}
-		flag = true;
+		wheelsReady = true;
 		drive();
 	}
 	/// <summary>
@@ -393,20 +393,20 @@ public class MotorController : MonoBehaviour
 		wheelData = new WheelData();
 		// The collider object is parented to the bike and aligned with its rotation, so suspension
 		// acts along the bike's local up axis.
-		GameObject GO = new GameObject("WheelCollider");
-		GO.transform.parent = transform;
-		GO.transform.position = wheel.position;
-		GO.transform.eulerAngles = transform.eulerAngles;
+		GameObject colliderObject = new GameObject("WheelCollider");
+		colliderObject.transform.parent = transform;
+		colliderObject.transform.position = wheel.position;
+		colliderObject.transform.eulerAngles = transform.eulerAngles;
 		curY = axle.localPosition.y;
 		// A WheelCollider is briefly added to the wheel mesh only to read its automatically fitted
 		// radius. It is then destroyed, and the physics wheel lives on a separate child object.
-		WheelCollider wheelcol = wheel.gameObject.AddComponent<WheelCollider>();
-		WheelCollider wheelCOl = (WheelCollider)GO.AddComponent(typeof(WheelCollider));
-		wheelCOl.transform.localScale = wheel.localScale;
-		wheelCOl.radius = wheel.GetComponent<WheelCollider>().radius;
-		Destroy(wheel.transform.GetComponent<WheelCollider>());
-		wheelCOl.motorTorque = 0;
-		wheelCOl = setCol(wheelCOl);
+		WheelCollider fittedCol = wheel.gameObject.AddComponent<WheelCollider>();
+		WheelCollider wheelCol = colliderObject.AddComponent<WheelCollider>();
+		wheelCol.transform.localScale = wheel.localScale;
+		wheelCol.radius = fittedCol.radius;
+		Destroy(fittedCol);
+		wheelCol.motorTorque = 0;
+		wheelCol = setCol(wheelCol);
 		wheelData.wheelTransform = wheel;
 		wheelData.startPos = axle.transform.localPosition;
 		wheelData.wheelRotationX = 0;
@@ -414,7 +414,7 @@ public class MotorController : MonoBehaviour
 		wheelData.maxSteer = maxSteer;
 		wheelData.motor = motor;
 		wheelData.curLocalPosY = curY;
-		wheelData.wheelCol = wheelCOl;
+		wheelData.wheelCol = wheelCol;
 		return wheelData;
 	}
 	/// <summary>
@@ -438,8 +438,8 @@ public class MotorController : MonoBehaviour
 	/// </summary>
 	public void reset()
 	{
-		// Blocks drive() until fun() has rebuilt the wheels.
-		flag = false;
+		// Blocks drive() until rebuildWheels() has rebuilt the wheels.
+		wheelsReady = false;
 		if (isAI)
 		{
 			motoAngleZLerpSpeed = 0.002f;
@@ -485,12 +485,12 @@ public class MotorController : MonoBehaviour
 		myTransform.eulerAngles = originAngle;
         setAngularDrag();
 		steerRot = motoSteer.localEulerAngles;
-		// The old collider objects are destroyed, and fun() builds new ones one frame later. Until
-		// then wheels[] still refers to the destroyed colliders, and flag stays false so drive()
-		// does nothing.
+		// The old collider objects are destroyed, and rebuildWheels() builds new ones one frame
+		// later. Until then wheels[] still refers to the destroyed colliders, and wheelsReady stays
+		// false so drive() does nothing.
 		Destroy(wheels[0].wheelCol.gameObject);
 		Destroy(wheels[1].wheelCol.gameObject);
-		StartCoroutine(fun());
+		StartCoroutine(rebuildWheels());
 		steer = 0;
 		steer2 = 0;
 		accel = 0;
@@ -498,7 +498,7 @@ public class MotorController : MonoBehaviour
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.angularVelocity = Vector3.zero;
 		// These writes go to the old colliders that are about to be destroyed. The replacements
-		// built in fun() start with zero motor torque from SetWheelParams.
+		// built in rebuildWheels() start with zero motor torque from SetWheelParams.
 		wheels[0].wheelCol.motorTorque = 0;
 		wheels[1].wheelCol.motorTorque = 0;
 		myRigidbody.centerOfMass = new Vector3(0, -0.25f, 0);
@@ -541,7 +541,7 @@ public class MotorController : MonoBehaviour
     /// <summary>
     /// 重新生成轮子
     /// </summary>
-	IEnumerator fun()
+	IEnumerator rebuildWheels()
 	{
 		// Waits a frame so the Destroy calls in reset() take effect before new WheelCollider
 		// objects are created.
@@ -550,7 +550,7 @@ public class MotorController : MonoBehaviour
 		bool backDriver = currentDriver == WheelDriver.Back || currentDriver == WheelDriver.All;
 		wheels[0] = SetWheelParams(wheelFront, axleFront, maxSteerAngle, frontDriver, axleFront.localPosition.y);
 		wheels[1] = SetWheelParams(wheelBack, axlelBack, 0, backDriver, axlelBack.localPosition.y);
-		flag = true;
+		wheelsReady = true;
 		drive();
 	}
 
@@ -783,7 +783,7 @@ public class MotorController : MonoBehaviour
 	/// </summary>
 	void drive()
 	{
-        if (!flag)
+        if (!wheelsReady)
         {
             return;
         }
@@ -868,7 +868,7 @@ public class MotorController : MonoBehaviour
 		{
 			// Shifts the centre of mass backward under throttle, less in higher gears. Example:
 			// accel 1 in gear 2 gives z = -0.1.
-			shiftCentre.z = -((float)accel / currentGear) * 0.2f;
+			shiftCentre.z = -(accel / currentGear) * 0.2f;
 		}
         #endregion
 
@@ -877,7 +877,7 @@ public class MotorController : MonoBehaviour
 		wantedRPM = maxRPM * accel * 0.1f + wantedRPM * 0.9f;
 		speedRpm = 0;
 		driverWheels = 0;
-		float plusY = 0;
+		float steerDivisor = 0;
         #region 除非操作的位置
         for (int j = 0; j < wheels.Length; j++)
 		{
@@ -1138,8 +1138,8 @@ public class MotorController : MonoBehaviour
                     // Divides the steering range by speed / maxSteerAngle, held between 1 and
                     // maxSteerAngle. Example: 30 degrees at 90 km/h gives a divisor of 3, so at
                     // most 10 degrees before steerRatio is applied.
-                    plusY = Mathf.Clamp(speed / maxSteerAngle, 1, maxSteerAngle);
-					currentWheelCol.steerAngle = steer * (maxSteerAngle / plusY) * steerRatio;
+                    steerDivisor = Mathf.Clamp(speed / maxSteerAngle, 1, maxSteerAngle);
+					currentWheelCol.steerAngle = steer * (maxSteerAngle / steerDivisor) * steerRatio;
 				}
 			}
 			#endregion
@@ -1167,14 +1167,12 @@ public class MotorController : MonoBehaviour
 							// Pitch rises from minPitch at idleRPM toward gearUpRpm. Example: 2350
 							// RPM with idle 700 and gear-up 4000 gives 0.5 + 0.5 = 1.0. The result
 							// is clamped to 0.5..1.5.
-							float pitchs = Mathf.Clamp(minPitch + (motorRPM - idleRPM) / (gearUpRpm - idleRPM), minPitch, maxPitch);
-							engineAudio.pitch = pitchs;
+							engineAudio.pitch = Mathf.Clamp(minPitch + (motorRPM - idleRPM) / (gearUpRpm - idleRPM), minPitch, maxPitch);
 							engineAudio.volume = Mathf.MoveTowards(engineAudio.volume, volumn, 0.02f);
 						}
 						else
 						{
-							float pitchs = Mathf.Clamp(minPitch + speed / motoMaxSpeed, minPitch, maxPitch);
-							engineAudio.pitch = pitchs;
+							engineAudio.pitch = Mathf.Clamp(minPitch + speed / motoMaxSpeed, minPitch, maxPitch);
 						}
 					}
 					else if(engineAudio.isPlaying)

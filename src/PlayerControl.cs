@@ -40,11 +40,9 @@ public class PlayerControl : MonoBehaviour {
 	
 	public void setPlayerTexture(int id){
 		if(GlobalData.isGoodDevice){
-			Material tempMat = (Material)Resources.Load("materials/playerTex");
-			playerMesh.renderer.material = tempMat;
+			playerMesh.renderer.material = (Material)Resources.Load("materials/playerTex");
 		}
-		Texture playerTex = new Texture();
-		playerTex = (Texture)Resources.Load("playerTexture/"+playerTextureName[id]);
+		Texture playerTex = (Texture)Resources.Load("playerTexture/"+playerTextureName[id]);
 		playerMesh.renderer.material.SetTexture("_MainTex",playerTex);
 		// Captured here, so setPlayerTexture must run before any renewDrive or resetParent, or the
 		// rider snaps back to a zero local position.
@@ -59,7 +57,7 @@ public class PlayerControl : MonoBehaviour {
 	public void crashStrike(Vector3 relativeVelocity){
 		// Unparent before enabling physics so the ragdoll is no longer carried along by the bike's
 		// transform.
-		seperateFromMoto();
+		separateFromMoto();
 		enableBonesRoot();
 		// Example: a relative velocity of (0,0,-3) gives a force of (0,0,-6000) on the bone root.
 		bonesRoot.rigidbody.AddForce(relativeVelocity * 2000);
@@ -72,7 +70,7 @@ public class PlayerControl : MonoBehaviour {
 	}
 	
 	//对父级的处理
-	void seperateFromMoto(){
+	void separateFromMoto(){
 		if(playerMesh.gameObject.layer == LayerMask.NameToLayer("PlayerMoto")){
 			playerMesh.gameObject.layer = LayerMask.NameToLayer("Default");
 		}

@@ -5,7 +5,6 @@ public class RearFollowWheel : MonoBehaviour {
 	public Transform target;
 	private Transform myTransform;
 	private Vector3 direction;
-	private Quaternion tempRot;
 	
 	void Start () {
 		myTransform = transform;
@@ -16,8 +15,6 @@ public class RearFollowWheel : MonoBehaviour {
 		// direction.
 		direction = myTransform.localPosition - target.localPosition;
 		
-		tempRot = Quaternion.LookRotation(direction);
-		
-		myTransform.localRotation = tempRot;
+		myTransform.localRotation = Quaternion.LookRotation(direction);
 	}
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SceneLoader : MonoBehaviour {
 	
-	static string[] nameList = new string[6];
+	static string[] nameList = new string[GameController.motoNum];
 	
 	public static GameObject playerMoto = null;
 	public static GameObject[] aiMoto = null;
@@ -104,8 +104,8 @@ public class SceneLoader : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Picks six distinct random indices into BikerData.aiNameList by retrying on duplicates, so
-	/// that list must hold at least six names or this loop never ends.
+	/// Picks motoNum distinct random indices into BikerData.aiNameList by retrying on duplicates,
+	/// so that list must hold at least motoNum names or this loop never ends.
 	/// </summary>
 	static void generateAiInfo()
 	{
@@ -114,7 +114,7 @@ public class SceneLoader : MonoBehaviour {
 		System.Collections.Generic.List<int> nameIDList = new System.Collections.Generic.List<int>();
 		
 		
-		for(i = 0; i < 6;)
+		for(i = 0; i < GameController.motoNum;)
 		{
 			int tempNameID = Random.Range(0, BikerData.aiNameList.Length);
 			// 在 list 里面查找数，看看是否已经存在，
@@ -136,7 +136,7 @@ public class SceneLoader : MonoBehaviour {
 			nameIDList.Add(tempNameID);
 			i++;
 		}
-		for(i = 0; i < 6; i ++)
+		for(i = 0; i < GameController.motoNum; i ++)
 		{
 			nameList[i] = BikerData.aiNameList[nameIDList[i]];
 		}
@@ -144,15 +144,15 @@ public class SceneLoader : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Arrays are fixed at six slots, so motoNum must not exceed six; AI slots are left null when
-	/// loadAI is off or GameController is missing.
+	/// Arrays have GameController.motoNum slots, so a track's motoNum must not exceed it; AI slots
+	/// are left null when loadAI is off or GameController is missing.
 	/// </summary>
 	static void loadMoto(int playerMotoID , int[] aiMotoID , int trackID)
 	{
 		generateAiInfo();
 		int num = TrackData.allTrack[trackID].motoNum;
-		aiInfo = new AiInfo[6];
-		aiMoto = new GameObject[6];
+		aiInfo = new AiInfo[GameController.motoNum];
+		aiMoto = new GameObject[GameController.motoNum];
 		for(int i = 0 ; i < num ; i ++)
 		{
 			if(TrackData.allTrack[trackID].isAI[i] == true)
@@ -239,11 +239,11 @@ public class SceneLoader : MonoBehaviour {
 			
 			for( int j = 0 ; j < lightmapTank.Length ; j ++ )
 			{
-				LightmapData newLightmapData1 = new LightmapData();
+				LightmapData lightmapData = new LightmapData();
 				
-				newLightmapData1.lightmapFar = null;
+				lightmapData.lightmapFar = null;
 				
-				lightmapTank [ j ] = newLightmapData1;
+				lightmapTank [ j ] = lightmapData;
 			}
 			
 			LightmapSettings.lightmaps = lightmapTank;
@@ -258,11 +258,11 @@ public class SceneLoader : MonoBehaviour {
 		
 		for( int j = 0 ; j < lightmapTank.Length ; j ++ )
 		{
-			LightmapData newLightmapData1 = new LightmapData();
+			LightmapData lightmapData = new LightmapData();
 			
-			newLightmapData1.lightmapFar = lightmapPack;
+			lightmapData.lightmapFar = lightmapPack;
 			
-			lightmapTank [ j ] = newLightmapData1;
+			lightmapTank [ j ] = lightmapData;
 		}
 		
 		LightmapSettings.lightmaps = lightmapTank;
@@ -270,18 +270,15 @@ public class SceneLoader : MonoBehaviour {
 	
 	static void loadLightProbes(int trackID)
 	{
-		LightProbes lightProbe = new LightProbes();
-		
 		// "null" clears the light probes; a failed load leaves the old ones in place.
 		if(TrackData.allTrack[trackID].lightProbes.CompareTo("null") == 0)
 		{
-			lightProbe = null;
-			LightmapSettings.lightProbes = lightProbe;
+			LightmapSettings.lightProbes = null;
 			return;
 		}
 		
 		
-		lightProbe = Resources.Load("lightMap/" + TrackData.allTrack[trackID].lightProbes) as LightProbes;
+		LightProbes lightProbe = Resources.Load("lightMap/" + TrackData.allTrack[trackID].lightProbes) as LightProbes;
 		if(lightProbe == null)
 		{
 			return;

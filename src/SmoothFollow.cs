@@ -224,10 +224,9 @@ public class SmoothFollow : MonoBehaviour {
 		
 		currentRotation = Quaternion.Euler(0, wantedRotationAngle, 0);
 		myTransform.position = target.position;
-		Vector3 temp = new Vector3(1,0,1);
 		// Offsets along (1,0,1) instead of straight back, which puts the camera diagonally off the
 		// bike after the finish.
-		myTransform.position += currentRotation * temp * distance;
+		myTransform.position += currentRotation * new Vector3(1,0,1) * distance;
 		myTransform.position = new Vector3(myTransform.position.x , currentHeight ,myTransform.position.z);
 	}
 

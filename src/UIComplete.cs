@@ -144,13 +144,12 @@ public class UIComplete : MonoBehaviour {
             if (tempTime > GameController.instance.motoCtrl[GameController.instance.playerLoadID].hasPassedTime) {
                 tempTime = GameController.instance.motoCtrl[GameController.instance.playerLoadID].hasPassedTime;
             }
-            // Splits seconds into hh:mm:ss. For example, 3725.4 s gives 01:02:05. tempMinute holds
-            // the seconds left after whole hours, not minutes.
+            // Splits seconds into hh:mm:ss. For example, 3725.4 s gives 01:02:05.
             int tempHour = (int)(tempTime / 3600);
-            int tempMinute = (int)(tempTime - tempHour * 3600);
-            int tempMinute1 = tempMinute / 60;
-            int tempSecond = tempMinute % 60;
-            timeValue.text = tempHour.ToString("00") + ":" + tempMinute1.ToString("00") + ":" + tempSecond.ToString("00");
+            int tempHourRest = (int)(tempTime - tempHour * 3600);
+            int tempMinute = tempHourRest / 60;
+            int tempSecond = tempHourRest % 60;
+            timeValue.text = tempHour.ToString("00") + ":" + tempMinute.ToString("00") + ":" + tempSecond.ToString("00");
             // tempDis
             tempDis += Time.deltaTime * GameController.instance.motoCtrl[GameController.instance.playerLoadID].distance;
             if (tempDis > GameController.instance.motoCtrl[GameController.instance.playerLoadID].distance) {
@@ -169,10 +168,10 @@ public class UIComplete : MonoBehaviour {
         distanceValue.text = GameController.instance.motoCtrl[GameController.instance.playerLoadID].distance.ToString("0") + "m";
         float tempTimeValue = GameController.instance.motoCtrl[GameController.instance.playerLoadID].hasPassedTime;
         int tempHour = (int)(tempTimeValue / 3600);
-        int tempMinute = (int)(tempTimeValue - tempHour * 3600);
-        int tempMinute1 = tempMinute / 60;
-        int tempSecond = tempMinute % 60;
-        timeValue.text = tempHour.ToString("00") + ":" + tempMinute1.ToString("00") + ":" + tempSecond.ToString("00");
+        int tempHourRest = (int)(tempTimeValue - tempHour * 3600);
+        int tempMinute = tempHourRest / 60;
+        int tempSecond = tempHourRest % 60;
+        timeValue.text = tempHour.ToString("00") + ":" + tempMinute.ToString("00") + ":" + tempSecond.ToString("00");
         if (GameData.hasRate) {
             enableControl();
         }
@@ -197,7 +196,7 @@ public class UIComplete : MonoBehaviour {
         //show public title
         showPublicTitle();
         //show track and playMethod
-        showTrackAndMehtod();
+        showTrackAndMethod();
         
         //count game length
         countGameLength();
@@ -226,7 +225,7 @@ public class UIComplete : MonoBehaviour {
         Invoke("startChangeNumValue", 0.5f);
     }
     
-    void showTrackAndMehtod() {
+    void showTrackAndMethod() {
         trackName.text = trackNameStr[GlobalData.currentTrackID];
         playMethod.text = GlobalData.currentPlayMethod.ToString();
     }
@@ -389,7 +388,7 @@ public class UIComplete : MonoBehaviour {
     void calculateScore () {
         //only for normal races: estimate the remaining time of top3 riders that have not finished
         if (GlobalData.currentPlayMethod == PlayMethod.Normal) {
-            for (int i = 0; i < 6; i ++) {
+            for (int i = 0; i < GameController.motoNum; i ++) {
                 // Only top-three riders still short of GlobalData.laps get an estimate. Riders who
                 // have finished keep their real time.
                 if (GameController.instance.getMotoRank(i) <= 3 && GameController.instance.motoCtrl[i].hasPassedLaps < GlobalData.laps) {
@@ -408,7 +407,7 @@ public class UIComplete : MonoBehaviour {
     }
     
     void showTop3 () {
-        for (int i = 0; i < 6; i ++) {
+        for (int i = 0; i < GameController.motoNum; i ++) {
             if (GameController.instance.getMotoRank(i) <= 3) {
                 // Fills the row by rank, so each row index equals rank - 1. The player's row gets
                 // a yellow name and a hidden flag.
@@ -480,10 +479,10 @@ public class UIComplete : MonoBehaviour {
             } else {
                 float temp = top3Time[i];
                 int tempHour = (int)(temp / 3600);
-                int tempMinute = (int)(temp - tempHour * 3600);
-                int tempMinute1 = tempMinute / 60;
-                int tempSecond = tempMinute % 60;
-                rankPlayerScrore[i].text = tempHour.ToString("00") + ":" + tempMinute1.ToString("00") + ":" + tempSecond.ToString("00");
+                int tempHourRest = (int)(temp - tempHour * 3600);
+                int tempMinute = tempHourRest / 60;
+                int tempSecond = tempHourRest % 60;
+                rankPlayerScrore[i].text = tempHour.ToString("00") + ":" + tempMinute.ToString("00") + ":" + tempSecond.ToString("00");
                 if (GlobalData.currentRaceType == RaceType.Normal) {
                     //verity data
                     for (int j = 0; j < 3; j ++) {

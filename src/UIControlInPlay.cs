@@ -12,7 +12,7 @@ public class UIControlInPlay : MonoBehaviour
     {
         instance = this;
         // The pause panel is created and hidden up front, so later pausing only needs to show it.
-        InitPuase();
+        InitPause();
     }
 
     void OnDestroy()
@@ -21,7 +21,7 @@ public class UIControlInPlay : MonoBehaviour
     }
 
 
-    private void InitPuase()
+    private void InitPause()
     {
         //在场景里初始化UIPause 
         if (UIPause.instance == null)

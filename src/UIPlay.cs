@@ -356,7 +356,7 @@ public class UIPlay : MonoBehaviour {
             rank.text = GameController.instance.getMotoRank(GameController.instance.playerLoadID).ToString();
         }
         else {
-            rank.text = 6.ToString();
+            rank.text = GameController.motoNum.ToString();
         }
 		
 		
