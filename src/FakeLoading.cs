@@ -59,8 +59,7 @@ public class FakeLoading : MonoBehaviour {
 	}
 	
 	void setTrack(){
-		Texture trackTex = (Texture)Resources.Load("UITexture/"+trackTextureName[GlobalData.currentTrackID]);
-		currentTrack.mainTexture = trackTex;
+		currentTrack.mainTexture = (Texture)Resources.Load("UITexture/"+trackTextureName[GlobalData.currentTrackID]);
 		currentTrack.width = (int)trackTextureSize[GlobalData.currentTrackID].x;
 		currentTrack.height = (int)trackTextureSize[GlobalData.currentTrackID].y;
 	}

@@ -144,7 +144,7 @@ public class MainMenuGameControl : MonoBehaviour {
 	}
 	
 	public void showVrHintWindow(){
-		UIControlInMainMenu.instance.showVrHintVindow();
+		UIControlInMainMenu.instance.showVrHintWindow();
 	}
 	
 	public void hideVrHintWindow(){

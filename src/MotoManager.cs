@@ -83,8 +83,7 @@ public class MotoManager : MonoBehaviour {
 			}
 
 			if(boli != null){
-				Material boliMat = Resources.Load("materials/boli") as Material;
-				boli.renderer.material = boliMat;
+				boli.renderer.material = Resources.Load("materials/boli") as Material;
 			}
 
 			Material specialWheelMat = Resources.Load("materials/motoWheelShader" + (index + 1).ToString()) as Material; 

@@ -9,7 +9,7 @@ public class MotoShowManager : MonoBehaviour
 	
 	private GameObject currentMoto;
 	private MotoShowPart motoPart; //负责显示摩托车的一些信息
-	private Material currentMaterail;  //现在的材质
+	private Material currentMaterial;  //现在的材质
 	private int currentShowMotoID;   //现在摩托车的ID
 	
 	void Awake()
@@ -67,13 +67,11 @@ public class MotoShowManager : MonoBehaviour
 			{
 				if(motoPart.boli != null)  //方向柄那边
 				{
-					Material boliMaterial = Resources.Load("materials/boli") as Material;
-					motoPart.boli.renderer.sharedMaterial = boliMaterial;
+					motoPart.boli.renderer.sharedMaterial = Resources.Load("materials/boli") as Material;
 		
 				}
 				
-				Material normalMaterial = Resources.Load("materials/motoNormalShader" + (GlobalData.currentPlayerMotoID + 1)) as Material;
-				currentMaterail = normalMaterial;
+				currentMaterial = Resources.Load("materials/motoNormalShader" + (GlobalData.currentPlayerMotoID + 1)) as Material;
 			
 				Material wheelMaterial = Resources.Load("materials/motoWheelShader" + (GlobalData.currentPlayerMotoID + 1)) as Material;
 				for(int i = 0;i < motoPart.wheels.Length;i++)
@@ -86,13 +84,13 @@ public class MotoShowManager : MonoBehaviour
 		{
 			if(motoPart != null)
 			{
-				currentMaterail = motoPart.rendersObj[0].renderer.material;
+				currentMaterial = motoPart.rendersObj[0].renderer.material;
 			}
 		}
 		
 		for(int i = 0;i < motoPart.rendersObj.Length;i++)
 		{
-			motoPart.rendersObj[i].renderer.sharedMaterial = currentMaterail;    
+			motoPart.rendersObj[i].renderer.sharedMaterial = currentMaterial;    
 		}
 	}
 	
@@ -101,7 +99,7 @@ public class MotoShowManager : MonoBehaviour
 	{
 		if(motoPart != null && GlobalData.currentColorIndex != -1)
 		{
-			currentMaterail.SetColor("_Color",GlobalData.motoColor[GlobalData.currentColorIndex]);
+			currentMaterial.SetColor("_Color",GlobalData.motoColor[GlobalData.currentColorIndex]);
 		}
 		PlayerControlInMenu.instance.changeTexture(GlobalData.currentColorIndex);
 	}

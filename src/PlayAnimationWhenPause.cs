@@ -154,16 +154,16 @@ public class PlayAnimationWhenPause : MonoBehaviour {
 	/// 动画播放结束后的处理
 	/// </summary>
 	/// <param name="anim">此次播放的动画</param>
-	/// <param name="endMetod">额外的动画播放完后的处理回调</param>
-	private void onAnimEnd(AnimationState anim, AnimtionEndMethod endMetod)
+	/// <param name="endMethod">额外的动画播放完后的处理回调</param>
+	private void onAnimEnd(AnimationState anim, AnimtionEndMethod endMethod)
 	{
 		anim.time = 0;
 		anim.enabled = false;
 		anim.weight = 0.0f;
 		
-		if(endMetod != null)
+		if(endMethod != null)
 		{
-			endMetod(anim);
+			endMethod(anim);
 		}
 	}
 	#endregion

@@ -38,9 +38,7 @@ public class PlayerControlInMenu : MonoBehaviour
 		
 		currentID = textureID;
 		
-		Texture currentTexture = Resources.Load("playerTexture/" + playerTextureName[textureID]) as Texture;
-
-		playerBody.renderer.material.SetTexture("_MainTex",currentTexture);
+		playerBody.renderer.material.SetTexture("_MainTex",Resources.Load("playerTexture/" + playerTextureName[textureID]) as Texture);
 		
 		GC.Collect();
 		Resources.UnloadUnusedAssets();

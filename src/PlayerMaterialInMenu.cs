@@ -6,9 +6,7 @@ public class PlayerMaterialInMenu : MonoBehaviour {
 	{
 		if(GlobalData.isGoodDevice)
 		{
-			Material playerTexMaterial = Resources.Load("materials/playerTex") as Material;
-		
-			renderer.material = playerTexMaterial;
+			renderer.material = Resources.Load("materials/playerTex") as Material;
 		}
 	}
 }

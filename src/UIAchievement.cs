@@ -10,26 +10,26 @@ public class UIAchievement : MonoBehaviour
 {
 	public const int AchievementCount = 8;
 
-	public UIButton[] btGetBonus = new UIButton[8];
+	public UIButton[] btGetBonus = new UIButton[AchievementCount];
 
-	public UILabel[] bonusValueTXT = new UILabel[8];
+	public UILabel[] bonusValueTXT = new UILabel[AchievementCount];
 
-	public UILabel[] description = new UILabel[8];
+	public UILabel[] description = new UILabel[AchievementCount];
 
-	public UITexture[] lockIcon = new UITexture[8];
+	public UITexture[] lockIcon = new UITexture[AchievementCount];
 
-	public UISlider[] progress = new UISlider[8];
+	public UISlider[] progress = new UISlider[AchievementCount];
 
-	public UILabel[] progressTXT = new UILabel[8];
+	public UILabel[] progressTXT = new UILabel[AchievementCount];
 
 	public Transform scroll;
 
 	[HideInInspector]
-	public int[] bonusValue = new int[8];
+	public int[] bonusValue = new int[AchievementCount];
 
-	private int[] currentData = new int[8];
+	private int[] currentData = new int[AchievementCount];
 
-	public GameObject[] item = new GameObject[8];
+	public GameObject[] item = new GameObject[AchievementCount];
 
 	[HideInInspector]
 	public UIRoot thisRoot;
@@ -53,7 +53,7 @@ public class UIAchievement : MonoBehaviour
 	private void Awake()
 	{
 		UIAchievement.instance = this;
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < AchievementCount; i++)
 		{
 			UIEventListener.Get(this.btGetBonus[i].gameObject).onClick = new UIEventListener.VoidDelegate(this.getBonus);
 		}
@@ -70,7 +70,7 @@ public class UIAchievement : MonoBehaviour
 	private void getBonus(GameObject obj)
 	{
 		AudioController.instance.play(AudioType.Button_Press);
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < AchievementCount; i++)
 		{
 			if (this.btGetBonus[i].name.CompareTo(obj.name) == 0)
 			{
@@ -113,11 +113,11 @@ public class UIAchievement : MonoBehaviour
 		this.completeIndexList.Clear();
 		this.canGetIndexList.Clear();
 		this.normalIndexList.Clear();
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < AchievementCount; i++)
 		{
 			// All tiers collected: the slot shows Complete and its bonus button and progress text
 			// are hidden.
-			if (GameData.nextAchievementGetIndex[i] >= (int)AchievementData.achievementItems[i].num)
+			if (GameData.nextAchievementGetIndex[i] >= AchievementData.achievementItems[i].num)
 			{
 				this.lockIcon[i].mainTexture = this.unlockTexture;
 				this.description[i].text = this.completeStr;
@@ -146,18 +146,17 @@ public class UIAchievement : MonoBehaviour
 				}
 				// Progress can go above 1 when the stat exceeds the target; the value is not
 				// clamped here.
-				this.progress[i].value = (float)this.currentData[i] / (float)AchievementData.achievementItems[i].achieveValue[GameData.nextAchievementGetIndex[i]];
+				this.progress[i].value = (float)this.currentData[i] / AchievementData.achievementItems[i].achieveValue[GameData.nextAchievementGetIndex[i]];
 				this.progressTXT[i].text = this.currentData[i].ToString() + "/" + AchievementData.achievementItems[i].achieveValue[GameData.nextAchievementGetIndex[i]].ToString();
 				this.bonusValue[i] = AchievementData.achievementItems[i].reward[GameData.nextAchievementGetIndex[i]];
 				this.bonusValueTXT[i].text = this.bonusValue[i].ToString();
 				// content must contain exactly one '(' ; the target value is put in its place.
 				// Example: "Reach ( km/h" with target 200 becomes "Reach 200 km/h".
-				string text = AchievementData.achievementItems[i].content;
-				string[] array = text.Split(new char[]
+				string[] parts = AchievementData.achievementItems[i].content.Split(new char[]
 				{
 					'('
 				});
-				this.description[i].text = array[0] + AchievementData.achievementItems[i].achieveValue[GameData.nextAchievementGetIndex[i]].ToString() + array[1];
+				this.description[i].text = parts[0] + AchievementData.achievementItems[i].achieveValue[GameData.nextAchievementGetIndex[i]].ToString() + parts[1];
 			}
 		}
 		// Renaming to item00, item01, ... puts collectable slots first, then the rest, then
@@ -223,7 +222,7 @@ public class UIAchievement : MonoBehaviour
 			// Stretches the scroll horizontally by the ratio of the root's design aspect to the
 			// screen aspect. Example: 800x480 root on a 1280x720 screen gives 800*720/(480*1280) =
 			// 0.9375.
-			this.scroll.localScale = new Vector3((float)this.thisRoot.manualWidth * (float)Screen.height / (this.thisRoot.manualHeight * (float)Screen.width), 1f, 1f);
+			this.scroll.localScale = new Vector3((float)this.thisRoot.manualWidth * Screen.height / (this.thisRoot.manualHeight * Screen.width), 1f, 1f);
 		}
 	}
 }

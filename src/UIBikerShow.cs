@@ -10,11 +10,11 @@ public class UIBikerShow : MonoBehaviour
 
 	public UILabel countryName;
 
-	public UITexture[] flag = new UITexture[6];
+	public UITexture[] flag = new UITexture[GameController.motoNum];
 
-	public UILabel[] bikerName = new UILabel[6];
+	public UILabel[] bikerName = new UILabel[GameController.motoNum];
 
-	private Texture[] flagTexture = new Texture[6];
+	private Texture[] flagTexture = new Texture[BikerData.countryFlagName.Length];
 
 	private string[] trackNameStr = new string[]
 	{
@@ -62,14 +62,14 @@ public class UIBikerShow : MonoBehaviour
 	{
 		UIPlay.instance.hide();
 		// currentTrackID indexes trackNameStr, so it must be 0..8.
-		this.countryName.text = this.trackNameStr[(int)GlobalData.currentTrackID];
-		for (int i = 0; i < 6; i++)
+		this.countryName.text = this.trackNameStr[GlobalData.currentTrackID];
+		for (int i = 0; i < BikerData.countryFlagName.Length; i++)
 		{
 			this.flagTexture[i] = (Resources.Load("UITexture/" + BikerData.countryFlagName[i]) as Texture);
 		}
-		for (int j = 0; j < 6; j++)
+		for (int j = 0; j < GameController.motoNum; j++)
 		{
-			this.flag[j].mainTexture = this.flagTexture[(int)SceneLoader.aiInfo[j].countryID];
+			this.flag[j].mainTexture = this.flagTexture[SceneLoader.aiInfo[j].countryID];
 			if (j == GameController.instance.playerLoadID)
 			{
 				// The player's own entry shows no flag.
@@ -85,7 +85,7 @@ public class UIBikerShow : MonoBehaviour
 	public void hide()
 	{
 		base.gameObject.SetActiveRecursively(false);
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < BikerData.countryFlagName.Length; i++)
 		{
 			Resources.UnloadAsset(this.flagTexture[i]);
 		}

@@ -180,8 +180,8 @@ public class UICareerMode : MonoBehaviour
 		this.loadAsset();
 		for (int i = 0; i < this.levelCount; i++)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.itemPrefab);
-			this.levelItem[i] = gameObject.GetComponent<UILevelItem>();
+			GameObject item = (GameObject)UnityEngine.Object.Instantiate(this.itemPrefab);
+			this.levelItem[i] = item.GetComponent<UILevelItem>();
 			this.levelItem[i].transform.parent = this.grid;
 			this.levelItem[i].transform.localScale = Vector3.one;
 			this.levelItem[i].name = "item" + (i + 1).ToString("00");
@@ -312,8 +312,7 @@ public class UICareerMode : MonoBehaviour
 
 	private Transform getCurrentCenterLevel()
 	{
-		int num = 0;
-		num = this.lastUnlockIndex;
+		int num = this.lastUnlockIndex;
 		// Clamped to 1..38 so one neighbour stays on each side of the centred item among the 40.
 		if (num < 1)
 		{
@@ -365,7 +364,7 @@ public class UICareerMode : MonoBehaviour
 		}
 		if (this.thisRoot != null)
 		{
-			this.scroll.localScale = new Vector3((float)this.thisRoot.manualWidth * (float)Screen.height / (this.thisRoot.manualHeight * (float)Screen.width), 1f, 1f);
+			this.scroll.localScale = new Vector3((float)this.thisRoot.manualWidth * Screen.height / (this.thisRoot.manualHeight * Screen.width), 1f, 1f);
 		}
 	}
 

@@ -335,7 +335,7 @@ public class UIControlInMainMenu : MonoBehaviour
         GC.Collect();
     }
 
-    public void showVrHintVindow()
+    public void showVrHintWindow()
     {
         if (UIHomePage.instance != null)
         {

@@ -89,7 +89,7 @@ public class UIPublic:MonoBehaviour {
 
 	public void showAchievementHint() {
 		achievementHint.gameObject.SetActiveRecursively(false);
-		for(int i=0;i<8;i++){
+		for(int i=0;i<AchievementData.achievementCount;i++){
 			if(GameData.nextAchievementGetIndex[i]<AchievementData.achievementItems[i].num) {
 				if(GameData.canGetAchievementIndex[i]>=GameData.nextAchievementGetIndex[i]) {
 					achievementHint.gameObject.SetActiveRecursively(true);

@@ -654,10 +654,10 @@ public class UISelectMoto : MonoBehaviour {
 				hintNextMoto();
 			}
 			int hour = (int)(left/3600);
-			int min = (int)(left - hour*3600);
-			int phour = min/60;
-			int pmin = min%60;
-			upgradeTime.text = hour.ToString ("00") + ":" + phour.ToString("00") + ":" + pmin.ToString("00");
+			int hourRest = (int)(left - hour*3600);
+			int minute = hourRest/60;
+			int second = hourRest%60;
+			upgradeTime.text = hour.ToString ("00") + ":" + minute.ToString("00") + ":" + second.ToString("00");
 
 			motoFinishUpCost = (int)left/timeValuePerGold;
 			if((int)left%timeValuePerGold != 0)
@@ -780,12 +780,12 @@ public class UISelectMoto : MonoBehaviour {
 		float maxSpeed = MotoData.getMaxValue (9,0);
 		float speed = MotoData.getCurrentMotoValue (GlobalData.currentPlayerMotoID, 0, GameData.motoLevel[GlobalData.currentPlayerMotoID]);
 		float speedLevelUp = MotoData.getCurrentMotoValue (GlobalData.currentPlayerMotoID, 0, level);
-		float speedBar = speedLevelUp/maxSpeed;
-		float speedBarNormal = speed/maxSpeed;
+		float speedBarLevelUp = speedLevelUp/maxSpeed;
+		float speedBar = speed/maxSpeed;
 
 
-		progressBarSpeed.value = speedBarNormal;
-		progressBarSpeedLevelUp.value = speedBar;
+		progressBarSpeed.value = speedBar;
+		progressBarSpeedLevelUp.value = speedBarLevelUp;
 
 		float speedTimeMax = MotoData.getBaseValue (GlobalData.currentPlayerMotoID, 1);
 		float speedTime = MotoData.getCurrentMotoValue (GlobalData.currentPlayerMotoID, 1, GameData.motoLevel[GlobalData.currentPlayerMotoID]);

@@ -15,7 +15,7 @@ public class UIVRHintWindow : MonoBehaviour
         instance = this;
 
         UIEventListener.Get(btOK.gameObject).onClick = ok;
-        UIEventListener.Get(btCancle.gameObject).onClick = cancle;
+        UIEventListener.Get(btCancle.gameObject).onClick = cancel;
     }
 
     void OnDestroy()
@@ -37,7 +37,7 @@ public class UIVRHintWindow : MonoBehaviour
         VRLoading.loadLevel("VRMode");
     }
 
-    private void cancle(GameObject go)
+    private void cancel(GameObject go)
     {
         AudioController.instance.play(AudioType.Button_Press);
 
