@@ -38,7 +38,7 @@ public class PostRender : MonoBehaviour
         // side is width.
         screenWidth = (Screen.width < Screen.height) ? Screen.height : Screen.width;
         screenHeight = (Screen.width > Screen.height) ? Screen.height : Screen.width;
-        stereoScreen = new RenderTexture((int)screenWidth, (int)screenHeight, postRenderCamDepth, RenderTextureFormat.ARGB32);
+        stereoScreen = new RenderTexture(screenWidth, screenHeight, postRenderCamDepth, RenderTextureFormat.ARGB32);
         meshMaterial = new Material(_shader);
 
         // 6.4 centimetres between the eyes, in metres.
@@ -46,7 +46,7 @@ public class PostRender : MonoBehaviour
 
         // The eye cameras created here take eyeRealSeperation and stereoScreen, which must already
         // be set.
-        CreateScence();
+        CreateScene();
         // Ratio of a 6.4 unit separation to the physical screen width reported by Platform;
         // clamped to [0,1] below.
         eyeSeperationRange = 6.4f/Platform.getScreenWidth();
@@ -100,7 +100,7 @@ public class PostRender : MonoBehaviour
         return mesh;
     }
 
-    private void CreateScence()
+    private void CreateScene()
     {
         Camera camera = transform.GetComponent<Camera>();
         camera.clearFlags = CameraClearFlags.SolidColor;
@@ -119,13 +119,13 @@ public class PostRender : MonoBehaviour
 
         meshFilter = go.AddComponent<MeshFilter>();
         MeshRenderer meshRender = go.AddComponent<MeshRenderer>();
-        meshRender.renderer.material = meshMaterial;
+        meshRender.material = meshMaterial;
         go.layer = 31;      // PostVRCamera
         for (int i = 0; i < arrCamera.Length; i++)
         {
             CreateCameraChildEye(arrCamera[i]);
             // Source cameras are disabled; only their child eye cameras render.
-            arrCamera[i].camera.enabled = false;
+            arrCamera[i].enabled = false;
         }
     }
 
@@ -207,12 +207,12 @@ public class PostRender : MonoBehaviour
                     float yfov = Mathf.Lerp(distortedFOV[3], distortedFOV[2], v);
 
                     // Compute the distortion scaling factor
-                    float vector = Mathf.Sqrt(xfov * xfov + yfov * yfov);
-                    // At the exact centre vector is zero and the divisions below would give NaN.
-                    float factor = distortInv(vector);
+                    float radius = Mathf.Sqrt(xfov * xfov + yfov * yfov);
+                    // At the exact centre radius is zero and the divisions below would give NaN.
+                    float factor = distortInv(radius);
 
-                    xfov = (xfov * factor) / vector;        // Coordinates in tan-angle space.
-                    yfov = (yfov * factor) / vector;
+                    xfov = (xfov * factor) / radius;        // Coordinates in tan-angle space.
+                    yfov = (yfov * factor) / radius;
 
                     // Compute the distortd u and v mapping to the U-V mesh (in tan-angle space)
                     u = (xfov - realFOV[0]) / (realFOV[1] - realFOV[0]);     //[0, 1)
@@ -310,11 +310,11 @@ public class PostRender : MonoBehaviour
         float bottom = screenHeight - eyeHeight;
 
         // 矫正
-        float haspectRatio = screenWidth / 2;
+        float hAspectRatio = screenWidth / 2;
         float vAspectRatio = screenHeight;
 
-        vSeparation /= haspectRatio;
-        hSeparation /= haspectRatio;
+        vSeparation /= hAspectRatio;
+        hSeparation /= hAspectRatio;
         bottom /= vAspectRatio;
         top /= vAspectRatio;
 
@@ -327,12 +327,12 @@ public class PostRender : MonoBehaviour
     public float distort(float r)
     {
         // Evaluated with Horner's rule in r² over coef.
-        float before = r * r;
+        float rSquared = r * r;
         float total = 0f;
         int i;
         for (i = coef.Length - 1; i >= 0; i--)
         {
-            total = before * (total + coef[i]);
+            total = rSquared * (total + coef[i]);
         }
 
         return (total + 1f) * r;
@@ -377,7 +377,6 @@ public class PostRender : MonoBehaviour
             distortedFOV = GetDistortedFOV();
             realFOV = GetRealFOV(distortedFOV);
             Destroy(distortionMesh);
-            distortionMesh = null;
             distortionMesh = BuildStereoScreenMesh();
             meshFilter.mesh = distortionMesh;
         }

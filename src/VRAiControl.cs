@@ -80,7 +80,7 @@ public class VRAiControl : MonoBehaviour
                         }
                     }
                 }
-                else if (VRCameraController.instance.isCollidLeftSide) {
+                else if (VRCameraController.instance.isCollideLeftSide) {
                     for (int i = 0; i < 4; ++i) {
                         if (canSetCar() && !hasSpawnCar[i]) {
                             Vector3 eulerAngle = Vector3.zero;

@@ -20,7 +20,7 @@ public class VRCameraController : MonoBehaviour
 	[HideInInspector]
 	public float currentSpeed;
 	[HideInInspector]public Vector3 deltaMove = Vector3.zero;
-	[HideInInspector]public bool isCollidLeftSide;
+	[HideInInspector]public bool isCollideLeftSide;
 	[HideInInspector]public bool isCollideRightSide;
 	public float maxAngleY = 20;
 	public float motoMaxAnglez = 10.0f;
@@ -75,7 +75,6 @@ public class VRCameraController : MonoBehaviour
 	public float oilMaxSpeedTime = 5;
 	private bool isOilReduceSpeed;
 
-	private float tempRatio;
 	private float wantedAngle;
 	public Transform fakeTransForTurn;
 	public float turnSpeed = 10;
@@ -136,7 +135,7 @@ public class VRCameraController : MonoBehaviour
 			skyCamera.localEulerAngles += new Vector3(anglex,angleyz,angleyz);
 			return;
 		}
-		if(isCollidLeftSide || isCollideRightSide)
+		if(isCollideLeftSide || isCollideRightSide)
 		{
 			colliderBrake();
 		}
@@ -149,7 +148,7 @@ public class VRCameraController : MonoBehaviour
 		// While touching a road edge and steering toward it, heading is forced straight ahead so
 		// the rider cannot push through the side. Euler y lies in 0..360, so "> 300" is what
 		// catches a left turn.
-		if(isCollidLeftSide && (moveDirTrans.localEulerAngles.y < 0 || moveDirTrans.localEulerAngles.y > 300) || isCollideRightSide && moveDirTrans.localEulerAngles.y > 0 && moveDirTrans.localEulerAngles.y < 90)
+		if(isCollideLeftSide && (moveDirTrans.localEulerAngles.y < 0 || moveDirTrans.localEulerAngles.y > 300) || isCollideRightSide && moveDirTrans.localEulerAngles.y > 0 && moveDirTrans.localEulerAngles.y < 90)
 		{
 			moveDirection = Vector3.forward;
 		}
@@ -160,7 +159,7 @@ public class VRCameraController : MonoBehaviour
 		deltaMove = currentSpeed * Time.deltaTime * moveDirection;
 		thisTransform.position += deltaMove;
 		// With no steering input and no left contact, the rider slowly drifts left.
-		if(!isCollidLeftSide && Mathf.Abs(VRInputController.ratioX)<0.001f)
+		if(!isCollideLeftSide && Mathf.Abs(VRInputController.ratioX)<0.001f)
 			thisTransform.position += Time.deltaTime * leftOffsetSpeed * Vector3.left;
 		hasPassDis += currentSpeed * Time.deltaTime;
 		VRGameController.instance.currentScore += currentSpeed * Time.deltaTime;
@@ -305,8 +304,7 @@ public class VRCameraController : MonoBehaviour
 
 	void directionControl()
 	{
-		tempRatio = VRInputController.ratioX;
-		wantedAngle = VRGameController.instance.directionCtrl.Evaluate(tempRatio) * maxAngleY;
+		wantedAngle = VRGameController.instance.directionCtrl.Evaluate(VRInputController.ratioX) * maxAngleY;
 		fakeTransForTurn.localEulerAngles = Vector3.up * Mathf.LerpAngle(fakeTransForTurn.localEulerAngles.y,wantedAngle,turnSpeed * Time.deltaTime);
 	}
 
@@ -314,7 +312,7 @@ public class VRCameraController : MonoBehaviour
 	{
 		if(other.CompareTag("LeftSide"))
 		{
-			isCollidLeftSide = true;
+			isCollideLeftSide = true;
 		}
 		else if(other.CompareTag("RightSide"))
 		{
@@ -362,7 +360,7 @@ public class VRCameraController : MonoBehaviour
 	{
 		if(other.CompareTag("LeftSide"))
 		{
-			isCollidLeftSide = false;
+			isCollideLeftSide = false;
 		}
 		else if(other.CompareTag("RightSide"))
 		{
@@ -394,7 +392,7 @@ public class VRCameraController : MonoBehaviour
 		currentCoin = 0;
 		currentSpeed = minSpeed;
 		moveDirection = Vector3.forward;
-		isCollidLeftSide = false;
+		isCollideLeftSide = false;
 		isCollideRightSide = false;
 		deltaMove = Vector3.zero;
 		transform.position = originPos;

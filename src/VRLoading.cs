@@ -8,7 +8,7 @@ using System.Collections;
 public class VRLoading : MonoBehaviour {
 	
 	static string nextLevelName;
-	AsyncOperation asynOp;
+	AsyncOperation asyncOp;
 	public static int progress;
 	public Transform circleSprite;
 	public float rotateSpeed;
@@ -43,15 +43,15 @@ public class VRLoading : MonoBehaviour {
 	IEnumerator loadScene()
 	{
 		// The Application loads the Scene in the background at the same time as the current Scene.
-		asynOp = Application.LoadLevelAsync(nextLevelName);
-		yield return asynOp;
+		asyncOp = Application.LoadLevelAsync(nextLevelName);
+		yield return asyncOp;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// progress is published as a whole percent, 0-100; an operation progress of 0.9 becomes
 		// 90.
-		progress = (int)(asynOp.progress * 100);
+		progress = (int)(asyncOp.progress * 100);
 		// rotate circle sprite
 		circleSprite.localEulerAngles = new Vector3(0,0,circleSprite.localEulerAngles.z - (rotateSpeed * Time.deltaTime));
 	}

@@ -65,7 +65,7 @@ public class VRUIComplete : MonoBehaviour
 		// Shows 4, 3, 2, 1 at 0..3 seconds, and the game restarts at 4 seconds.
 		for(int i = 0; i < 4; i++)
 		{
-			Invoke("showTime",(float)i);
+			Invoke("showTime",i);
 		}
 		GameData.saveData();
 		Invoke("completeChangeValue",1.0f);
