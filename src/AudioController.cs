@@ -7,7 +7,7 @@ using UnityEngine;
 public class AudioController : MonoBehaviour {
 
 	public static AudioController instance;
-	public AudioSource[] audioSources = new AudioSource[10];
+	public AudioSource[] audioSources = new AudioSource[AudioCount];
 	public const int AudioCount = 10;
 	
 	/// <summary>
@@ -61,10 +61,9 @@ public class AudioController : MonoBehaviour {
 		if(tempIndex < 0 || tempIndex >= audioSources.Length){
 			return;
 		}
-		bool tempIsTurnedOn = true;
 		AudioSource tempAudioSource = audioSources[tempIndex];
 		bool tempIsMusic = isMusicList[tempIndex];
-		if(tempIsTurnedOn && tempAudioSource != null){
+		if(tempAudioSource != null){
 			if(tempIsMusic){
 				if(GameData.isMusicOn){
 					tempAudioSource.Play();

@@ -68,9 +68,9 @@ public class GameData : MonoBehaviour
 	private static string		UPGRADE_NUM							= "upgradenum";
 	public static int 			upgradeNum							= 0;
 
-	private static string[]    	HAS_PASS_TUTORIAL					= new string[8];
-	private static int[]		hasPassTutorialSwitch				= new int[8];
-	public static bool[]		hasPassTutorial						= new bool[8];
+	private static string[]    	HAS_PASS_TUTORIAL					= new string[TurtorialManager.TurtorialCount];
+	private static int[]		hasPassTutorialSwitch				= new int[TurtorialManager.TurtorialCount];
+	public static bool[]		hasPassTutorial						= new bool[TurtorialManager.TurtorialCount];
 	private static string[]		IS_MOTO_UPGRADE						= new string[10];
 	public static bool[]		isMotoUpgrade						= new bool[10];
 	private static int[]		motoUpgradeSwitch					= new int[10];
@@ -152,11 +152,11 @@ public class GameData : MonoBehaviour
 	private static string []	LEVEL_RANK							= new string[40];
 	public static int []		levelRank							= new int[40];
 
-	private static string []	NEXT_ACHIEVEMENT_INDEX				= new string[8];
-	public static int []		nextAchievementGetIndex				= new int[8];
+	private static string []	NEXT_ACHIEVEMENT_INDEX				= new string[AchievementData.achievementCount];
+	public static int []		nextAchievementGetIndex				= new int[AchievementData.achievementCount];
 
-	private static string []	CAN_GET_ACHIEVEMENT_INDEX			= new string[8];
-	public static int []		canGetAchievementIndex				= new int[8];
+	private static string []	CAN_GET_ACHIEVEMENT_INDEX			= new string[AchievementData.achievementCount];
+	public static int []		canGetAchievementIndex				= new int[AchievementData.achievementCount];
 
 
 
@@ -240,7 +240,7 @@ public class GameData : MonoBehaviour
 		}
 
 		//教程是否已经完成
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < TurtorialManager.TurtorialCount; i++) {
 			HAS_PASS_TUTORIAL[i]  					= "haspasstutorial"+ i.ToString();
 			hasPassTutorialSwitch[i] 					= 0;
 			hasPassTutorial[i] 						= false;
@@ -268,7 +268,7 @@ public class GameData : MonoBehaviour
 			
 		}
 
-		for(int i = 0; i< 8; i++){
+		for(int i = 0; i< AchievementData.achievementCount; i++){
 			NEXT_ACHIEVEMENT_INDEX[i]			= "nextachievementget" + i.ToString();
 			CAN_GET_ACHIEVEMENT_INDEX[i]	    = "cangetachievement" + i.ToString();
 			
@@ -277,8 +277,8 @@ public class GameData : MonoBehaviour
 		}
 		
 		
-		for(int i = 0; i< 8; i++){
-			readHadPassTutorial(i);
+		for(int i = 0; i< TurtorialManager.TurtorialCount; i++){
+			readHasPassTutorial(i);
 		}
 		
 		// 是否购买了开场优惠
@@ -331,7 +331,7 @@ public class GameData : MonoBehaviour
 		readHasShowMoreGame();
 
 		readPlayerName();
-		readHasCrateName();
+		readHasCreateName();
 
 		readHasGetDailyBonus();
 		readHasLogSecondDayData();
@@ -407,7 +407,7 @@ public class GameData : MonoBehaviour
 		PlayerPrefs.SetInt (HAS_GET_TODAY_BONUS, hasGetDailyBonus?1:0);
 	}
 	
-	public static bool readHasCrateName(){
+	public static bool readHasCreateName(){
 		createNameSwitch = PlayerPrefs.GetInt(HAS_CREATE_NAME, 0);
 		return hasCreateName = createNameSwitch == 1; 
 	}
@@ -522,7 +522,7 @@ public class GameData : MonoBehaviour
 	
 	
 	///是否完成教程
-	public static bool readHadPassTutorial(int tutorialID){
+	public static bool readHasPassTutorial(int tutorialID){
 		hasPassTutorialSwitch[tutorialID] = PlayerPrefs.GetInt(HAS_PASS_TUTORIAL[tutorialID], 0);
 		return hasPassTutorial[tutorialID] = hasPassTutorialSwitch[tutorialID] == 1; 
 	}
@@ -962,7 +962,7 @@ public class GameData : MonoBehaviour
 			setIsMotoColorBuy(i, isMotoColorBuy[i]);
 		}
 
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < TurtorialManager.TurtorialCount; i++) {
 			setHasPassTutorial(i, hasPassTutorial[i]);
 		}
 		for (int i = 0; i < 40; i++) {
@@ -970,7 +970,7 @@ public class GameData : MonoBehaviour
 			setIsLevelUnlock(i+1, isLevelUnlock[i]);
 		}
 		
-		for(int i = 0; i < 8; i++){
+		for(int i = 0; i < AchievementData.achievementCount; i++){
 			setNextAchievementGetIndex(i, nextAchievementGetIndex[i]);
 			setCanGetAchievementIndex(i, canGetAchievementIndex[i]);
 		}

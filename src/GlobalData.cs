@@ -15,7 +15,7 @@ public class GlobalData {
 	public static int currentColorIndex = 0;
 	public static int laps = 1;
 	public static bool unlockNextLevelSuccess = false;
-	public static bool canPressVedioReward = false;
+	public static bool canPressVideoReward = false;
 	
 	/// <summary>
 	/// Decided from what TestDeveices shows: memory in megabytes and the shader level.

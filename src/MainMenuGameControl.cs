@@ -35,7 +35,7 @@ public class MainMenuGameControl : MonoBehaviour {
 				GameData.setStartSaleTime(Timer.instance.StartCountTime());
 				GameData.saveData();
 			}
-			Invoke("waitFakeLoadingOver", Platform.lanuchWaitTime);
+			Invoke("waitFakeLoadingOver", Platform.launchWaitTime);
 		}
 	}
 	

@@ -8,7 +8,7 @@ public class Platform : MonoBehaviour {
 	
 	public static AndroidJavaClass jc;
 	public static AndroidJavaObject currentActivity;
-	public static float lanuchWaitTime = 0;   
+	public static float launchWaitTime = 0;   
 	public static bool hasWaitFakeLoadingOver = false;    //是否已经等待过fullscreenSmall
 	
 	private static int remainLimitedTime; //剩余的时间本次open的时候
@@ -60,18 +60,18 @@ public class Platform : MonoBehaviour {
 		
 		if(currentActivity != null)
 		{
-			lanuchWaitTime = FAKE_LOADING_TIME - currentActivity.Call<float>("internalGetLeftTime")/1000.0f;
+			launchWaitTime = FAKE_LOADING_TIME - currentActivity.Call<float>("internalGetLeftTime")/1000.0f;
 		}
 		else
 		{
-			lanuchWaitTime = 0.0f;
+			launchWaitTime = 0.0f;
 		}
 		
-		Debug.Log("lanuchWaitTime:" + lanuchWaitTime);
+		Debug.Log("launchWaitTime:" + launchWaitTime);
 		
-		if(lanuchWaitTime < 0.1f)
+		if(launchWaitTime < 0.1f)
 		{
-			lanuchWaitTime = 0.1f;
+			launchWaitTime = 0.1f;
 		}
 		
 		#endif
@@ -147,7 +147,7 @@ public class Platform : MonoBehaviour {
 	/// 只在主菜单时查询
 	/// </summary>
 	/// <returns></returns>
-	public static bool willShowFullScreenSamll()
+	public static bool willShowFullScreenSmall()
 	{
 		return isFullScreenSmallReady() && !getAdFree();
 	}
@@ -164,8 +164,8 @@ public class Platform : MonoBehaviour {
 	public static float getScreenWidth(){
 		if(currentActivity != null)
 		{
-			double inch = (double)currentActivity.Call<float>("GetScreenInchesWidth");// 屏幕宽(inch)
-			return (float)inch * 2.54f;   // convert to cm
+			float inch = currentActivity.Call<float>("GetScreenInchesWidth");// 屏幕宽(inch)
+			return inch * 2.54f;   // convert to cm
 		}
 		return 15.24f;   // 6inch * 2.54 cm
 	}
@@ -173,8 +173,8 @@ public class Platform : MonoBehaviour {
 	public static float getScreenHeight(){
 		if(currentActivity != null)
 		{
-			double inch = (double)currentActivity.Call<float>("GetScreenInchesHeight");// 屏幕高(inch)
-			return (float)inch * 2.54f; // convert to cm
+			float inch = currentActivity.Call<float>("GetScreenInchesHeight");// 屏幕高(inch)
+			return inch * 2.54f; // convert to cm
 		}
 		return 7.62f;  // 3 inch * 2.54 cm;
 	}
@@ -228,7 +228,7 @@ public class Platform : MonoBehaviour {
 		}
 	}
 
-	public static void cancleNotification(int id)
+	public static void cancelNotification(int id)
 	{
 		if(currentActivity != null)
 		{
@@ -236,14 +236,13 @@ public class Platform : MonoBehaviour {
 		}
 	}
 
-	public static void cancleAllNotification()
+	public static void cancelAllNotification()
 	{
 		if(currentActivity != null)
 		{
-			int temp = 2;
-			for(int i = 1; i <= temp; i++)
+			for(int i = 1; i <= notification.Length; i++)
 			{
-				cancleNotification(i);
+				cancelNotification(i);
 			}
 		}
 	}
@@ -523,7 +522,7 @@ public class Platform : MonoBehaviour {
 		Debug.LogError(" on applicaiton resume ");
 		if(isInit)
 		{
-			cancleAllNotification();
+			cancelAllNotification();
 		}
 	}
 	
@@ -683,18 +682,18 @@ public class Platform : MonoBehaviour {
 	{
 		if(TurtorialManager.instance.isInTurtorial)
 		{
-			GlobalData.canPressVedioReward = false;
+			GlobalData.canPressVideoReward = false;
 			return ;
 		}
 		else
 		{
 			if(state.Equals("1"))
 			{	
-				GlobalData.canPressVedioReward = true;
+				GlobalData.canPressVideoReward = true;
 			}
 			else
 			{
-				GlobalData.canPressVedioReward = false;	
+				GlobalData.canPressVideoReward = false;	
 			}
 		}
 	}
@@ -793,7 +792,7 @@ public class Platform : MonoBehaviour {
 	{
 		if(UIExit.instance != null)
 		{
-			UIExit.instance.onPlatfomFullScreenSmallClosed();
+			UIExit.instance.onPlatformFullScreenSmallClosed();
 		}
 	}
 	

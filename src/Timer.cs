@@ -23,7 +23,7 @@ public class Timer : MonoBehaviour {
 
         // 10,000,000 ticks make one second, so this is whole seconds of local time; 25,000,000
         // ticks give 2.
-        return startTime = System.DateTime.Now.Ticks / 10000000;
+        return startTime = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond;
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class Timer : MonoBehaviour {
 
     public long GetPassedTime(long thisStartTime)
     {
-        timePassed = System.DateTime.Now.Ticks / 10000000 - thisStartTime;
+        timePassed = System.DateTime.Now.Ticks / System.TimeSpan.TicksPerSecond - thisStartTime;
         // Clamped at zero so a clock set backwards never yields negative time.
         if (timePassed < 0)
             timePassed = 0;

@@ -66,7 +66,7 @@ public class UIExit : MonoBehaviour
 	/// <summary>
 	/// Called when the ad closes, restoring the ad-free layout.
 	/// </summary>
-	public void onPlatfomFullScreenSmallClosed(){
+	public void onPlatformFullScreenSmallClosed(){
 		refreshLayout(false);
 	}
 	
@@ -74,7 +74,7 @@ public class UIExit : MonoBehaviour
 		transform.parent = UIControlInMainMenu.instance.transform;
 		normaliseScale();
 		
-		refreshLayout(Platform.willShowFullScreenSamll());
+		refreshLayout(Platform.willShowFullScreenSmall());
 	}
 	
 	public void hide(){

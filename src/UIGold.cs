@@ -72,7 +72,7 @@ public class UIGold : MonoBehaviour {
 		if(Platform.canShowVideoBt()){
 			// Video button stays visible but disabled, with the alternate background, until the
 			// reward can be pressed again.
-			if(GlobalData.canPressVedioReward){
+			if(GlobalData.canPressVideoReward){
 				btRewardVideo.isEnabled = true;
 				videoBack0.gameObject.SetActiveRecursively(true);
 				videoBack1.gameObject.SetActiveRecursively(false);

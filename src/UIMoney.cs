@@ -71,7 +71,7 @@ public class UIMoney : MonoBehaviour {
 	{
 		if(Platform.canShowVideoBt())
 		{
-			if(GlobalData.canPressVedioReward)
+			if(GlobalData.canPressVideoReward)
 			{
 				btRewardVideo.isEnabled = true;
 				videoBack0.gameObject.SetActiveRecursively(true);

@@ -534,7 +534,7 @@ public class UISelectMoto : MonoBehaviour {
 	{
 		if(Platform.canShowVideoBt ()) 
 		{
-			if(GlobalData.canPressVedioReward)
+			if(GlobalData.canPressVideoReward)
 			{
 				btRewardVideo.isEnabled = true;
 				

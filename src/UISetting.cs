@@ -134,7 +134,7 @@ public class UISetting : MonoBehaviour
             notificationSelectedIcon.SetActiveRecursively(false);
 
             // Switching notifications off cancels anything already scheduled on the platform.
-            Platform.cancleAllNotification();
+            Platform.cancelAllNotification();
         }
         else {
             GameData.isNotificationOn = true;

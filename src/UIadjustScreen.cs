@@ -18,8 +18,8 @@ public class UIadjustScreen : MonoBehaviour
     private void Awake()
     {
         // Example: a 1600x960 screen gives scale (2, 2), so a 100x50 inset becomes 200x100.
-        float scalex = (float)Screen.width / standard_width;
-        float scaley = (float)Screen.height / standard_height;
+        float scalex = Screen.width / standard_width;
+        float scaley = Screen.height / standard_height;
 
         // Stored statically so other code can reuse the last computed scale; each Awake overwrites
         // it.

@@ -15,8 +15,6 @@ public class Util
             splitStr = "\n";
         }
 
-        string[] lists = data.Split(new string[] {splitStr}, System.StringSplitOptions.RemoveEmptyEntries);
-
-        return lists;
+        return data.Split(new string[] {splitStr}, System.StringSplitOptions.RemoveEmptyEntries);
     }
 }

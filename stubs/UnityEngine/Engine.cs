@@ -40,11 +40,11 @@ namespace UnityEngine
 
 		static void refresh(GameObject g, bool tree)
 		{
-			foreach (Transform t in tree ? t0(g) : new[] { g.transform })
+			foreach (Transform t in tree ? treeOf(g) : new[] { g.transform })
 				foreach (Component c in t.gameObject.components.ToArray())
 					if (c is Behaviour) refresh((Behaviour)c);
 		}
-		static IEnumerable<Transform> t0(GameObject g) { return g.transform.subtree().ToArray(); }
+		static IEnumerable<Transform> treeOf(GameObject g) { return g.transform.subtree().ToArray(); }
 		static void refresh(Behaviour b)
 		{
 			if (b.destroyed || b.gameObject.destroyed) return;
@@ -341,9 +341,9 @@ namespace UnityEngine
 			GameObject g = o as GameObject;
 			if (g != null)
 			{
-				foreach (Transform t in t0(g))
+				foreach (Transform t in treeOf(g))
 					foreach (Component c in t.gameObject.components.ToArray()) destroyComponent(c);
-				foreach (Transform t in t0(g)) { t.gameObject.destroyed = true; objects.Remove(t.gameObject); }
+				foreach (Transform t in treeOf(g)) { t.gameObject.destroyed = true; objects.Remove(t.gameObject); }
 				if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
 			}
 			else if (o is Component)
