@@ -277,8 +277,8 @@ public class MotorController : MonoBehaviour
 				nextIndex = 0;
 			}
 			Vector2 nextDirection = PublicTools.vector3ToVector2ExceptY(mWayPoints[nextIndex] - mWayPoints[i]);
-			Vector2 upDirection = PublicTools.vector3ToVector2ExceptY(mWayPoints[previousIndex] - mWayPoints[i]);
-			float angle = Vector2.Angle(nextDirection, upDirection);
+			Vector2 previousDirection = PublicTools.vector3ToVector2ExceptY(mWayPoints[previousIndex] - mWayPoints[i]);
+			float angle = Vector2.Angle(nextDirection, previousDirection);
 			// A point counts as a bend when the angle between the directions to its neighbours is
 			// below bendRoadAngleValue (173 by default). A perfectly straight run gives 180.
 			if (angle < bendRoadAngleValue)
