@@ -38,7 +38,9 @@ public class PlayerControlInMenu : MonoBehaviour
 		
 		currentID = textureID;
 		
-		playerBody.renderer.material.SetTexture("_MainTex",Resources.Load("playerTexture/" + playerTextureName[textureID]) as Texture);
+		Texture currentTexture = Resources.Load("playerTexture/" + playerTextureName[textureID]) as Texture;
+
+		playerBody.renderer.material.SetTexture("_MainTex",currentTexture);
 		
 		GC.Collect();
 		Resources.UnloadUnusedAssets();
